@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty state. 
+/// </summary>
+public class AnimalSoundsAnimalsExitState : AnimalSoundsState
+{
+}

@@ -1,0 +1,342 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Holds the draggable parts and their target zones. It tracks which part sits in each zone and
+/// builds the celebration animation from those choices.
+/// </summary>
+public class MatchingAnimal : MinigameAnimal
+{
+	public List<MatchingAnimalPart> Parts
+	{
+		get
+		{
+			return this.m_AnimalParts;
+		}
+	}
+
+	public List<MatchingAnimalPartZone> Zones
+	{
+		get
+		{
+			return this.m_AnimalPartZones;
+		}
+	}
+
+	protected virtual List<string> GreyscaleAnimationSpriteNames
+	{
+		get
+		{
+			return new List<string>();
+		}
+	}
+
+	protected override void Awake()
+	{
+		base.Awake();
+		this.m_ZoneOccupancyDict = new Dictionary<MatchingAnimalPartZone, MatchingAnimalPart>();
+		// The configured value replaces the serialized default of 3 when the key exists. It is
+		// read but not used by the code here.
+		this.m_QuantityPerPartType = ConfigurationManager.Instance.GetIntValue("MatchingPartQuantityPerPartType", this.m_QuantityPerPartType);
+		// This has to run after base.Awake, because the cloning and tinting happen here, before
+		// any part is initialised or dragged.
+		this.InitPartsLists();
+	}
+
+	private void LateUpdate()
+	{
+		// Runs in LateUpdate so that it comes after animation updates that frame. It pins the head
+		// in front (z -1) and the tail behind (z 1). GetZone must find a zone for each of these
+		// types, or this line throws.
+		this.SetAnimatedPartDepth(MatchingAnimal.eAnimalPartType.HEAD, -1f);
+		this.SetAnimatedPartDepth(MatchingAnimal.eAnimalPartType.TAIL, 1f);
+	}
+
+	public void HideZoneOutlines()
+	{
+		if (this.m_Outlines != null && this.m_Outlines.Length > 0)
+		{
+			foreach (Transform transform in this.m_Outlines)
+			{
+				transform.gameObject.SetActive(false);
+			}
+		}
+	}
+
+	public void HideZones()
+	{
+		if (this.m_AnimalPartZones != null && this.m_AnimalPartZones.Count > 0)
+		{
+			foreach (MatchingAnimalPartZone matchingAnimalPartZone in this.m_AnimalPartZones)
+			{
+				matchingAnimalPartZone.gameObject.SetActive(false);
+			}
+		}
+	}
+
+	public MatchingAnimalPartZone GetZone(MatchingAnimal.eAnimalPartType type)
+	{
+		foreach (MatchingAnimalPartZone matchingAnimalPartZone in this.m_AnimalPartZones)
+		{
+			if (matchingAnimalPartZone.Type == type)
+			{
+				return matchingAnimalPartZone;
+			}
+		}
+		return null;
+	}
+
+	public MatchingAnimalPart GetPartInZone(MatchingAnimalPartZone zone)
+	{
+		if (this.m_ZoneOccupancyDict.ContainsKey(zone))
+		{
+			return this.m_ZoneOccupancyDict[zone];
+		}
+		return null;
+	}
+
+	public void SetPartInZone(MatchingAnimalPartZone zone, MatchingAnimalPart part)
+	{
+		this.m_ZoneOccupancyDict[zone] = part;
+	}
+
+	public bool AllZonesOccupied()
+	{
+		// A zone counts as occupied only once SetPartInZone has given it a non-null part. Keys set
+		// to null still count in the key total but fail the second check.
+		bool flag = this.m_ZoneOccupancyDict.Keys.Count == this.m_AnimalPartZones.Count;
+		bool flag2 = true;
+		foreach (KeyValuePair<MatchingAnimalPartZone, MatchingAnimalPart> keyValuePair in this.m_ZoneOccupancyDict)
+		{
+			flag2 &= (keyValuePair.Value != null);
+		}
+		return flag && flag2;
+	}
+
+	public int GetNumZonesOccupied()
+	{
+		int num = 0;
+		foreach (KeyValuePair<MatchingAnimalPartZone, MatchingAnimalPart> keyValuePair in this.m_ZoneOccupancyDict)
+		{
+			if (keyValuePair.Value != null)
+			{
+				num++;
+			}
+		}
+		return num;
+	}
+
+	public override void PlayPayoffAnimation(Timer.OnDone onComplete = null)
+	{
+		this.InitializePayoffAnimation();
+		base.PlayPayoffAnimation(onComplete);
+	}
+
+	/// <summary>
+	/// Hides every listed sprite first, then shows only those matching a part placed in a zone. So
+	/// unchosen variants stay hidden even if the animation prefab enables them.
+	/// </summary>
+	private void FilterAnimationParts()
+	{
+		BudgeSprite[] componentsInChildren = this.m_Animation.GetComponentsInChildren<BudgeSprite>(true);
+		List<MatchingAnimalAnimationSettings.sMatchingPartSettings> partSettings = this.m_AnimationSettings.GetPartSettings();
+		foreach (MatchingAnimalAnimationSettings.sMatchingPartSettings sMatchingPartSettings in partSettings)
+		{
+			this.SetAnimationSpriteActive(componentsInChildren, sMatchingPartSettings.m_SpriteName, false);
+		}
+		foreach (MatchingAnimalPart matchingAnimalPart in this.m_ZoneOccupancyDict.Values)
+		{
+			foreach (MatchingAnimalAnimationSettings.sMatchingPartSettings sMatchingPartSettings2 in partSettings)
+			{
+				if (matchingAnimalPart.PartId == sMatchingPartSettings2.m_PartId && matchingAnimalPart.Type == sMatchingPartSettings2.m_Type)
+				{
+					this.SetAnimationSpriteActive(componentsInChildren, sMatchingPartSettings2.m_SpriteName, true);
+					// Only greyscale sprites take the part's ramp, so details such as beaks and
+					// blinks keep their painted colours.
+					if (sMatchingPartSettings2.m_IsGreyscale && matchingAnimalPart.ColorRamp != null)
+					{
+						this.SetAnimationSpriteColorRamp(componentsInChildren, sMatchingPartSettings2.m_SpriteName, matchingAnimalPart.ColorRamp);
+					}
+				}
+			}
+		}
+	}
+
+	private void SetAnimationSpriteActive(BudgeSprite[] animationSprites, string spriteName, bool isEnabled)
+	{
+		foreach (BudgeSprite budgeSprite in animationSprites)
+		{
+			int spriteIdFromName = budgeSprite.GetSpriteIdFromName(spriteName);
+			// A sprite is matched by its current sprite id, so only renderers showing that frame
+			// are affected.
+			if (budgeSprite.SpriteId == spriteIdFromName)
+			{
+				Renderer component = budgeSprite.GetComponent<Renderer>();
+				// Both alpha and the renderer are set, so the sprite stays hidden even if
+				// something else changes one of them.
+				budgeSprite.Alpha = (float)((!isEnabled) ? 0 : 1);
+				component.enabled = ((!isEnabled) ? false : true);
+			}
+		}
+	}
+
+	private void SetAnimationSpriteColorRamp(BudgeSprite[] animationSprites, string spriteName, Texture2D colorRampTexture)
+	{
+		foreach (BudgeSprite budgeSprite in animationSprites)
+		{
+			int spriteIdFromName = budgeSprite.GetSpriteIdFromName(spriteName);
+			if (budgeSprite.SpriteId == spriteIdFromName)
+			{
+				Renderer component = budgeSprite.GetComponent<Renderer>();
+				component.material.shader = GameConstants.COLOR_RAMP_SHADER;
+				component.material.SetTexture("_RampTex", colorRampTexture);
+			}
+		}
+	}
+
+	private void InitializePayoffAnimation()
+	{
+		if (this.m_Animation == null)
+		{
+			return;
+		}
+		// The loose draggable parts are hidden before the animation is shown, so the two never
+		// show at the same time.
+		if (this.m_PartsRoot != null)
+		{
+			this.m_PartsRoot.gameObject.SetActive(false);
+		}
+		if (this.m_Animation != null)
+		{
+			this.m_Animation.gameObject.SetActive(true);
+		}
+		this.FilterAnimationParts();
+	}
+
+	private void SetAnimatedPartDepth(MatchingAnimal.eAnimalPartType partType, float depth)
+	{
+		MatchingAnimalPartZone zone = this.GetZone(partType);
+		if (zone.AnimationTarget != null)
+		{
+			Transform transform = zone.AnimationTarget.transform;
+			Vector3 localPosition = transform.localPosition;
+			localPosition.z = depth;
+			transform.localPosition = localPosition;
+		}
+	}
+
+	private void InitPartsLists()
+	{
+		Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>> dictionary = new Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>>();
+		Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>> dictionary2 = new Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>>();
+		// Both dictionaries get a list for every enum value up front, so the indexing below cannot
+		// fail on a type with no parts.
+		foreach (object obj in Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)))
+		{
+			MatchingAnimal.eAnimalPartType key = (MatchingAnimal.eAnimalPartType)((int)obj);
+			dictionary.Add(key, new List<MatchingAnimalPart>());
+			dictionary2.Add(key, new List<MatchingAnimalPart>());
+		}
+		foreach (MatchingAnimalPart matchingAnimalPart in this.m_AnimalParts)
+		{
+			dictionary[matchingAnimalPart.Type].Add(matchingAnimalPart);
+		}
+		// The BODY count is used as the base number of parts for every type. Each type must have
+		// at least that many authored parts, or GetRange throws.
+		int count = dictionary[MatchingAnimal.eAnimalPartType.BODY].Count;
+		foreach (object obj2 in Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)))
+		{
+			MatchingAnimal.eAnimalPartType key2 = (MatchingAnimal.eAnimalPartType)((int)obj2);
+			// This adds (ramps − base) clones per type, so each type ends up with one part per
+			// colour ramp. With 3 bodies and 6 ramps, each type gets 3 clones.
+			for (int i = 0; i < this.m_ColorRamps.Length - count; i++)
+			{
+				// The pool of originals is refilled once it runs dry. The pool is not drained
+				// here, so it is filled only once, and clones are picked at random with repeats
+				// allowed.
+				if (dictionary2[key2].Count <= 0)
+				{
+					dictionary2[key2].AddRange(dictionary[key2].GetRange(0, count));
+				}
+				int index = UnityEngine.Random.Range(0, dictionary2[key2].Count);
+				MatchingAnimalPart component = UnityEngine.Object.Instantiate<GameObject>(dictionary2[key2][index].gameObject).GetComponent<MatchingAnimalPart>();
+				// The "(Clone)" suffix is removed so the names match the originals, because
+				// SilhouetteSpriteName is built from the GameObject name.
+				component.gameObject.name = component.gameObject.name.Replace("(Clone)", string.Empty);
+				component.transform.parent = this.m_PartsRoot;
+				dictionary[key2].Add(component);
+			}
+		}
+		List<int> list = new List<int>();
+		for (int j = 0; j < this.m_ColorRamps.Length; j++)
+		{
+			list.Add(j);
+		}
+		List<int> list2 = new List<int>();
+		// This builds a random ordering of all ramp indices (a shuffle without repeats). Each type
+		// then draws from its own copy of it.
+		for (int k = 0; k < this.m_ColorRamps.Length; k++)
+		{
+			int index2 = UnityEngine.Random.Range(0, list.Count);
+			list2.Add(list[index2]);
+			list.RemoveAt(index2);
+		}
+		foreach (List<MatchingAnimalPart> list3 in dictionary.Values)
+		{
+			List<int> list4 = new List<int>();
+			list4.AddRange(list2);
+			for (int l = 0; l < this.m_ColorRamps.Length; l++)
+			{
+				int index3 = UnityEngine.Random.Range(0, list4.Count);
+				// Within each type, every ramp is used exactly once, so no two parts of the same
+				// type share a colour. This needs every type to hold at least as many parts as
+				// there are ramps.
+				list3[l].ColorRamp = this.m_ColorRamps[list4[index3]];
+				list4.RemoveAt(index3);
+			}
+		}
+		this.m_AnimalParts.Clear();
+		// The parts list is rebuilt from the children of m_PartsRoot so that it includes the
+		// clones. Authored parts that are not under m_PartsRoot drop out of the list.
+		MatchingAnimalPart[] componentsInChildren = this.m_PartsRoot.GetComponentsInChildren<MatchingAnimalPart>(true);
+		this.m_AnimalParts.AddRange(componentsInChildren);
+	}
+
+	private const float HEAD_ANIMATION_DEPTH = -1f;
+
+	private const float TAIL_ANIMATION_DEPTH = 1f;
+
+	private const string QUANTITY_PER_PART_TYPE_KEY = "MatchingPartQuantityPerPartType";
+
+	private const string CLONE_SUFFIX = "(Clone)";
+
+	[SerializeField]
+	private List<MatchingAnimalPart> m_AnimalParts;
+
+	[SerializeField]
+	private List<MatchingAnimalPartZone> m_AnimalPartZones;
+
+	[SerializeField]
+	private MatchingAnimalAnimationSettings m_AnimationSettings;
+
+	[SerializeField]
+	private Transform[] m_Outlines;
+
+	[SerializeField]
+	private Transform m_PartsRoot;
+
+	[SerializeField]
+	private Texture2D[] m_ColorRamps;
+
+	private Dictionary<MatchingAnimalPartZone, MatchingAnimalPart> m_ZoneOccupancyDict;
+
+	private int m_QuantityPerPartType = 3;
+
+	public enum eAnimalPartType
+	{
+		HEAD,
+		BODY,
+		TAIL
+	}
+}
