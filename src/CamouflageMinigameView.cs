@@ -233,7 +233,7 @@ public class CamouflageMinigameView : SearchCountView
 		{
 			switch((m_Hint as SearchCountHint).HintState)
 			{
-				case SearchCountHint.eHintState.INACTIVE:
+				case SearchCountHint.eHintState.SHOWN:
 				{
 					(item as CamouflageMinigameItem).SetAnimalSpriteState(false);
 					// The animal sprite is hidden while the hint fades out and is shown again when

@@ -140,7 +140,7 @@ public class CamouflageSelectionView : CustomMinigameView
 		// take a picture
 		TakePicture(m_MinigameAnimal.gameObject);
 		// play the animal payoff animation
-		m_MinigameAnimal.PlayPayoffAnimation(onDone: base.OnMinigameComplete);
+		m_MinigameAnimal.PlayPayoffAnimation(onComplete: base.OnMinigameComplete);
 	}
 
 	protected override void OnHintTimerDone()

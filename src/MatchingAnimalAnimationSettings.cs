@@ -14,7 +14,7 @@ public class MatchingAnimalAnimationSettings : MonoBehaviour
 		/// m_PartId is matched against MatchingAnimalPart.PartId together with m_Type.
 		/// m_IsGreyscale decides whether the placed part's colour ramp is applied to this sprite.
 		/// </summary>
-		public sMatchingPartSettings(MatchingAnimal.eAnimalPartType type, int partId, string spriteName, bool isGreyscale)
+		public sMatchingPartSettings(MatchingAnimal.eAnimalPartType type, int partId, string spriteName, bool isGreyscale = false)
 		{
 			this.m_Type = type;
 			this.m_PartId = partId;

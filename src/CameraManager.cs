@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Gives the main camera (the scene's, or one it creates) and any camera by the name of its
+/// GameObject.
+/// </summary>
+public class CameraManager : MonoBehaviour
+{
+	private const string MAIN_CAMERA_NAME = "Main Camera";
+	private const string MAIN_CAMERA_TAG = "MainCamera";
+
+	public static CameraManager Instance
+	{
+		get
+		{
+			if (m_Instance == null)
+			{
+				GameObject obj = new GameObject("CameraManager");
+				obj.AddComponent<CameraManager>();
+			}
+			return m_Instance;
+		}
+	}
+
+	/// <summary>
+	/// Camera.main; without one, an orthographic camera tagged MainCamera is created.
+	/// </summary>
+	public Camera MainCamera
+	{
+		get
+		{
+			Camera camera = Camera.main;
+			if (camera == null)
+			{
+				GameObject obj = new GameObject(MAIN_CAMERA_NAME);
+				obj.tag = MAIN_CAMERA_TAG;
+				camera = obj.AddComponent<Camera>();
+				camera.orthographic = true;
+			}
+			return camera;
+		}
+	}
+
+	/// <summary>
+	/// The camera on the GameObject with that name, or null.
+	/// </summary>
+	public Camera this[string key]
+	{
+		get
+		{
+			GameObject obj = GameObject.Find(key);
+			return obj != null ? obj.GetComponent<Camera>() : null;
+		}
+	}
+
+	protected void Awake()
+	{
+		m_Instance = this;
+	}
+
+	#region Members -- do not reference directly
+	static CameraManager m_Instance;
+	#endregion
+}

@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Marks a string field as holding a value of the given TypeSafeEnum subclass, so the inspector
+/// can offer that enum's values.
+/// </summary>
+[AttributeUsage(AttributeTargets.Field)]
+public class TypeSafeEnumAttribute : PropertyAttribute
+{
+    public readonly Type m_EnumType;
+
+    public TypeSafeEnumAttribute(Type enumType)
+    {
+        m_EnumType = enumType;
+    }
+}

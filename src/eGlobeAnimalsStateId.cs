@@ -1,0 +1,16 @@
+/// <summary>
+/// The state ids of the globe's state machine (GlobeAnimalsContext).
+/// </summary>
+public class eGlobeAnimalsStateId : TypeSafeEnum
+{
+    public static readonly eGlobeAnimalsStateId USER_INPUT_STATE = new eGlobeAnimalsStateId();
+    public static readonly eGlobeAnimalsStateId IDLE_STATE = new eGlobeAnimalsStateId();
+    public static readonly eGlobeAnimalsStateId FINAL_PAYOFF_STATE = new eGlobeAnimalsStateId();
+    public static readonly eGlobeAnimalsStateId ROTATE_TO_NEXT_ANIMAL_PAYOFF_STATE = new eGlobeAnimalsStateId();
+    public static readonly eGlobeAnimalsStateId INITIAL_PAYOFF_STATE = new eGlobeAnimalsStateId();
+
+    public static implicit operator eGlobeAnimalsStateId(string value)
+    {
+        return ImplicitOperator(value) as eGlobeAnimalsStateId;
+    }
+}
