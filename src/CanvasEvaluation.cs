@@ -9,9 +9,9 @@ using UnityEngine;
 public class CanvasEvaluation : Subject
 {
     /// <summary>
-    /// Mask pixels between two checkpoints, on both axes.
+    /// Checkpoints along the longer side of the mask; the spacing is the same on both axes.
     /// </summary>
-    private const int CHECKPOINT_SPACING = 8;
+    private const int CHECKPOINTS_PER_SIDE = 32;
 
     protected Canvas m_Canvas;
     /// <summary>
@@ -43,7 +43,7 @@ public class CanvasEvaluation : Subject
     public int HitCount { get { return m_HitCount; } }
 
     /// <summary>
-    /// Lays a checkpoint every few pixels where the mask is fully opaque, the same pixels the
+    /// Lays a grid of checkpoints where the mask is fully opaque, the same pixels the
     /// coloring canvas treats as paintable. No mask gives no checkpoints.
     /// </summary>
     public void GenerateReadableTextureCheckpoints()
@@ -59,9 +59,10 @@ public class CanvasEvaluation : Subject
         {
             return;
         }
-        for (int y = CHECKPOINT_SPACING / 2; y < mask.height; y += CHECKPOINT_SPACING)
+        int spacing = System.Math.Max(1, System.Math.Max(mask.width, mask.height) / CHECKPOINTS_PER_SIDE);
+        for (int y = spacing / 2; y < mask.height; y += spacing)
         {
-            for (int x = CHECKPOINT_SPACING / 2; x < mask.width; x += CHECKPOINT_SPACING)
+            for (int x = spacing / 2; x < mask.width; x += spacing)
             {
                 if (mask.GetPixel(x, y).a == 1.0f)
                 {

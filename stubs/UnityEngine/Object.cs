@@ -193,9 +193,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies the component's fields down to the engine base classes. Unity refs inside the cloned tree point at
-        /// their clones; arrays, lists and [Serializable] values are copied deeply; values Unity does not serialize
-        /// (delegates, dictionaries, other plain class instances) keep what the clone's constructor made.
+        /// Copies what Unity serializes, down to the engine base classes: the public and [SerializeField] fields of
+        /// game scripts (their other fields keep what the clone's constructor made), every field of engine
+        /// components. Unity refs inside the cloned tree point at their clones; arrays, lists and [Serializable]
+        /// values are copied deeply; values Unity does not serialize (delegates, dictionaries, other plain class
+        /// instances) are left as the clone's constructor made them.
         /// </summary>
         private static void CopyComponent(Component source, Component target, Dictionary<Object, Object> clones)
         {
@@ -209,21 +211,32 @@ namespace UnityEngine
             }
         }
 
-        private static void CopyFields(Type type, object source, object target, Dictionary<Object, Object> clones, bool keepUnserialized)
+        private static void CopyFields(Type type, object source, object target, Dictionary<Object, Object> clones, bool nested)
         {
+            bool allFields = nested || type.Assembly == typeof(Object).Assembly;
             foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
+                if (!allFields && !IsSerialized(field))
+                {
+                    continue;
+                }
                 object value = field.GetValue(source);
                 object copy;
                 if (TryCopyValue(value, clones, out copy))
                 {
                     field.SetValue(target, copy);
                 }
-                else if (keepUnserialized)
+                else if (nested)
                 {
                     field.SetValue(target, value);
                 }
             }
+        }
+
+        private static bool IsSerialized(FieldInfo field)
+        {
+            return !field.IsInitOnly && (field.Attributes & FieldAttributes.NotSerialized) == 0
+                && (field.IsPublic || field.IsDefined(typeof(SerializeField), false));
         }
 
         private static bool TryCopyValue(object value, Dictionary<Object, Object> clones, out object copy)
