@@ -32,7 +32,7 @@ public class DialogView : View
     public override void OnViewLoaded(Dictionary<string, object> parameters)
     {
         base.OnViewLoaded(parameters);
-        Debug.Log(string.Format("{0}: {1} {2} [{3}] [{4}]", Key, GetParameter("TITLE"), GetParameter("MESSAGE"),
+        Debug.Log(string.Format("{0}: \"{1}\" \"{2}\" [{3}] [{4}]", Key, GetParameter("TITLE"), GetParameter("MESSAGE"),
             GetParameter("YES_BUTTON"), GetParameter("NO_BUTTON")));
     }
 

@@ -138,6 +138,7 @@ namespace UnityEngine
                 }
             }
             Component component = (Component)Activator.CreateInstance(componentType, true);
+            Object.InitSerializedFields(component);
             Attach(component);
             if (activeInHierarchy)
             {

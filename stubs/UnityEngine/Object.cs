@@ -233,6 +233,40 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// As the engine's serializer does for a script added at run time: a serialized string, array, list or
+        /// [Serializable] class field left null by the script starts empty.
+        /// </summary>
+        internal static void InitSerializedFields(Component component)
+        {
+            for (Type type = component.GetType(); type.Assembly != typeof(Object).Assembly; type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type fieldType = field.FieldType;
+                    if (!IsSerialized(field) || field.GetValue(component) != null || typeof(Object).IsAssignableFrom(fieldType))
+                    {
+                        continue;
+                    }
+                    if (fieldType == typeof(string))
+                    {
+                        field.SetValue(component, string.Empty);
+                    }
+                    else if (fieldType.IsArray)
+                    {
+                        field.SetValue(component, Array.CreateInstance(fieldType.GetElementType(), 0));
+                    }
+                    else if ((fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>))
+                        || (Attribute.IsDefined(fieldType, typeof(SerializableAttribute), false) && !fieldType.IsAbstract
+                            && !typeof(Delegate).IsAssignableFrom(fieldType) && fieldType.GetConstructor(Type.EmptyTypes) != null
+                            && (fieldType.Namespace == null || !fieldType.Namespace.StartsWith("System"))))
+                    {
+                        field.SetValue(component, Activator.CreateInstance(fieldType));
+                    }
+                }
+            }
+        }
+
         private static bool IsSerialized(FieldInfo field)
         {
             return !field.IsInitOnly && (field.Attributes & FieldAttributes.NotSerialized) == 0
