@@ -115,6 +115,7 @@ public class CamouflageSelectionView : CustomMinigameView
 		m_CircularWheel.transform.position = CustomSceneSetup.WheelAnchor.position;
 		// repositions the checkmark
 		m_CheckButton.transform.position = CustomSceneSetup.CheckmarkAnchor.position;
+		m_CheckButton.RegisterObserver(this);
 		// sets the wheel panel to hidden
 		m_WheelPanel.Hide(0.0f, false);
 		// This callback runs the deferred base sequences when the panel finishes showing or

@@ -29,9 +29,11 @@ public class PulseHint : MonoBehaviour
     /// </summary>
     public void StartPulsing(bool relativeScale = true, bool ignorePause = false, bool loop = true)
     {
+        // A call while pulsing goes on with the current pulse rather than restarting it.
         if (!m_IsPulsing)
         {
             m_StartScale = transform.localScale;
+            m_Time = 0.0f;
         }
         m_IsPulsing = true;
         m_IsRelative = relativeScale;
@@ -39,7 +41,6 @@ public class PulseHint : MonoBehaviour
         m_IsLooping = loop;
         m_IsStopping = false;
         m_OnStopped = null;
-        m_Time = 0.0f;
     }
 
     /// <summary>
