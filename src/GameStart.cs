@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Boots the game from the first scene's object: installs the custom voice-over controller (before
-/// anything reads VOController.Instance), creates the managers the first view needs, then opens the
-/// main menu.
+/// anything reads VOController.Instance), creates the managers the first view needs, then shows the
+/// narrator window and opens the main menu.
 /// </summary>
 public class GameStart : MonoBehaviour
 {
@@ -23,6 +23,7 @@ public class GameStart : MonoBehaviour
 
     protected void Start()
     {
+        VOController.Instance.CreateWindow();
         FlowManager.Instance.OpenView(MAIN_MENU_VIEW_KEY, false);
     }
 }

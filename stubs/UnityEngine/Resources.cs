@@ -21,14 +21,18 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A registered object of that type; else a file at that path with any extension under
-        /// AppContext.BaseDirectory/Resources (a TextAsset, or a decoded Texture2D when one is asked for); else a blank
-        /// Texture2D/AudioClip/AnimationClip when that type is asked for; else null.
+        /// Null for a path registered as missing; a registered object of that type; else a file at that path with any
+        /// extension under AppContext.BaseDirectory/Resources (a TextAsset, or a decoded Texture2D when one is asked for);
+        /// else a blank Texture2D/AudioClip/AnimationClip when that type is asked for; else null.
         /// </summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
             Object registered;
-            if (s_Registered.TryGetValue(path, out registered) && registered != null && systemTypeInstance.IsInstanceOfType(registered))
+            if (s_Registered.TryGetValue(path, out registered) && (object)registered == null)
+            {
+                return null;
+            }
+            if (registered != null && systemTypeInstance.IsInstanceOfType(registered))
             {
                 return registered;
             }
@@ -60,7 +64,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Stand-in only: Load(path) gives this object from now until EngineLoop.Reset.</summary>
+        /// <summary>Stand-in only: Load(path) gives this object from now until EngineLoop.Reset; null marks the asset missing (no placeholder).</summary>
         public static void Add(string path, Object asset)
         {
             s_Registered[path] = asset;
