@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps objects alive from one minigame view to the next: a persistent object is moved under the
-/// controller, so it outlives the view that made it, until a later view takes it over. Those still
-/// held when the sequence ends are destroyed.
+/// controller, with the scene setup it stands in (the sounds animals stay on that setup's anchors),
+/// so it outlives the view that made it, until a later view takes it over. What the controller
+/// still holds when the sequence ends is destroyed.
 /// </summary>
 public class CustomGameplayController : GameplayController
 {
@@ -12,7 +13,8 @@ public class CustomGameplayController : GameplayController
 
     public void AddPersistentObject(string key, GameObject obj)
     {
-        obj.transform.parent = transform;
+        SceneSetup sceneSetup = obj.GetComponentInParent<SceneSetup>();
+        (sceneSetup != null ? sceneSetup.gameObject : obj).transform.parent = transform;
         m_PersistentObjects[key] = obj;
     }
 
@@ -28,12 +30,9 @@ public class CustomGameplayController : GameplayController
 
     protected override void EndSequence()
     {
-        foreach (GameObject obj in m_PersistentObjects.Values)
+        foreach (Transform child in transform)
         {
-            if (obj != null && obj.transform.parent == transform)
-            {
-                Destroy(obj);
-            }
+            Destroy(child.gameObject);
         }
         m_PersistentObjects.Clear();
 

@@ -76,7 +76,9 @@ public class iTween : MonoBehaviour
         }
         else
         {
-            tween.m_To = (Vector3)args["position"];
+            // A Transform stands for its position, as in iTween.
+            Transform toTransform = args["position"] as Transform;
+            tween.m_To = toTransform != null ? toTransform.position : (Vector3)args["position"];
             tween.SetTime(Vector3.Distance(tween.m_From, tween.m_To));
         }
     }
@@ -176,7 +178,8 @@ public class iTween : MonoBehaviour
     private static iTween Launch(GameObject target, Hashtable args, Kind kind)
     {
         iTween tween = target.AddComponent<iTween>();
-        tween.m_Args = args;
+        // A copy, as iTween cleans the arguments into its own table: callers reuse theirs.
+        tween.m_Args = new Hashtable(args);
         tween.m_Kind = kind;
         tween.m_IsLocal = args.Contains("islocal") && (bool)args["islocal"];
         tween.m_EaseType = args.Contains("easetype") ? (EaseType)args["easetype"] : EaseType.easeOutExpo;
