@@ -167,8 +167,8 @@ public class AnimalData
 		foreach (GameEnums.eAnimal animal in animals)
 		{
 			AnimalData animalData = AnimalDataManager.Instance.GetAnimalData(animal);
-			// Default is skipped, so it never blocks all-completed.
-			if (!animalData.IsCompleted && animal != GameEnums.eAnimal.Default)
+			// NONE and Default are no animals, so they never block all-completed.
+			if (!animalData.IsCompleted && animal != GameEnums.eAnimal.Default && animal != GameEnums.eAnimal.NONE)
 				return false;
 		}
 		return true;

@@ -124,6 +124,8 @@ public class FlowManager : MonoBehaviour
             {
                 current.SetFocus(false);
             }
+            // The popup takes the input, even over a view that had turned touches off while it animated.
+            TouchManager.Instance.IsHandlingTouches = true;
         }
         else
         {

@@ -37,6 +37,11 @@ public class MainMenuView : View
         }
 
         m_GlobeAnimalsContext.Initialize();
+        // The context hears the globe's drag (USER_INPUT_STATE, then IDLE_STATE on release).
+        foreach (GlobeRotationTouchComponent globeTouch in GetComponentsInChildren<GlobeRotationTouchComponent>(true))
+        {
+            globeTouch.RegisterObserver(m_GlobeAnimalsContext);
+        }
         object completedAnimal = GetParameter(PARAMETER_COMPLETED_ANIMAL);
         if (completedAnimal != null)
         {
@@ -44,6 +49,11 @@ public class MainMenuView : View
             m_GlobeAnimalsContext.CurrentAnimal = (GameEnums.eAnimal)completedAnimal;
             AudioManager.Instance.PlaySFX(DRUM_ROLL_SFX, true);
             m_GlobeAnimalsContext.SetCurrentState(eGlobeAnimalsStateId.INITIAL_PAYOFF_STATE);
+        }
+        else
+        {
+            // Opened without a completed animal only at launch (GameStart).
+            m_GlobeAnimalsContext.SetCurrentState(eGlobeAnimalsStateId.LAUNCH_INITIAL_STATE);
         }
     }
 
@@ -63,5 +73,15 @@ public class MainMenuView : View
         {
             m_GlobeAnimalsContext.ViewLostFocus = true;
         }
+    }
+
+    /// <summary>
+    /// The animal data is read again on the next load, so a minigame's changes (a recorded sound)
+    /// are seen when the globe comes back.
+    /// </summary>
+    protected override void OnViewClosed()
+    {
+        base.OnViewClosed();
+        AnimalDataManager.Instance.UnloadAnimalData();
     }
 }

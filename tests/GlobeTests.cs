@@ -1,0 +1,376 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The globe jobs of the main menu, from GameStart or the end of a sequence, on a built main menu
+/// prefab: launch, spinning and idle guidance, tapping a marker, the reveal payoff.
+/// </summary>
+public class GlobeTests : GameTest
+{
+    private readonly List<string> m_Logs = new List<string>();
+    private readonly List<string> m_Played = new List<string>();
+    private readonly Dictionary<AudioSource, AudioClip> m_Playing = new Dictionary<AudioSource, AudioClip>();
+
+    public GlobeTests()
+    {
+        Application.logMessageReceived += (message, stackTrace, type) => m_Logs.Add(message);
+    }
+
+    private static void Set(object target, string field, object value)
+    {
+        for (System.Type type = target.GetType(); ; type = type.BaseType)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null)
+            {
+                info.SetValue(target, value);
+                return;
+            }
+        }
+    }
+
+    private static GameObject Child(GameObject parent, string name, Vector3 localPosition = default(Vector3))
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        child.transform.localPosition = localPosition;
+        return child;
+    }
+
+    private static T State<T>(GameObject context, string id, bool disableTouches = true) where T : GlobeAnimalsState
+    {
+        T state = context.AddComponent<T>();
+        state.m_GlobeAnimalsStateId = id;
+        Set(state, "m_DisableTouches", disableTouches);
+        return state;
+    }
+
+    /// <summary>
+    /// The main menu view's prefab (at Resources Prefabs/Views/MAIN_MENU): the UI and globe
+    /// cameras, the globe (sphere with the painting canvas), for each animal a billboard with its
+    /// marker anchor two levels under a pivot of the globe turned to the animal's place (the turn
+    /// to a billboard undoes its grandparent's rotation), and the context with its states and
+    /// managers. The marker prefab sits beside it.
+    /// </summary>
+    private static void BuildMainMenu(params GameEnums.eAnimal[] animals)
+    {
+        GameObject holder = new GameObject("Prefabs");
+        holder.SetActive(false);
+        GameObject view = Child(holder, "MAIN_MENU");
+        view.AddComponent<MainMenuView>();
+
+        Camera uiCamera = Child(view, "Main Camera", new Vector3(0, 0, -3000)).AddComponent<Camera>();
+        uiCamera.gameObject.tag = "MainCamera";
+        uiCamera.orthographic = true;
+        uiCamera.orthographicSize = 600;
+        uiCamera.farClipPlane = 10000;
+        Camera globeCamera = Child(view, "GlobeCamera", new Vector3(0, 0, -2160)).AddComponent<Camera>();
+        globeCamera.fieldOfView = 30;
+
+        GameObject globe = Child(view, "Globe");
+        GameObject sphere = Child(globe, "Sphere");
+        sphere.transform.localScale = Vector3.one * 1000;
+        Renderer globeRenderer = sphere.AddComponent<Renderer>();
+        sphere.AddComponent<MeshCollider>();
+        sphere.AddComponent<UpdateGlobeRenderer>();
+        Canvas canvas = sphere.AddComponent<Canvas>();
+        canvas.m_Renderer = globeRenderer;
+
+        GameObject marker = Child(holder, "AnimalMarker");
+        marker.AddComponent<BoxCollider>();
+        AnimalMarker markerPrefab = marker.AddComponent<AnimalMarker>();
+        Set(markerPrefab, "m_Button", marker.AddComponent<AnimalMarkerButton>());
+        GameObject sprite = Child(marker, "Sprite");
+        sprite.transform.localScale = new Vector3(40, 40, 1);
+        sprite.AddComponent<Renderer>();
+        Set(markerPrefab, "m_AnimalMarkerSprite", sprite.AddComponent<BudgeSprite>());
+        Set(markerPrefab, "m_UserTextureRenderer", Child(marker, "UserTexture").AddComponent<Renderer>());
+        GameObject particles = Child(marker, "Particles");
+        Set(markerPrefab, "m_Particles", particles.AddComponent<AnimalMarkerParticleSystem>());
+        Set(markerPrefab.Particles, "m_ParticleSystems", new List<ParticleSystem> { particles.AddComponent<ParticleSystem>() });
+
+        List<GlobeBillboard> billboards = new List<GlobeBillboard>();
+        List<AnimalMarkerAnchor> anchors = new List<AnimalMarkerAnchor>();
+        for (int i = 0; i < animals.Length; i++)
+        {
+            GameObject pivot = Child(globe, "Pivot" + i);
+            pivot.transform.localRotation = Quaternion.Euler(0, 40 * i, 0);
+            GameObject billboard = Child(Child(pivot, "Holder", new Vector3(0, 0, -500)), animals[i].ToString());
+            AnimalMarkerAnchor anchor = billboard.AddComponent<AnimalMarkerAnchor>();
+            Set(anchor, "m_AnimalType", animals[i]);
+            anchors.Add(anchor);
+            GlobeBillboard globeBillboard = billboard.AddComponent<GlobeBillboard>();
+            Set(globeBillboard, "m_Hint", billboard.AddComponent<PulseHint>());
+            BezierPath path = billboard.AddComponent<BezierPath>();
+            path.m_ControlPoints = new[] { new Vector3(-60, -20, -30), new Vector3(0, 40, -30), new Vector3(60, -20, -30) };
+            Set(globeBillboard, "m_Path", path);
+            billboards.Add(globeBillboard);
+        }
+
+        GameObject contextObject = Child(view, "GlobeContext");
+        GlobeCameraManager cameraManager = contextObject.AddComponent<GlobeCameraManager>();
+        AnimalMarkerManager markerManager = contextObject.AddComponent<AnimalMarkerManager>();
+        Set(markerManager, "m_MarkerPrefab", markerPrefab);
+        Set(markerManager, "m_MarkerAnchors", anchors);
+        GlobeController controller = contextObject.AddComponent<GlobeController>();
+        Set(controller, "m_Globe", globe.transform);
+        Set(controller, "m_GlobeRenderer", globeRenderer);
+        Set(controller, "m_Billboards", billboards);
+        Set(controller, "m_AnimalMarkerManager", markerManager);
+        Set(markerManager, "m_GlobeController", controller);
+        Set(cameraManager, "m_AnimalMarkerManager", markerManager);
+        Set(cameraManager, "m_GlobeController", controller);
+        Set(contextObject.AddComponent<GlobeRotationTouchComponent>(), "m_GlobeController", controller);
+
+        Texture2D brush = new Texture2D(16, 16);
+        brush.SetPixels(Enumerable.Repeat(Color.white, 256).ToArray());
+        GlobeCanvas globeCanvas = contextObject.AddComponent<GlobeCanvas>();
+        Set(globeCanvas, "m_Canvas", canvas);
+        Set(globeCanvas, "m_CircleBrushTexture", brush);
+        Set(globeCanvas, "m_Globe", globe.transform);
+
+        GlobeAnimalsContext context = contextObject.AddComponent<GlobeAnimalsContext>();
+        Set(context, "m_AnimalMarkerManager", markerManager);
+        Set(context, "m_GlobeCanvas", globeCanvas);
+        Set(context, "m_GlobeController", controller);
+        Set(context, "m_Globe", globe.transform);
+        State<GlobeAnimalsLaunchInitialState>(contextObject, eGlobeAnimalsStateId.LAUNCH_INITIAL_STATE);
+        State<GlobeAnimalsIdleState>(contextObject, eGlobeAnimalsStateId.IDLE_STATE, false);
+        State<GlobeAnimalsUserInputState>(contextObject, eGlobeAnimalsStateId.USER_INPUT_STATE, false);
+        Set(State<GlobeAnimalsCurrentAnimalRevealPayoffState>(contextObject, eGlobeAnimalsStateId.INITIAL_PAYOFF_STATE),
+            "m_ExplosionSoundEffect", AudioClip.Create("Explosion", 44100, 1, 44100, false));
+
+        Resources.Add("Prefabs/Views/MAIN_MENU", view);
+    }
+
+    /// <summary>
+    /// Steps the loop; notes every clip the audio manager starts (voice-over and effects).
+    /// </summary>
+    private void Run(float seconds)
+    {
+        for (float time = 0; time < seconds; time += EngineLoop.FixedStep)
+        {
+            EngineLoop.Step();
+            foreach (AudioSource source in AudioManager.Instance.GetComponents<AudioSource>())
+            {
+                AudioClip previous;
+                m_Playing.TryGetValue(source, out previous);
+                AudioClip now = source.isPlaying ? source.clip : null;
+                if (now != null && now != previous)
+                {
+                    m_Played.Add(now.name);
+                }
+                m_Playing[source] = now;
+            }
+        }
+    }
+
+    private static GlobeAnimalsContext Context
+    {
+        get { return FlowManager.Instance.CurrentView.GetComponentInChildren<GlobeAnimalsContext>(); }
+    }
+
+    private static Texture2D GlobeTexture
+    {
+        get { return FlowManager.Instance.CurrentView.GetComponentInChildren<Canvas>().CanvasTexture; }
+    }
+
+    private static int Painted(Texture2D texture)
+    {
+        return texture.GetPixels().Count(pixel => pixel.a > 0);
+    }
+
+    private static bool Saved(string key)
+    {
+        return SaveManager.Instance.Load(key, false);
+    }
+
+    private static string CurrentStateId
+    {
+        get { return ((State)typeof(Context).GetField("m_CurrentState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Context)).StateId; }
+    }
+
+    private static float Angle(Quaternion a, Quaternion b)
+    {
+        return 2f * Mathf.Acos(Mathf.Min(1f, Mathf.Abs(Quaternion.Dot(a, b)))) * Mathf.Rad2Deg;
+    }
+
+    private static Vector3 ScreenPoint(Component target)
+    {
+        return Camera.main.WorldToScreenPoint(target.transform.position);
+    }
+
+    private void Launch(float seconds)
+    {
+        BuildMainMenu(GameEnums.eAnimal.ELEPHANT, GameEnums.eAnimal.CROCODILE, GameEnums.eAnimal.WOLF);
+        new GameObject("GameStart").AddComponent<GameStart>();
+        Run(seconds);
+    }
+
+    private void Tap(GameEnums.eAnimal animal)
+    {
+        Vector3 point = ScreenPoint(FlowManager.Instance.CurrentView.GetComponentInChildren<AnimalMarkerManager>().GetAnimalMarker(animal));
+        Input.SetMouse(point, true);
+        Run(0.01f);
+        Input.SetMouse(point, false);
+        Run(0.01f);
+    }
+
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    public void Launch_TurnsToNextAnimalAndMakesItPlayable_OrOpensTheStorePopupEveryNthLaunch(int launchesBefore)
+    {
+        SaveManager.Instance.AddEncryptedKey("StorePopupLaunchFrequency");
+        SaveManager.Instance.Save("StorePopupLaunchFrequency", launchesBefore);
+        Launch(0.1f);
+
+        if (launchesBefore == 1)
+        {
+            Assert.Equal("STORE_POPUP", FlowManager.Instance.CurrentView.Key);
+            Assert.DoesNotContain("CBWrapper.ShowInterstitial Launch", m_Logs);
+            Assert.Equal(0, SaveManager.Instance.Load("StorePopupLaunchFrequency", -1));
+            return;
+        }
+        Assert.Contains("CBWrapper.ShowInterstitial Launch", m_Logs);
+        Assert.Equal(new[] { "EvmevanCC_Narrative02", "EvmevanCC_Narrative04", "EvmevanCC_Narrative06" },
+            VOController.Instance.QueuedVOs.Select(vo => vo.m_VOPath));
+        Assert.Equal(GameEnums.eAnimal.ELEPHANT, Context.NextAnimal);
+        Texture2D globe = GlobeTexture;
+        Assert.Equal(0, Painted(globe));
+        Run(6f);
+        Assert.Equal("EvmevanCC_Narrative01", m_Played[0]);
+        Assert.True(Angle(Quaternion.Euler(-10, 0, 0), Context.Globe.Rotation) < 1f);
+        Assert.True(Painted(globe) > 0);
+        Assert.True(Saved("DISCOVERED_Elephant"));
+        Assert.True(Context.IsNextAnimalPlayable);
+        Assert.True(File.Exists(Path.Combine(m_DataPath, "GlobeDrawing", "GlobeDrawing")));
+    }
+
+    [Fact]
+    public void Spinning_DragTurnsTheGlobeThenIdleTurnsToTheNextAnimalAndSaysItOnce()
+    {
+        Launch(6f);
+        Assert.Equal("IDLE_STATE", CurrentStateId);
+        Quaternion before = Context.Globe.Rotation;
+        Input.SetMouse(new Vector3(800, 300), true);
+        Run(0.02f);
+        Assert.Equal("USER_INPUT_STATE", CurrentStateId);
+        Input.SetMouse(new Vector3(860, 320), true);
+        Run(0.02f);
+        Input.SetMouse(new Vector3(920, 340), false);
+        Run(0.02f);
+        Assert.Equal("IDLE_STATE", CurrentStateId);
+        Assert.NotEqual(Vector2.zero, Context.Globe.CurrentSpeed);
+        Run(1f);
+        Assert.True(Angle(before, Context.Globe.Rotation) > 10f);
+
+        m_Played.Clear();
+        Run(30f);
+        Assert.Single(m_Played, "EvmevanCC_Next_Elephant");
+        Assert.True(Angle(Quaternion.Euler(-10, 0, 0), Context.Globe.Rotation) < 1f);
+    }
+
+    [Fact]
+    public void TappingADiscoveredMarker_SaysItsNameZoomsInAndLoadsItsSequence()
+    {
+        Launch(6f);
+        Resources.Add("Audio/SFX/MainMenu/Elephant", AudioClip.Create("Elephant", 44100, 1, 44100, false));
+        m_Played.Clear();
+        Tap(GameEnums.eAnimal.ELEPHANT);
+        Assert.Equal("EvmevanCC_Name_Elephant", m_Played.Single());
+        Assert.Equal(GlobeCameraManager.eZoomLevel.ZOOMED_IN, GlobeCameraManager.Instance.CurrentZoomLevel);
+        Assert.False(TouchManager.Instance.IsHandlingTouches);
+        Camera globeCamera = GlobeCameraManager.Instance.GlobeCamera;
+        // The view opened stays unloaded: the coloring scene is not built here.
+        while (FlowManager.Instance.CurrentView.Key == "MAIN_MENU" && Time.time < 60f)
+        {
+            Run(0.01f);
+        }
+        Assert.Equal(10f, globeCamera.fieldOfView);
+        Assert.Equal("Elephant", m_Played.Last());
+        Assert.Equal("ColoringMinigameView", FlowManager.Instance.CurrentView.Key);
+        Assert.Equal(GameEnums.eAnimal.ELEPHANT, GameplayController.Instance.CurrentMinigameData.AnimalType);
+    }
+
+    [Fact]
+    public void TappingALockedMarker_OpensTheInfoMenuAndLoadsNothing()
+    {
+        Launch(6f);
+        FlowManager.Instance.CurrentView.GetComponentInChildren<AnimalMarkerManager>().SetAllAnimalsDiscovered(true);
+        m_Played.Clear();
+        Tap(GameEnums.eAnimal.WOLF);
+        Run(2f);
+        Assert.Equal("INFO_MENU_LOCKED", FlowManager.Instance.CurrentView.Key);
+        Assert.Empty(m_Played);
+        Assert.Null(GameplayController.Instance.CurrentMinigameData);
+    }
+
+    /// <summary>
+    /// Back on the globe as GameplayController ends a sequence: the animal saved completed and
+    /// the main menu opened with it.
+    /// </summary>
+    private void EndSequence(GameEnums.eAnimal animal)
+    {
+        BuildMainMenu(GameEnums.eAnimal.ELEPHANT, GameEnums.eAnimal.CROCODILE);
+        AnimalDataManager.Instance.GetAnimalData(animal).IsCompleted = true;
+        FlowManager.Instance.OpenView("MAIN_MENU", false, new Dictionary<string, object> { { MainMenuView.PARAMETER_COMPLETED_ANIMAL, animal } });
+        Run(0.1f);
+    }
+
+    [Theory]
+    [InlineData(4, true)]
+    [InlineData(0, true)]
+    [InlineData(0, false)]
+    public void RevealPayoff_BurstsPaintsThePathAndSaves_ThenStorePopupEveryNthOrAdOrRateThisApp(int completedBefore, bool storePopupDue)
+    {
+        SaveManager.Instance.Save("MiniGameCompleted", completedBefore);
+        SaveManager.Instance.AddEncryptedKey("NeedToShowStorePopup");
+        SaveManager.Instance.Save("NeedToShowStorePopup", storePopupDue);
+        AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.ELEPHANT).IsDiscovered = true;
+        ImageManager.SaveTextureToDisk(GameConstants.ANIMAL_IMAGES_PATH, "Elephant", new Texture2D(8, 8));
+        EndSequence(GameEnums.eAnimal.ELEPHANT);
+        AnimalMarker marker = Context.CurrentAnimalMarker;
+        Texture2D globe = GlobeTexture;
+        Run(1.5f);
+
+        Assert.True(marker.Particles.GetComponent<ParticleSystem>().isPlaying);
+        Assert.Equal(new[] { "DrumRoll", "JINGLE_NewColoredAnimal", "EVMEVANCC_MM_ColoredAnimal", "Elephant", "Explosion" }, m_Played);
+        Assert.False(AudioManager.Instance.IsLoopingSFXPlaying("DrumRoll"));
+        Assert.True(marker.transform.Find("UserTexture").GetComponent<Renderer>().enabled);
+        Assert.False(marker.Sprite.GetComponent<Renderer>().enabled);
+        Assert.Equal(0, Painted(globe));
+
+        Run(10f);
+        Assert.Contains("EvmevanCC_Hint_GloveRevealColors", m_Played);
+        Assert.True(Painted(globe) > 0);
+        Assert.True(Saved("DRAW_PATH_COMPLETED_Elephant"));
+        Texture2D saved = ImageManager.LoadTextureFromDisk(GameConstants.GLOBE_DRAWING_TEXTURE_PATH, GameConstants.GLOBE_DRAWING_TEXTURE_NAME);
+        Assert.Equal(Painted(globe), Painted(saved));
+
+        bool adAsked = m_Logs.Contains("CBWrapper.ShowInterstitial MainMenu");
+        Assert.Equal(!storePopupDue, adAsked);
+        bool adShown = adAsked && CBWrapper.DefaultInterstitialDisplayRules("MainMenu");
+        string expected = completedBefore == 4 ? "STORE_POPUP" : adShown ? "MAIN_MENU" : "RATE_THIS_APP_POPUP";
+        Assert.Equal(expected, FlowManager.Instance.CurrentView.Key);
+        Assert.Equal((completedBefore + 1) % 5, SaveManager.Instance.Load("MiniGameCompleted", -1));
+    }
+
+    [Fact]
+    public void RevealPayoff_OfTheLastAnimal_ZoomsToTheFinalPayoff()
+    {
+        InAppStore.Instance.SimulatePurchase("UnlockAll");
+        foreach (GameEnums.eAnimal animal in GameConstants.AnimalAppearsMainMenuSFX.Keys)
+        {
+            AnimalDataManager.Instance.GetAnimalData(animal).IsCompleted = true;
+        }
+        EndSequence(GameEnums.eAnimal.ELEPHANT);
+        Run(10f);
+        Assert.Equal(GlobeCameraManager.eZoomLevel.FINAL_PAYOFF, GlobeCameraManager.Instance.CurrentZoomLevel);
+        Assert.Equal(-2750f, GlobeCameraManager.Instance.GlobeCamera.transform.position.z);
+    }
+}
