@@ -25,14 +25,19 @@ public class Context : SubjectObserver
 
     /// <summary>
     /// Switches at once (the same state is ended and begun again). A state whose Start has not
-    /// run yet is entered on the first update after it has.
+    /// run yet is entered on the first update after it has. An id with no state (e.g. the eating
+    /// machine's FINISHED_STATE) ends the current state and leaves the machine idle.
     /// </summary>
     public virtual void SetCurrentState(string stateId)
     {
         State next = FindState(stateId);
         if (next == null)
         {
-            Debug.LogError("No state with id " + stateId + ".", gameObject);
+            if (m_CurrentState != null)
+            {
+                m_CurrentState.OnEnd();
+            }
+            m_CurrentState = null;
             return;
         }
 

@@ -3,13 +3,15 @@ using UnityEngine;
 public class FishEatState : EatingEatState
 {
   /// <summary>
-  /// The fish neither attaches the food nor stops its path, and the spit line disappears at once.
+  /// The fish does not attach the food (the retract carries it), and the spit line disappears at
+  /// once. The hit food leaves its path, as with the tongue.
   /// </summary>
   protected override void OnEating()
   {
     if (m_EatingContext.Food != null)
     {
       PlayHitSFX();
+      m_EatingContext.Food.StopPath();
     }
     else
     {
