@@ -1,0 +1,294 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The matching minigame (Crocodile), opened from its real entry with the view, scene-setup and animal prefabs built as
+/// the inspector would wire them: parts ride two paths under the zones; drag them into their zones, reveal Next, payoff.
+/// </summary>
+public class MatchingTests : GameTest
+{
+    private const float UPPER_PATH_Y = -2.5f;
+    private const float LOWER_PATH_Y = -4f;
+
+    private readonly Camera m_Camera;
+    private readonly GameObject m_Holder;
+    private readonly List<string> m_Telemetry = new List<string>();
+
+    public MatchingTests()
+    {
+        UnityEngine.Random.InitState(10);
+        // Made at boot (GameStart) before any line plays; a line started without it never ends.
+        AudioManager audioManager = AudioManager.Instance;
+        m_Holder = new GameObject("Prefabs");
+        m_Holder.SetActive(false);
+        m_Camera = new GameObject("Main Camera").AddComponent<Camera>();
+        m_Camera.gameObject.tag = "MainCamera";
+        m_Camera.orthographic = true;
+        m_Camera.transform.position = new Vector3(0, 0, -10);
+        Application.logMessageReceived += (message, stack, type) =>
+        {
+            if (message.StartsWith("Telemetry MiniGame"))
+            {
+                m_Telemetry.Add(message);
+            }
+        };
+
+        // The animal: two variants of each part type and three ramps, so each type gets one clone; three zones above.
+        MatchingAnimal animal = Prefab("Minigames/Matching/Animals/Crocodile").AddComponent<MatchingAnimal>();
+        Set(animal, "m_Type", GameEnums.eAnimal.CROCODILE);
+        Set(animal, "m_AnimationSettings", animal.gameObject.AddComponent<CrocodileAnimationSettings>());
+        Set(animal, "m_ColorRamps", new[] { "Green", "Blue", "Red" }.Select(c => new Texture2D(4, 1) { name = "Crocodile" + c + "Ramp" }).ToArray());
+        Set(animal, "m_Outlines", new[] { Child(animal.gameObject, "Outline", Vector3.zero).transform });
+        GameObject partsRoot = Child(animal.gameObject, "Parts", Vector3.zero);
+        Set(animal, "m_PartsRoot", partsRoot.transform);
+        GameObject payoff = Child(animal.gameObject, "Payoff", Vector3.zero);
+        payoff.SetActive(false);
+        AnimationClip clip = new AnimationClip { name = "Payoff", length = 1f };
+        Animation animation = payoff.AddComponent<Animation>();
+        animation.AddClip(clip, clip.name);
+        Set(animal, "m_Animation", animation);
+        Set(animal, "m_PayoffAnimationClips", new List<AnimationClip> { clip });
+        List<MatchingAnimalPart> parts = new List<MatchingAnimalPart>();
+        List<MatchingAnimalPartZone> zones = new List<MatchingAnimalPartZone>();
+        foreach (MatchingAnimal.eAnimalPartType type in Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)))
+        {
+            string typeName = type.ToString().Substring(0, 1) + type.ToString().Substring(1).ToLower();
+            GameObject zone = Child(animal.gameObject, typeName + "Zone", new Vector3(3 * (int)type - 3, 0, 0));
+            zone.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+            GameObject anchor = Child(zone, "Anchor", new Vector3(0, 0, -1));
+            anchor.transform.localScale = new Vector3(1.5f, 1.5f, 1);
+            GameObject silhouette = Child(zone, "Silhouette", Vector3.zero);
+            MatchingAnimalPartZone partZone = zone.AddComponent<MatchingAnimalPartZone>();
+            Set(partZone, "m_Type", type);
+            Set(partZone, "m_Anchor", anchor.transform);
+            Set(partZone, "m_Silhouette", silhouette.AddComponent<BudgeSprite>());
+            zones.Add(partZone);
+            for (int id = 1; id <= 2; id++)
+            {
+                GameObject part = Child(partsRoot, typeName + id, Vector3.zero);
+                part.AddComponent<BoxCollider>();
+                MatchingAnimalPart animalPart = part.AddComponent<MatchingAnimalPart>();
+                Set(animalPart, "m_Type", type);
+                Set(animalPart, "partId", id);
+                Set(animalPart, "m_GreyscaleSprites", new[] { Sprite(part, typeName + id + "Sprite") });
+                parts.Add(animalPart);
+                Sprite(payoff, "Croco0" + id + typeName);
+            }
+        }
+        Set(animal, "m_AnimalParts", parts);
+        Set(animal, "m_AnimalPartZones", zones);
+
+        // The scene setup: two straight paths below the animal, nine slots along them, the unused parts far below.
+        MatchingMinigameSceneSetup setup = Prefab("Minigames/SceneSetups/MatchingMinigameSceneSetup").AddComponent<MatchingMinigameSceneSetup>();
+        Set(setup, "m_AnimalAnchor", Child(setup.gameObject, "AnimalAnchor", new Vector3(0, 1, 0)).transform);
+        Set(setup, "m_OffscreenAnchor", Child(setup.gameObject, "Offscreen", new Vector3(0, -20, 0)).transform);
+        Set(setup, "m_NbPathSections", 8);
+        Set(setup, "m_UnusedPartScale", 1f);
+        Set(setup, "m_Paths", new[] { UPPER_PATH_Y, LOWER_PATH_Y }.Select(y =>
+        {
+            BezierPath path = Child(setup.gameObject, "Path", Vector3.zero).AddComponent<BezierPath>();
+            path.m_ControlPoints = new[] { new Vector3(-6, y, 0), new Vector3(6, y, 0) };
+            return path;
+        }).ToArray());
+
+        MatchingMinigameView view = Prefab("Prefabs/Views/MatchingMinigameView").AddComponent<MatchingMinigameView>();
+        MatchingController controller = Child(view.gameObject, "MatchingController", Vector3.zero).AddComponent<MatchingController>();
+        GameObject generatorObject = Child(view.gameObject, "PathGenerator", Vector3.zero);
+        generatorObject.AddComponent<BoxCollider>().size = new Vector3(13, 10, 20);
+        MatchingPathGenerator generator = generatorObject.AddComponent<MatchingPathGenerator>();
+        Set(generator, "m_MatchingController", controller);
+        GameObject next = Child(view.gameObject, "NextButton", new Vector3(5, 3.5f, 0));
+        next.AddComponent<BoxCollider>();
+        next.SetActive(false);
+        RevealNextButton reveal = Child(view.gameObject, "RevealNextButton", Vector3.zero).AddComponent<RevealNextButton>();
+        Set(reveal, "m_NextButton", next);
+        Set(reveal, "m_ParticleSystem", Child(reveal.gameObject, "Trail", Vector3.zero));
+        Set(reveal, "m_BurstParticle", Child(reveal.gameObject, "Burst", Vector3.zero));
+        Set(controller, "m_MatchingPathGenerator", generator);
+        Set(controller, "m_InactivityHint", Child(view.gameObject, "Hint", Vector3.zero).AddComponent<MoveToTargetHint>());
+        Set(controller, "m_NextButton", next.AddComponent<UIButton>());
+        Set(controller, "m_RevealNextButton", reveal);
+        Set(view, "m_MatchingController", controller);
+        Set(view, "m_MatchingPathGenerator", generator);
+    }
+
+    private static void Set(object target, string field, object value)
+    {
+        for (Type type = target.GetType(); ; type = type.BaseType)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null)
+            {
+                info.SetValue(target, value);
+                return;
+            }
+        }
+    }
+
+    private static GameObject Child(GameObject parent, string name, Vector3 position)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        child.transform.localPosition = position;
+        return child;
+    }
+
+    // A renderer showing one named frame.
+    private static BudgeSprite Sprite(GameObject parent, string frame)
+    {
+        GameObject sprite = Child(parent, frame, Vector3.zero);
+        sprite.AddComponent<Renderer>();
+        BudgeSprite budgeSprite = sprite.AddComponent<BudgeSprite>();
+        budgeSprite.AtlasData.SpriteDataList.Add(new SpriteData { name = frame });
+        return budgeSprite;
+    }
+
+    // A prefab: under the inactive holder, so it never wakes, and placed at its Resources path.
+    private GameObject Prefab(string path)
+    {
+        GameObject prefab = Child(m_Holder, path.Substring(path.LastIndexOf('/') + 1), Vector3.zero);
+        Resources.Add(path, prefab);
+        return prefab;
+    }
+
+    private static bool RunUntil(Func<bool> condition, float seconds)
+    {
+        for (float time = 0; time < seconds && !condition(); time += EngineLoop.FixedStep)
+        {
+            EngineLoop.Step();
+        }
+        return condition();
+    }
+
+    private static bool Playing(string clipName)
+    {
+        return AudioManager.Instance.GetComponents<AudioSource>().Any(source => source.isPlaying && source.clip != null && source.clip.name == clipName);
+    }
+
+    // On one of the paths, and with a smaller reach, clear of the path ends where parts bunch up.
+    private static bool OnPath(MatchingAnimalPart part, float reach = 6f)
+    {
+        Vector3 position = part.transform.position;
+        return Math.Abs(position.x) <= reach && (Math.Abs(position.y - UPPER_PATH_Y) < 0.01f || Math.Abs(position.y - LOWER_PATH_Y) < 0.01f);
+    }
+
+    private MatchingAnimal Open()
+    {
+        GameplayController.Instance.LoadMinigame("MainScene", "Crocodile", true);
+        Frames(3);
+        MatchingMinigameView view = Assert.IsType<MatchingMinigameView>(FlowManager.Instance.CurrentView);
+        Assert.IsType<MatchingMinigameData>(GameplayController.Instance.CurrentMinigameData);
+        MatchingAnimal animal = view.GetComponentInChildren<MatchingAnimal>();
+        Assert.Equal(9, animal.Parts.Count);
+        Assert.All(Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)).Cast<MatchingAnimal.eAnimalPartType>(), type =>
+            Assert.Equal(3, animal.Parts.Where(p => p.Type == type).Select(p => p.ColorRamp).Distinct().Count()));
+        // The parts fly in, then ride their paths.
+        EngineLoop.Run(1.2f);
+        Assert.All(animal.Parts, part => Assert.True(OnPath(part)));
+        float[] before = animal.Parts.Select(part => part.transform.position.x).ToArray();
+        EngineLoop.Run(0.5f);
+        Assert.InRange(animal.Parts.Where((part, i) => part.transform.position.x > before[i] + 0.2f).Count(), 6, 9);
+        return animal;
+    }
+
+    // A part of that type riding its path on screen (waits for one), dragged to the world point and released there.
+    private MatchingAnimalPart Drag(MatchingAnimal animal, MatchingAnimal.eAnimalPartType type, Vector3 to)
+    {
+        Func<MatchingAnimalPart> find = () => animal.Parts.FirstOrDefault(p => p.Type == type && OnPath(p, 4.5f));
+        Assert.True(RunUntil(() => find() != null, 4f));
+        MatchingAnimalPart part = find();
+        Input.SetMouse(m_Camera.WorldToScreenPoint(part.transform.position), true);
+        EngineLoop.Step();
+        Input.SetMouse(m_Camera.WorldToScreenPoint((part.transform.position + to) / 2), true);
+        EngineLoop.Step();
+        Input.SetMouse(m_Camera.WorldToScreenPoint(to), true);
+        EngineLoop.Step();
+        Input.SetMouse(m_Camera.WorldToScreenPoint(to), false);
+        EngineLoop.Step();
+        return part;
+    }
+
+    private static Renderer Shown(MatchingAnimal animal, string frame)
+    {
+        return animal.Animation.GetComponentsInChildren<Renderer>(true).Single(r => r.name == frame);
+    }
+
+    [Fact]
+    public void DragPartsIntoTheirZones_SwapsLastPartPromptRevealsNext_NextPlaysPayoffSendsColorsAndEndsTheSequence()
+    {
+        MatchingAnimal animal = Open();
+        UIButton next = FlowManager.Instance.CurrentView.GetComponentsInChildren<UIButton>(true).Single();
+
+        MatchingAnimalPartZone headZone = animal.GetZone(MatchingAnimal.eAnimalPartType.HEAD);
+        MatchingAnimalPart firstHead = Drag(animal, MatchingAnimal.eAnimalPartType.HEAD, headZone.transform.position);
+        Assert.True(Playing("EVMEVANCC_IG_PieceSnapPosition"));
+        Frames(5);
+        Assert.Equal(headZone.Anchor.position, firstHead.transform.position);
+        Assert.Same(firstHead, animal.GetPartInZone(headZone));
+
+        // A second head takes the zone; the first goes back to a path.
+        MatchingAnimalPart head = Drag(animal, MatchingAnimal.eAnimalPartType.HEAD, headZone.transform.position);
+        Frames(20);
+        Assert.Same(head, animal.GetPartInZone(headZone));
+        Assert.Equal(headZone.Anchor.position, head.transform.position);
+        Assert.True(OnPath(firstHead));
+        Assert.Equal(Vector3.one, firstHead.transform.localScale);
+
+        MatchingAnimalPart body = Drag(animal, MatchingAnimal.eAnimalPartType.BODY, animal.GetZone(MatchingAnimal.eAnimalPartType.BODY).transform.position);
+        Assert.False(next.gameObject.activeInHierarchy);
+        // One zone left: the prompt asks for the last part.
+        Assert.True(RunUntil(() => Playing("EvmevanCC_MatchingParts_OneMore"), 12f));
+
+        MatchingAnimalPart tail = Drag(animal, MatchingAnimal.eAnimalPartType.TAIL, animal.GetZone(MatchingAnimal.eAnimalPartType.TAIL).transform.position);
+        Assert.True(Playing("EvmevanCC_MatchingParts_Done"));
+        Assert.True(RunUntil(() => next.gameObject.activeInHierarchy, 1.5f));
+
+        Input.SetMouse(m_Camera.WorldToScreenPoint(next.transform.position), true);
+        EngineLoop.Step();
+        Input.SetMouse(m_Camera.WorldToScreenPoint(next.transform.position), false);
+        EngineLoop.Step();
+        Assert.False(next.gameObject.activeSelf);
+        MatchingAnimalPart[] chosen = { head, body, tail };
+        Assert.All(animal.Parts, part => Assert.Equal(chosen.Contains(part), part.gameObject.activeSelf));
+        Assert.True(animal.Animation.gameObject.activeInHierarchy);
+        foreach (MatchingAnimalPart part in chosen)
+        {
+            string typeName = part.Name.Substring(0, 4);
+            Renderer shown = Shown(animal, "Croco0" + part.PartId + typeName);
+            Assert.True(shown.enabled);
+            Assert.Same(part.ColorRamp, shown.material.GetTexture("_RampTex"));
+            Assert.False(Shown(animal, "Croco0" + (3 - part.PartId) + typeName).enabled);
+        }
+        Func<Func<MatchingAnimalPart, string>, string> names = name => string.Join(",", chosen.Select(name));
+        Assert.Equal(new[]
+        {
+            "Telemetry MiniGame_MiniGameType_AnimalName_ColorsUsed MatchingMinigame Crocodile " + names(p => p.ColorRamp.name.Replace("Crocodile", "").Replace("Ramp", "")),
+            "Telemetry MiniGame_MiniGameType_AnimalName_ColorsUsed MatchingMinigame Crocodile " + names(p => p.Name),
+        }, m_Telemetry);
+
+        EngineLoop.Run(1.5f);
+        MainMenuView menu = Assert.IsType<MainMenuView>(FlowManager.Instance.CurrentView);
+        Assert.Equal(GameEnums.eAnimal.CROCODILE, menu.GetParameter(MainMenuView.PARAMETER_COMPLETED_ANIMAL));
+        Assert.True(AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.CROCODILE).IsCompleted);
+    }
+
+    [Fact]
+    public void PartDroppedOutsideAnyZoneOrOnAnotherTypesZone_GoesBackToItsPath()
+    {
+        MatchingAnimal animal = Open();
+        foreach (Vector3 drop in new[] { new Vector3(0, 3.5f, 0), animal.GetZone(MatchingAnimal.eAnimalPartType.BODY).transform.position })
+        {
+            MatchingAnimalPart head = Drag(animal, MatchingAnimal.eAnimalPartType.HEAD, drop);
+            Assert.True(Playing("EVMEVANCC_IG_PieceSnapBack"));
+            Frames(20);
+            Assert.True(OnPath(head));
+            Assert.Equal(Vector3.one, head.transform.localScale);
+            Assert.Equal(0, animal.GetNumZonesOccupied());
+        }
+        Assert.False(FlowManager.Instance.CurrentView.GetComponentsInChildren<UIButton>(true).Single().gameObject.activeInHierarchy);
+    }
+}
