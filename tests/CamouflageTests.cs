@@ -30,33 +30,6 @@ public class CamouflageTests : GameTest
         Shader.Create("Custom/ColorRamp", "_RampTex");
     }
 
-    private static void Set(object target, string field, object value)
-    {
-        for (System.Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
-        }
-        throw new System.MissingFieldException(field);
-    }
-
-    private static GameObject Child(GameObject parent, string name, float x = 0, float y = 0)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.localPosition = new Vector3(x, y, 0);
-        return child;
-    }
-
-    private static T Add<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Component
-    {
-        return Child(parent, name, x, y).AddComponent<T>();
-    }
-
     private static BoxCollider Box(Component owner, float size)
     {
         BoxCollider box = owner.gameObject.GetComponent<BoxCollider>() ?? owner.gameObject.AddComponent<BoxCollider>();

@@ -112,19 +112,6 @@ public class ColoringTests : GameTest
         Set(view, "m_RevealNextButton", reveal);
     }
 
-    private static void Set(object target, string field, object value)
-    {
-        for (Type type = target.GetType(); ; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
-        }
-    }
-
     private static CrayonColor Crayon(CrayonColor.eColorId id, Color brush, Texture ramp)
     {
         CrayonColor color = new CrayonColor();
@@ -140,14 +127,6 @@ public class ColoringTests : GameTest
         texture.SetPixels(Enumerable.Repeat(color, size * size).ToArray());
         texture.Apply();
         return texture;
-    }
-
-    private static GameObject Child(GameObject parent, string name, Vector3 position)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.localPosition = position;
-        return child;
     }
 
     // A prefab: under the inactive holder, so it never wakes, and placed at its Resources path.

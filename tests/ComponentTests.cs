@@ -40,8 +40,8 @@ public class ComponentTests : GameTest
         holder.SetActive(false);
         GameObject taker = Child(holder, "PictureTaker", Vector3.zero, Vector3.one);
         PictureTaker pictureTaker = taker.AddComponent<PictureTaker>();
-        Inspector.Set(pictureTaker, "m_RenderCamera", Child(taker, "RenderCamera", new Vector3(0, 0, -10), Vector3.one).AddComponent<Camera>());
-        Inspector.Set(pictureTaker, "m_ResultRenderer", Child(taker, "Result", Vector3.zero, Vector3.one).AddComponent<Renderer>());
+        Set(pictureTaker, "m_RenderCamera", Child(taker, "RenderCamera", new Vector3(0, 0, -10), Vector3.one).AddComponent<Camera>());
+        Set(pictureTaker, "m_ResultRenderer", Child(taker, "Result", Vector3.zero, Vector3.one).AddComponent<Renderer>());
         Resources.Add("Prefabs/PictureTaker", taker);
 
         // The animal: a 200x100 body and a 50x50 head sticking out right; its shadow is kept out of the picture.
@@ -51,8 +51,8 @@ public class ComponentTests : GameTest
         GameObject shadow = Child(cobra, "Shadow", new Vector3(0, -300, 0), new Vector3(400, 400, 1));
         shadow.AddComponent<Renderer>();
         MinigameAnimal animal = cobra.AddComponent<MinigameAnimal>();
-        Inspector.Set(animal, "m_Type", GameEnums.eAnimal.COBRA);
-        Inspector.Set(animal, "m_ObjectsIgnoredByRenderCamera", new[] { shadow });
+        Set(animal, "m_Type", GameEnums.eAnimal.COBRA);
+        Set(animal, "m_ObjectsIgnoredByRenderCamera", new[] { shadow });
         Resources.Add("Minigames/Sounds/Animals/Cobra", cobra);
 
         GameplayController.Instance.LoadMinigame("MainScene", "Cobra", true);
@@ -87,8 +87,8 @@ public class ComponentTests : GameTest
         Resources.Add("Textures/Signs/TitleDE", null);
         Action<LocalizedTexture> wire = sign =>
         {
-            Inspector.Set(sign, "m_TextureBasePath", "Textures/Signs");
-            Inspector.Set(sign, "m_TextureBaseName", "Title");
+            Set(sign, "m_TextureBasePath", "Textures/Signs");
+            Set(sign, "m_TextureBaseName", "Title");
         };
 
         Resources.Add("Data/Localization", new TextAsset("<Localization language='FR'/>"));
@@ -124,7 +124,7 @@ public class ComponentTests : GameTest
     [Fact]
     public void ScaleToDeviceType_ShrinksOnATablet_KeepingTheAnchoredCorner_AndLeavesAPhoneAsAuthored()
     {
-        Action<ScaleToDeviceType> topLeft = sign => Inspector.Set(sign, "m_AnchorPosition", ScaleToDeviceType.eAnchorPosition.TopLeft);
+        Action<ScaleToDeviceType> topLeft = sign => Set(sign, "m_AnchorPosition", ScaleToDeviceType.eAnchorPosition.TopLeft);
 
         ScaleToDeviceType tablet = Placed(new Vector3(100, 50, 0), new Vector3(200, 100, 1), topLeft);
         Assert.True(tablet.transform.localScale == new Vector3(120, 60, 0.6f));
@@ -139,19 +139,3 @@ public class ComponentTests : GameTest
     }
 }
 
-/// <summary>Sets a serialized field as the inspector would, private ones included (declared on the type or a base).</summary>
-internal static class Inspector
-{
-    public static void Set(object target, string field, object value)
-    {
-        for (Type type = target.GetType(); ; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
-        }
-    }
-}

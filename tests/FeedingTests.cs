@@ -364,24 +364,8 @@ public class FeedingTests : GameTest
     {
         for (int i = 0; i < namesAndValues.Length; i += 2)
         {
-            Field(target, (string)namesAndValues[i]).SetValue(target, namesAndValues[i + 1]);
+            GameTest.Set(target, (string)namesAndValues[i], namesAndValues[i + 1]);
         }
     }
 
-    private static T Get<T>(object target, string name)
-    {
-        return (T)Field(target, name).GetValue(target);
-    }
-
-    private static FieldInfo Field(object target, string name)
-    {
-        for (Type type = target.GetType(); ; type = type.BaseType)
-        {
-            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (field != null)
-            {
-                return field;
-            }
-        }
-    }
 }

@@ -18,39 +18,6 @@ public class FlowTests : GameTest
         base.Dispose();
     }
 
-    // Sets a field as the inspector would, private ones included.
-    private static void Set(object target, string field, object value)
-    {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
-        }
-        throw new ArgumentException(field);
-    }
-
-    private static object Get(object target, string field)
-    {
-        Type type = target.GetType();
-        FieldInfo info = null;
-        for (; info == null; type = type.BaseType)
-        {
-            info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-        }
-        return info.GetValue(target);
-    }
-
-    private static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
     // A payoff animation of one second.
     private static Animation Payoff(GameObject target)
     {
@@ -119,7 +86,7 @@ public class FlowTests : GameTest
         GameplayController.Instance.LoadMinigame("MainScene", "Cobra", true);
         Frames(2);
         Assert.Equal("SoundsMinigameView", CurrentView.Key);
-        Assert.Same(sequence.Minigames[0], Get(CurrentView, "m_MinigameData"));
+        Assert.Same(sequence.Minigames[0], Get<MinigameData>(CurrentView, "m_MinigameData"));
 
         // After the intro line the rounds run; the last correct pick hands over to the complete state.
         EngineLoop.Run(2f);
@@ -128,7 +95,7 @@ public class FlowTests : GameTest
         context.SetCurrentState(eAnimalSoundsStateId.COMPLETE_STATE);
         EngineLoop.Run(5f);
         Assert.Equal("SoundRecordingView", CurrentView.Key);
-        Assert.Same(sequence.Minigames[1], Get(CurrentView, "m_MinigameData"));
+        Assert.Same(sequence.Minigames[1], Get<MinigameData>(CurrentView, "m_MinigameData"));
 
         EngineLoop.Run(5f);
         Assert.Equal("MAIN_MENU", CurrentView.Key);

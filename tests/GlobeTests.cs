@@ -20,27 +20,6 @@ public class GlobeTests : GameTest
         Application.logMessageReceived += (message, stackTrace, type) => m_Logs.Add(message);
     }
 
-    private static void Set(object target, string field, object value)
-    {
-        for (System.Type type = target.GetType(); ; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
-        }
-    }
-
-    private static GameObject Child(GameObject parent, string name, Vector3 localPosition = default(Vector3))
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.localPosition = localPosition;
-        return child;
-    }
-
     private static T State<T>(GameObject context, string id, bool disableTouches = true) where T : GlobeAnimalsState
     {
         T state = context.AddComponent<T>();

@@ -116,27 +116,6 @@ public class MatchingTests : GameTest
         Set(view, "m_MatchingPathGenerator", generator);
     }
 
-    private static void Set(object target, string field, object value)
-    {
-        for (Type type = target.GetType(); ; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
-        }
-    }
-
-    private static GameObject Child(GameObject parent, string name, Vector3 position)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.localPosition = position;
-        return child;
-    }
-
     // A renderer showing one named frame.
     private static BudgeSprite Sprite(GameObject parent, string frame)
     {

@@ -73,19 +73,6 @@ public class SoundsTests : GameTest
         return prefab;
     }
 
-    private static GameObject Child(GameObject parent, string name, float x = 0, float y = 0)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.localPosition = new Vector3(x, y, 0);
-        return child;
-    }
-
-    private static T Add<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Component
-    {
-        return Child(parent, name, x, y).AddComponent<T>();
-    }
-
     private static T Button<T>(GameObject parent, string name, float x, float y) where T : UIButton
     {
         GameObject button = Child(parent, name, x, y);
@@ -97,12 +84,12 @@ public class SoundsTests : GameTest
     {
         GameObject view = Prefab("Prefabs/Views/" + key);
         T dialog = view.AddComponent<T>();
-        Inspector.Set(dialog, "m_YesButton", Button<UIButton>(view, "YesButton", -2, 0));
-        Inspector.Set(dialog, "m_NoButton", Button<UIButton>(view, "NoButton", 2, 0));
+        Set(dialog, "m_YesButton", Button<UIButton>(view, "YesButton", -2, 0));
+        Set(dialog, "m_NoButton", Button<UIButton>(view, "NoButton", 2, 0));
         if (dialog is MicrophonePermissionView)
         {
-            Inspector.Set(dialog, "m_PrivacySettingsButton", Button<UIButton>(view, "PrivacySettingsButton", 0, -2));
-            Inspector.Set(dialog, "m_YesButtonTransform", view.transform.Find("YesButton"));
+            Set(dialog, "m_PrivacySettingsButton", Button<UIButton>(view, "PrivacySettingsButton", 0, -2));
+            Set(dialog, "m_YesButtonTransform", view.transform.Find("YesButton"));
         }
     }
 
@@ -110,8 +97,8 @@ public class SoundsTests : GameTest
     {
         Animation animation = animal.gameObject.AddComponent<Animation>();
         animation.clip = new AnimationClip { name = "Payoff", length = 1f };
-        Inspector.Set(animal, "m_Animation", animation);
-        Inspector.Set(animal, "m_Type", GameEnums.eAnimal.COBRA);
+        Set(animal, "m_Animation", animation);
+        Set(animal, "m_Type", GameEnums.eAnimal.COBRA);
     }
 
     private static void State<T>(AnimalSoundsContext context, string id) where T : AnimalSoundsState
@@ -132,9 +119,9 @@ public class SoundsTests : GameTest
             animals.Add(Add<Cobra>(group, "Cobra" + i));
             Payoff(animals[i].gameObject.AddComponent<SoundRecordingAnimal>());
         }
-        Inspector.Set(soundsAnimal, "m_Animals", animals);
-        Inspector.Set(soundsAnimal, "m_CorrectSFX", m_CorrectSFX);
-        Inspector.Set(soundsAnimal, "m_IncorrectSFX", new List<AudioClip> { Clip("Roar"), Clip("Hoot") });
+        Set(soundsAnimal, "m_Animals", animals);
+        Set(soundsAnimal, "m_CorrectSFX", m_CorrectSFX);
+        Set(soundsAnimal, "m_IncorrectSFX", new List<AudioClip> { Clip("Roar"), Clip("Hoot") });
 
         SoundsMinigameSceneSetup setup = Prefab("Minigames/SceneSetups/SoundsMinigameSceneSetup").AddComponent<SoundsMinigameSceneSetup>();
         List<Transform> anchors = new List<Transform>();
@@ -143,7 +130,7 @@ public class SoundsTests : GameTest
             anchors.Add(Add<UIPanel>(setup.gameObject, "SoundButtonAnchor" + i, 3 * i - 3, 1).transform);
         }
         setup.SoundButtonAnchors = anchors;
-        Inspector.Set(setup, "m_InactivityHintAnchor", Child(setup.gameObject, "InactivityHintAnchor", 0, -4).transform);
+        Set(setup, "m_InactivityHintAnchor", Child(setup.gameObject, "InactivityHintAnchor", 0, -4).transform);
 
         GameObject view = Prefab("Prefabs/Views/SoundsMinigameView");
         SoundsMinigameView soundsView = view.AddComponent<SoundsMinigameView>();
@@ -154,8 +141,8 @@ public class SoundsTests : GameTest
         State<AnimalSoundsAnimalsUserInputCorrectState>(context, eAnimalSoundsStateId.ANIMALS_USER_INPUT_CORRECT_STATE);
         State<AnimalSoundsAnimalsUserInputIncorrectState>(context, eAnimalSoundsStateId.ANIMALS_USER_INPUT_INCORRECT_STATE);
         State<AnimalSoundsCompleteState>(context, eAnimalSoundsStateId.COMPLETE_STATE);
-        Inspector.Set(context.GetComponentInChildren<AnimalSoundsAnimalsUserInputState>(true), "m_InactivityHint", Add<MoveToTargetHint>(view, "Hint"));
-        Inspector.Set(context.GetComponentInChildren<AnimalSoundsCompleteState>(true), "m_MinigameView", soundsView);
+        Set(context.GetComponentInChildren<AnimalSoundsAnimalsUserInputState>(true), "m_InactivityHint", Add<MoveToTargetHint>(view, "Hint"));
+        Set(context.GetComponentInChildren<AnimalSoundsCompleteState>(true), "m_MinigameView", soundsView);
         GameObject container = Child(view, "Buttons", 0, -10);
         List<SoundsMinigameButton> buttons = new List<SoundsMinigameButton>();
         for (int i = 0; i < 3; i++)
@@ -163,14 +150,14 @@ public class SoundsTests : GameTest
             buttons.Add(Button<SoundsMinigameButton>(container, "SoundButton" + i, 3 * i - 3, 0));
             foreach (string sprite in new[] { "m_ButtonSprite", "m_ButtonInsideSprite", "m_ButtonIconSprite" })
             {
-                Inspector.Set(buttons[i], sprite, Add<BudgeSprite>(buttons[i].gameObject, sprite));
+                Set(buttons[i], sprite, Add<BudgeSprite>(buttons[i].gameObject, sprite));
             }
         }
-        Inspector.Set(soundsView, "m_AnimalSoundsContext", context);
-        Inspector.Set(soundsView, "m_Buttons", buttons);
-        Inspector.Set(soundsView, "m_ButtonsContainer", container.transform);
-        Inspector.Set(soundsView, "m_ButtonsHiddenAnchor", Child(view, "ButtonsHiddenAnchor", 0, -10).transform);
-        Inspector.Set(soundsView, "m_ButtonsVisibleAnchor", Child(view, "ButtonsVisibleAnchor", 0, -3).transform);
+        Set(soundsView, "m_AnimalSoundsContext", context);
+        Set(soundsView, "m_Buttons", buttons);
+        Set(soundsView, "m_ButtonsContainer", container.transform);
+        Set(soundsView, "m_ButtonsHiddenAnchor", Child(view, "ButtonsHiddenAnchor", 0, -10).transform);
+        Set(soundsView, "m_ButtonsVisibleAnchor", Child(view, "ButtonsVisibleAnchor", 0, -3).transform);
 
         SoundRecordingSceneSetup recordingSetup = Prefab("Minigames/SceneSetups/SoundRecordingSceneSetup").AddComponent<SoundRecordingSceneSetup>();
         recordingSetup.AnimalAnchor = Child(recordingSetup.gameObject, "AnimalAnchor", -1, 0).transform;
@@ -182,10 +169,10 @@ public class SoundsTests : GameTest
         GenericMicrophone microphone = Add<GenericMicrophone>(recording, "Microphone");
         microphone.m_DefaultClipLength = 2;
         SoundRecordingMicrophoneSparks sparks = Add<SoundRecordingMicrophoneSparks>(recording, "MicrophoneSparks");
-        Inspector.Set(sparks, "m_SparksVisual", Add<BudgeSprite>(sparks.gameObject, "SparksVisual"));
-        Inspector.Set(recordingView, "m_Microphone", microphone);
-        Inspector.Set(recordingView, "m_MicrophoneSparks", sparks);
-        Inspector.Set(recordingView, "m_ShowMicrophoneSFX", Clip("MicrophoneIn"));
+        Set(sparks, "m_SparksVisual", Add<BudgeSprite>(sparks.gameObject, "SparksVisual"));
+        Set(recordingView, "m_Microphone", microphone);
+        Set(recordingView, "m_MicrophoneSparks", sparks);
+        Set(recordingView, "m_ShowMicrophoneSFX", Clip("MicrophoneIn"));
     }
 
     // 2 s, mono, 8 kHz: 0.5 s of silence, 0.5 s of a loud tone, 1 s of silence.

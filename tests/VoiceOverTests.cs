@@ -36,11 +36,11 @@ public class VoiceOverTests : GameTest
             m_OpenedMiniGameTipAnchor = Child(prefab, "Shown", SHOWN),
             m_ClosedMiniGameTipAnchor = Child(prefab, "Hidden", HIDDEN),
         };
-        Inspector.Set(window, "m_AssetAnimation", animation);
-        Inspector.Set(window, "m_HiddenAnchor", anchor.m_ClosedMiniGameTipAnchor);
-        Inspector.Set(window, "m_DisplayedAnchor", anchor.m_OpenedMiniGameTipAnchor);
-        Inspector.Set(window, "m_TipHintTabletAnchors", new[] { anchor });
-        Inspector.Set(window, "m_TipHintPhoneAnchors", new[] { anchor });
+        Set(window, "m_AssetAnimation", animation);
+        Set(window, "m_HiddenAnchor", anchor.m_ClosedMiniGameTipAnchor);
+        Set(window, "m_DisplayedAnchor", anchor.m_OpenedMiniGameTipAnchor);
+        Set(window, "m_TipHintTabletAnchors", new[] { anchor });
+        Set(window, "m_TipHintPhoneAnchors", new[] { anchor });
         Resources.Add("Prefabs/VOController/VOAnimation", prefab);
     }
 
