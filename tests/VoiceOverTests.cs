@@ -10,22 +10,14 @@ public class VoiceOverTests : GameTest
     private static readonly Vector3 SHOWN = new Vector3(-400, -300, 0);
     private static readonly Vector3 HIDDEN = new Vector3(-600, -500, 0);
 
-    private static Transform Child(GameObject parent, string name, Vector3 position)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.position = position;
-        return child.transform;
-    }
-
     // The narrator prefab: the window, its animated narrator with the clips it plays, and the bottom-left anchors.
     private static void NarratorPrefab()
     {
         GameObject holder = new GameObject("Prefabs");
         holder.SetActive(false);
-        GameObject prefab = Child(holder, "VOAnimation", Vector3.zero).gameObject;
+        GameObject prefab = Child(holder, "VOAnimation", Vector3.zero);
         CustomVOAnimation window = prefab.AddComponent<CustomVOAnimation>();
-        Animation animation = Child(prefab, "Narrator", Vector3.zero).gameObject.AddComponent<Animation>();
+        Animation animation = Child(prefab, "Narrator", Vector3.zero).AddComponent<Animation>();
         foreach (string clip in new[] { "Start_talking", "Talking_Cycle", "Talking_end", "Idle" })
         {
             animation.AddClip(new AnimationClip { name = clip, length = 0.25f }, clip);
@@ -33,8 +25,8 @@ public class VoiceOverTests : GameTest
         TipMiniGameAnchor anchor = new TipMiniGameAnchor
         {
             m_VOAnchorPosition = GameEnums.VOAnchorPositions.BOTTOM_LEFT,
-            m_OpenedMiniGameTipAnchor = Child(prefab, "Shown", SHOWN),
-            m_ClosedMiniGameTipAnchor = Child(prefab, "Hidden", HIDDEN),
+            m_OpenedMiniGameTipAnchor = Child(prefab, "Shown", SHOWN).transform,
+            m_ClosedMiniGameTipAnchor = Child(prefab, "Hidden", HIDDEN).transform,
         };
         Set(window, "m_AssetAnimation", animation);
         Set(window, "m_HiddenAnchor", anchor.m_ClosedMiniGameTipAnchor);
