@@ -25,16 +25,6 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath
-        {
-            get { return persistentDataPath; }
-        }
-
-        public static string temporaryCachePath
-        {
-            get { return persistentDataPath; }
-        }
-
         internal static void RaiseLogMessage(string condition, string stackTrace, LogType type)
         {
             LogCallback handlers = logMessageReceived;

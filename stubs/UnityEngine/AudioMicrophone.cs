@@ -19,11 +19,6 @@ namespace UnityEngine
         // Samples of the recording already written to the clip.
         private static int s_Written;
 
-        public static string[] devices
-        {
-            get { return new string[] { "Microphone" }; }
-        }
-
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
             if (lengthSec <= 0)
@@ -50,11 +45,6 @@ namespace UnityEngine
                 s_Clip.m_BeforeRead = null;
                 s_Clip = null;
             }
-        }
-
-        public static bool IsRecording(string deviceName)
-        {
-            return s_Clip != null && (s_Loop || Recorded() < s_Clip.samples);
         }
 
         /// <summary>The write position in the clip: 0 in the frame of Start, wrapping round when looping.</summary>

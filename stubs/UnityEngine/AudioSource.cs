@@ -4,15 +4,14 @@ using System;
 namespace UnityEngine
 {
     /// <summary>
-    /// Nothing is heard: the play position is a value fixed at some Time.time plus the time elapsed since, times
-    /// the pitch. A source that does not loop stops playing once the position reaches the clip's length.
+    /// Nothing is heard: the play position is a value fixed at some Time.time plus the time elapsed since. A
+    /// source that does not loop stops playing once the position reaches the clip's length.
     /// </summary>
     public sealed class AudioSource : Behaviour
     {
         private bool m_Playing;
         private float m_Position;
         private float m_Since;
-        private float m_Pitch = 1f;
 
         public AudioClip clip { get; set; }
 
@@ -20,21 +19,8 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public bool mute { get; set; }
-
         /// <summary>Kept for the Inspector's sake; the stand-in never starts a source by itself.</summary>
         public bool playOnAwake { get; set; } = true;
-
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set
-            {
-                m_Position = Elapsed();
-                m_Since = Time.time;
-                m_Pitch = value;
-            }
-        }
 
         public bool isPlaying
         {
@@ -109,7 +95,7 @@ namespace UnityEngine
 
         private float Elapsed()
         {
-            return m_Playing ? m_Position + (Time.time - m_Since) * m_Pitch : m_Position;
+            return m_Playing ? m_Position + (Time.time - m_Since) : m_Position;
         }
 
         private bool HasEnded()

@@ -27,11 +27,6 @@ namespace UnityEngine
             get { return m_GameObject.transform; }
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();

@@ -22,10 +22,6 @@ namespace UnityEngine
         private readonly Transform m_Transform;
         internal bool m_ActiveSelf = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         Began = 0,
         Moved = 1,
-        Stationary = 2,
         Ended = 3,
         Canceled = 4,
     }
@@ -14,9 +13,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -39,11 +35,6 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return (Touch[])s_Touches.Clone(); }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return s_Touches[index];
         }
 
         public static bool GetMouseButton(int button)
@@ -110,7 +101,6 @@ namespace UnityEngine
 
     public enum DeviceType
     {
-        Unknown = 0,
         Handheld = 1,
         Console = 2,
         Desktop = 3,

@@ -43,8 +43,6 @@ namespace UnityEngine
     {
         private static readonly string[] s_Names = new string[32];
 
-        private int m_Mask;
-
         static LayerMask()
         {
             s_Names[0] = "Default";
@@ -52,24 +50,6 @@ namespace UnityEngine
             s_Names[2] = "Ignore Raycast";
             s_Names[4] = "Water";
             s_Names[5] = "UI";
-        }
-
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.m_Mask;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask = new LayerMask();
-            mask.m_Mask = intVal;
-            return mask;
         }
 
         /// <summary>The empty string for a layer without a name.</summary>

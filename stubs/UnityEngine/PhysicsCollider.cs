@@ -118,8 +118,6 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public abstract Bounds bounds { get; }
-
         /// <summary>Whether the point (x, y; z ignored) lies in the shape. False when disabled or inactive.</summary>
         public abstract bool OverlapPoint(Vector2 point);
     }
@@ -127,12 +125,7 @@ namespace UnityEngine
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = new Vector2(1f, 1f);
-        public Vector2 offset { get; set; } = Vector2.zero;
-
-        public override Bounds bounds
-        {
-            get { return TransformMath.WorldBounds(transform, offset, new Vector3(size.x, size.y, 0f)); }
-        }
+        public Vector2 offset { get; } = Vector2.zero;
 
         public override bool OverlapPoint(Vector2 point)
         {

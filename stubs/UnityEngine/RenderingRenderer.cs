@@ -42,12 +42,6 @@ namespace UnityEngine
             }
         }
 
-        public Material sharedMaterial
-        {
-            get { return m_Material; }
-            set { m_Material = value; }
-        }
-
         /// <summary>World AABB of a unit box (a quad or cube of size 1) placed by the transform.</summary>
         public Bounds bounds
         {

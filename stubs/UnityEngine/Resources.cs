@@ -101,11 +101,6 @@ namespace UnityEngine
             m_Bytes = bytes;
         }
 
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
-
         /// <summary>The bytes decoded as UTF-8 (a byte order mark is dropped).</summary>
         public string text
         {

@@ -113,16 +113,6 @@ namespace UnityEngine
             return TransformMath.Div(Quaternion.Inverse(m_LocalRotation) * inParent, m_LocalScale);
         }
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            Rotate(Quaternion.Euler(eulers), relativeTo);
-        }
-
         public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
         {
             Rotate(Quaternion.AngleAxis(angle, axis), relativeTo);
@@ -145,11 +135,6 @@ namespace UnityEngine
         {
             get { return m_Parent; }
             set { SetParent(value, true); }
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         /// <summary>Moving under an inactive (or active) parent sends OnDisable (or Awake/OnEnable) like SetActive.</summary>
