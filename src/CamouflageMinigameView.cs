@@ -245,7 +245,7 @@ public class CamouflageMinigameView : SearchCountView
 				}
 				case SearchCountHint.eHintState.ANIMATING:
 				{
-					// Don't animate to INACTIVE state
+					// Don't animate to HIDDEN state
 					(m_Hint as SearchCountHint).StopHintImmediately(null, false);
 					break;
 				}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 
+/// <summary>The in-app console: logged messages shown, repeats collapsed, cleared.</summary>
 public class InAppConsoleDisplayTests : GameTest
 {
     [Fact]
