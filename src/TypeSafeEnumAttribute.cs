@@ -8,10 +8,7 @@ using UnityEngine;
 [AttributeUsage(AttributeTargets.Field)]
 public class TypeSafeEnumAttribute : PropertyAttribute
 {
-    public readonly Type m_EnumType;
-
     public TypeSafeEnumAttribute(Type enumType)
     {
-        m_EnumType = enumType;
     }
 }

@@ -9,9 +9,4 @@ public class eGlobeAnimalsStateId : TypeSafeEnum
     public static readonly eGlobeAnimalsStateId ROTATE_TO_NEXT_ANIMAL_PAYOFF_STATE = new eGlobeAnimalsStateId();
     public static readonly eGlobeAnimalsStateId INITIAL_PAYOFF_STATE = new eGlobeAnimalsStateId();
     public static readonly eGlobeAnimalsStateId LAUNCH_INITIAL_STATE = new eGlobeAnimalsStateId();
-
-    public static implicit operator eGlobeAnimalsStateId(string value)
-    {
-        return ImplicitOperator(value) as eGlobeAnimalsStateId;
-    }
 }
