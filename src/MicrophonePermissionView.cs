@@ -13,6 +13,7 @@ public class MicrophonePermissionView : DialogView
     public override void OnViewLoaded(Dictionary<string, object> parameters)
     {
         base.OnViewLoaded(parameters);
+        m_PrivacySettingsButton.RegisterObserver(this);
 
         // Throws if the major part of the version string is not an integer.
         int version = int.Parse(Utils.GetNativeSystemVersion().Split('.')[0]);

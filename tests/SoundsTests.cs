@@ -311,6 +311,10 @@ public class SoundsTests : GameTest
             RunUntil(() => false, 0.1f);
             Assert.Equal("MICROPHONE_RESTRICTION_POPUP", FlowManager.Instance.CurrentView.Key);
             Assert.Equal(new[] { "Permission_Microphone_Apple Dont Allow", "Permission_Microphone_BudgeRepeat" }, m_Telemetry);
+            bool settingsOpened = false;
+            Application.logMessageReceived += (message, stackTrace, type) => settingsOpened |= message == "Permissions.GoToPrivacySettings";
+            TapInCurrentView("PrivacySettingsButton");
+            Assert.True(settingsOpened);
             TapInCurrentView("YesButton");
         }
         else
