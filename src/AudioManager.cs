@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -113,7 +112,7 @@ public class AudioManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays the named effect; a looping one is tagged with its name, a delayed one waits first.
+	/// Plays the named effect; a looping one is tagged with its name.
 	/// </summary>
 	public void PlaySFX(string sfxName, bool loop = false, float delay = 0f)
 	{
@@ -121,10 +120,6 @@ public class AudioManager : MonoBehaviour
 		if (loop)
 		{
 			PlayLoopingSFX(sfxName, clip);
-		}
-		else if (delay > 0f)
-		{
-			StartCoroutine(PlaySFXAfterDelay(clip, delay));
 		}
 		else
 		{
@@ -239,12 +234,6 @@ public class AudioManager : MonoBehaviour
 		AudioSource source = gameObject.AddComponent<AudioSource>();
 		source.playOnAwake = false;
 		return source;
-	}
-
-	private IEnumerator PlaySFXAfterDelay(AudioClip clip, float delay)
-	{
-		yield return new WaitForSeconds(delay);
-		PlaySFX(clip);
 	}
 	#endregion
 

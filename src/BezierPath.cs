@@ -47,7 +47,7 @@ public class BezierPath : MonoBehaviour
     }
 
     /// <summary>
-    /// The point at that ratio of the length, from 0 (start) to 1 (end); ratios outside are
+    /// The world point at that ratio of the length, from 0 (start) to 1 (end); ratios outside are
     /// clamped.
     /// </summary>
     public Vector3 GetPointOnPath(float ratio, Space space = Space.World)
@@ -60,8 +60,7 @@ public class BezierPath : MonoBehaviour
         }
         float segment = m_Distances[i] - m_Distances[i - 1];
         float t = segment > 0f ? (distance - m_Distances[i - 1]) / segment : 0f;
-        Vector3 point = Vector3.Lerp(m_Samples[i - 1], m_Samples[i], t);
-        return space == Space.World ? point : transform.InverseTransformPoint(point);
+        return Vector3.Lerp(m_Samples[i - 1], m_Samples[i], t);
     }
 
     /// <summary>

@@ -286,10 +286,6 @@ public class CustomMinigameView : View
     protected void StopHintTimer(bool stopPromptTimer)
     {
         m_HintTimer.Stop();
-        if (stopPromptTimer)
-        {
-            m_PromptTimer.Stop();
-        }
     }
 
     /// <summary>
@@ -338,7 +334,6 @@ public class CustomMinigameView : View
     /// </summary>
     protected virtual void OnMinigameComplete()
     {
-        m_MinigameCompleted = true;
         StopInactivityTimers();
         if (!m_IsPictureTaken && m_MinigameData.Index == 0)
         {

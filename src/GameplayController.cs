@@ -15,7 +15,7 @@ public class GameplayController : MonoBehaviour
     private static GameplayController m_Instance;
 
     private SequenceData m_CurrentSequence;
-    private int m_MinigameIndex = -1;
+    private int m_MinigameIndex;
     private string m_CurrentScene;
 
     /// <summary>
@@ -52,8 +52,7 @@ public class GameplayController : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the sequence's first minigame, or with fromStart false, the minigame the same sequence
-    /// was at.
+    /// Opens the sequence's first minigame.
     /// </summary>
     public void LoadMinigame(string sceneName, string sequenceId, bool fromStart)
     {
@@ -63,10 +62,7 @@ public class GameplayController : MonoBehaviour
             return;
         }
 
-        if (fromStart || sequence != m_CurrentSequence)
-        {
-            m_MinigameIndex = 0;
-        }
+        m_MinigameIndex = 0;
         m_CurrentScene = sceneName;
         m_CurrentSequence = sequence;
         OpenCurrentMinigame();
@@ -98,7 +94,6 @@ public class GameplayController : MonoBehaviour
         GameEnums.eAnimal animal = CurrentMinigameData.AnimalType;
         AnimalDataManager.Instance.GetAnimalData(animal).IsCompleted = true;
         m_CurrentSequence = null;
-        m_MinigameIndex = -1;
 
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add(MainMenuView.PARAMETER_COMPLETED_ANIMAL, animal);

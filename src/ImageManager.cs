@@ -42,16 +42,11 @@ public static class ImageManager
 	}
 
 	/// <summary>
-	/// Returns a new texture of the requested size for the camera's view, and also passes it to
-	/// onRendered when given. The engine stand-in draws nothing, so the texture stays blank.
+	/// Returns a new texture of the requested size for the camera's view. The engine stand-in draws
+	/// nothing, so the texture stays blank.
 	/// </summary>
 	public static Texture2D RenderToTexture(Camera camera, int width, int height, TextureFormat textureFormat, RenderTextureFormat renderTextureFormat, System.Action<Texture2D> onRendered = null)
 	{
-		Texture2D texture = new Texture2D(width, height, textureFormat, false);
-		if (onRendered != null)
-		{
-			onRendered(texture);
-		}
-		return texture;
+		return new Texture2D(width, height, textureFormat, false);
 	}
 }

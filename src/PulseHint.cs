@@ -17,15 +17,12 @@ public class PulseHint : MonoBehaviour
     private Vector3 m_StartScale;
     private bool m_IsPulsing;
     private bool m_IsRelative;
-    private bool m_IgnorePause;
     private bool m_IsLooping;
-    private bool m_IsStopping;
-    private Action m_OnStopped;
     private float m_Time;
 
     /// <summary>
     /// With relativeScale the min and max scales multiply the current scale, otherwise they are the
-    /// scale itself. Unless ignorePause is set, the pulse holds while the game is paused.
+    /// scale itself. The pulse holds while the game is paused.
     /// </summary>
     public void StartPulsing(bool relativeScale = true, bool ignorePause = false, bool loop = true)
     {
@@ -37,53 +34,29 @@ public class PulseHint : MonoBehaviour
         }
         m_IsPulsing = true;
         m_IsRelative = relativeScale;
-        m_IgnorePause = ignorePause;
         m_IsLooping = loop;
-        m_IsStopping = false;
-        m_OnStopped = null;
     }
 
     /// <summary>
-    /// Stops at once, or with finishPulse after the current pulse; then the start scale is put
-    /// back, unless keepScale, and onDone runs.
+    /// Stops at once and puts the start scale back.
     /// </summary>
     public void StopPulsing(bool finishPulse = false, bool keepScale = false, Action onDone = null)
     {
-        if (!m_IsPulsing)
+        if (m_IsPulsing)
         {
-            if (onDone != null)
-            {
-                onDone();
-            }
-            return;
+            EndPulsing();
         }
-        m_OnStopped = onDone;
-        if (finishPulse && m_Time < m_PulseDuration * m_NbPulse)
-        {
-            m_IsStopping = true;
-            return;
-        }
-        EndPulsing(keepScale);
     }
 
-    private void EndPulsing(bool keepScale)
+    private void EndPulsing()
     {
         m_IsPulsing = false;
-        if (!keepScale)
-        {
-            transform.localScale = m_StartScale;
-        }
-        Action onStopped = m_OnStopped;
-        m_OnStopped = null;
-        if (onStopped != null)
-        {
-            onStopped();
-        }
+        transform.localScale = m_StartScale;
     }
 
     private void Update()
     {
-        if (!m_IsPulsing || (!m_IgnorePause && PauseManager.Instance.IsPaused))
+        if (!m_IsPulsing || PauseManager.Instance.IsPaused)
         {
             return;
         }
@@ -92,9 +65,9 @@ public class PulseHint : MonoBehaviour
         float loopDuration = m_PulseDuration * m_NbPulse;
         if (m_Time >= loopDuration)
         {
-            if (m_IsStopping || !m_IsLooping)
+            if (!m_IsLooping)
             {
-                EndPulsing(false);
+                EndPulsing();
                 return;
             }
             if (m_Time < loopDuration + m_DelayBetweenLoop)

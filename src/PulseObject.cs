@@ -12,8 +12,7 @@ public class PulseObject : MonoBehaviour
 
     private Vector3 m_BaseScale;
     private bool m_IsPulsing;
-    private bool m_IsStopping;
-    // Time into the current cycle (a pulse and the delay after it); negative while a start delay runs.
+    // Time into the current cycle (a pulse and the delay after it).
     private float m_Time;
 
     private void Awake()
@@ -32,21 +31,14 @@ public class PulseObject : MonoBehaviour
     public void StartPulse(float delay)
     {
         m_IsPulsing = true;
-        m_IsStopping = false;
-        m_Time = -delay;
+        m_Time = 0.0f;
     }
 
     /// <summary>
-    /// Stops at once and puts the base scale back, or with finishCurrentPulse lets the current
-    /// pulse end first.
+    /// Stops at once and puts the base scale back.
     /// </summary>
     public void StopPulse(bool finishCurrentPulse)
     {
-        if (finishCurrentPulse && m_IsPulsing && m_Time > 0.0f && m_Time < m_PulseDuration)
-        {
-            m_IsStopping = true;
-            return;
-        }
         if (m_IsPulsing)
         {
             transform.localScale = m_BaseScale;
@@ -61,16 +53,11 @@ public class PulseObject : MonoBehaviour
             return;
         }
         m_Time += Time.deltaTime;
-        if (m_Time >= m_PulseDuration && m_IsStopping)
-        {
-            StopPulse(false);
-            return;
-        }
         if (m_Time >= m_PulseDuration + m_DelayBetweenPulses)
         {
             m_Time -= m_PulseDuration + m_DelayBetweenPulses;
         }
-        float pulse = m_Time > 0.0f && m_Time < m_PulseDuration ? Mathf.Sin(Mathf.PI * m_Time / m_PulseDuration) : 0.0f;
+        float pulse = m_Time < m_PulseDuration ? Mathf.Sin(Mathf.PI * m_Time / m_PulseDuration) : 0.0f;
         transform.localScale = m_BaseScale * (1.0f + m_PulseAmount * pulse);
     }
 }

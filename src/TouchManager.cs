@@ -19,7 +19,7 @@ public class TouchManager : MonoBehaviour
         public float m_LastTime;
     }
 
-    private static TouchManager s_Instance;
+    private static TouchManager m_Instance;
 
     private readonly List<TouchHandler> m_Handlers = new List<TouchHandler>();
     private readonly Dictionary<int, TrackedTouch> m_Touches = new Dictionary<int, TrackedTouch>();
@@ -33,11 +33,11 @@ public class TouchManager : MonoBehaviour
     {
         get
         {
-            if (s_Instance == null)
+            if (m_Instance == null)
             {
-                s_Instance = new GameObject("TouchManager").AddComponent<TouchManager>();
+                m_Instance = new GameObject("TouchManager").AddComponent<TouchManager>();
             }
-            return s_Instance;
+            return m_Instance;
         }
     }
 
@@ -59,10 +59,10 @@ public class TouchManager : MonoBehaviour
     /// </summary>
     internal static void RemoveHandler(TouchHandler handler)
     {
-        if (s_Instance != null)
+        if (m_Instance != null)
         {
-            s_Instance.m_Handlers.Remove(handler);
-            foreach (TrackedTouch touch in s_Instance.m_Touches.Values)
+            m_Instance.m_Handlers.Remove(handler);
+            foreach (TrackedTouch touch in m_Instance.m_Touches.Values)
             {
                 touch.m_Owners.Remove(handler);
             }

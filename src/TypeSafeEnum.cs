@@ -47,8 +47,8 @@ public class TypeSafeEnum
     }
 
     /// <summary>
-    /// The value of any TypeSafeEnum subclass whose field has that name; null for an unknown or
-    /// null string.
+    /// The value of any TypeSafeEnum subclass of this assembly whose field has that name; null for
+    /// an unknown or null string.
     /// </summary>
     protected static TypeSafeEnum ImplicitOperator(string value)
     {
@@ -57,27 +57,14 @@ public class TypeSafeEnum
             return null;
         }
 
-        foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+        foreach (Type type in typeof(TypeSafeEnum).Assembly.GetTypes())
         {
-            Type[] types;
-            try
+            if (type.IsSubclassOf(typeof(TypeSafeEnum)))
             {
-                types = assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                types = e.Types;
-            }
-
-            foreach (Type type in types)
-            {
-                if (type != null && type.IsSubclassOf(typeof(TypeSafeEnum)))
+                FieldInfo field = type.GetField(value, BindingFlags.Public | BindingFlags.Static);
+                if (field != null && field.FieldType == type)
                 {
-                    FieldInfo field = type.GetField(value, BindingFlags.Public | BindingFlags.Static);
-                    if (field != null && field.FieldType == type)
-                    {
-                        return field.GetValue(null) as TypeSafeEnum;
-                    }
+                    return field.GetValue(null) as TypeSafeEnum;
                 }
             }
         }

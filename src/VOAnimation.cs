@@ -89,7 +89,7 @@ public class VOAnimation : Subject
     }
 
     /// <summary>
-    /// A missing clip is ignored; an inverted animation plays backwards.
+    /// A missing clip is ignored; the clip plays from its start.
     /// </summary>
     protected virtual void PlayAssetAnimation(string animationName, bool inverted, bool loop = true)
     {
@@ -100,8 +100,7 @@ public class VOAnimation : Subject
         m_CurrentAnimationName = animationName;
         AnimationState state = m_AssetAnimation[animationName];
         state.wrapMode = loop ? WrapMode.Loop : WrapMode.ClampForever;
-        state.speed = inverted ? -1f : 1f;
-        state.time = inverted ? state.length : 0f;
+        state.time = 0f;
         m_AssetAnimation.Play(animationName);
     }
 

@@ -14,7 +14,6 @@ public class ViewComponent : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
-        m_View = null;
     }
 
     public virtual void OnFocusGain()
