@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,21 +11,12 @@ public class CamouflageTests : GameTest
 {
     private static readonly string[] RAMPS = { "SpringRamp", "SummerRamp", "AutumnRamp", "WinterRamp" };
 
-    private readonly List<string> m_Logs = new List<string>();
-    private readonly Camera m_Camera;
-    private readonly GameObject m_Holder;
+    private readonly List<string> m_Logs;
 
     public CamouflageTests()
     {
-        Application.logMessageReceived += (message, stackTrace, type) => m_Logs.Add(message);
-        m_Holder = new GameObject("Prefabs");
-        m_Holder.SetActive(false);
-        GameObject cameraObject = new GameObject("Main Camera");
-        cameraObject.tag = "MainCamera";
-        cameraObject.transform.position = new Vector3(0, 0, -10);
-        m_Camera = cameraObject.AddComponent<Camera>();
-        m_Camera.orthographic = true;
-        m_Camera.orthographicSize = 384;
+        m_Logs = LoggedMessages();
+        MainCamera(384);
         Shader.Create("Custom/ColorRamp", "_RampTex");
     }
 
@@ -35,14 +25,6 @@ public class CamouflageTests : GameTest
         BoxCollider box = owner.gameObject.GetComponent<BoxCollider>() ?? owner.gameObject.AddComponent<BoxCollider>();
         box.size = new Vector3(size, size, 1);
         return box;
-    }
-
-    /// <summary>A prefab at a Resources path, under the inactive holder so that only its clones wake.</summary>
-    private GameObject Prefab(string path)
-    {
-        GameObject prefab = Child(m_Holder, path);
-        Resources.Add(path, prefab);
-        return prefab;
     }
 
     /// <summary>An animal prefab: its type and a one-second payoff animation.</summary>
@@ -55,18 +37,6 @@ public class CamouflageTests : GameTest
         Set(animal, "m_Type", GameEnums.eAnimal.FOX);
         Set(animal, "m_Animation", animation);
         return animal;
-    }
-
-    private void Press(Vector3 world, bool pressed)
-    {
-        Input.SetMouse(m_Camera.WorldToScreenPoint(world), pressed);
-        EngineLoop.Step();
-    }
-
-    private void Tap(Vector3 world)
-    {
-        Press(world, true);
-        Press(world, false);
     }
 
     private bool Logged(string text)
@@ -117,7 +87,7 @@ public class CamouflageTests : GameTest
         BuildWheelScene();
         GameplayController.Instance.LoadMinigame("MainScene", "Fox", true);
         Frames(2);
-        CamouflageSelectionView view = Assert.IsType<CamouflageSelectionView>(FlowManager.Instance.CurrentView);
+        CamouflageSelectionView view = Assert.IsType<CamouflageSelectionView>(CurrentView);
         // The panel slides in and the wheel turns itself once; then the intro line.
         EngineLoop.Run(5f);
 
@@ -152,11 +122,11 @@ public class CamouflageTests : GameTest
         }
         Assert.True(biggest > checkScale.x * 1.1f, "the check button pulses");
 
-        Tap(check.position);
+        Tap(check);
         Assert.True(Logged("Telemetry MiniGame_MiniGameType_AnimalName_SeasonUsed CamouflageSelection Fox " + ramp.Replace("Ramp", "")));
         EngineLoop.Run(3f);
         Assert.NotNull(AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.FOX).UserTexture);
-        Assert.IsType<CamouflageMinigameView>(FlowManager.Instance.CurrentView);
+        Assert.IsType<CamouflageMinigameView>(CurrentView);
     }
 
     /// <summary>The search view with a tray holding layouts for 1 to 'layouts' items, and six foxes hidden.</summary>
@@ -231,7 +201,7 @@ public class CamouflageTests : GameTest
         Frames(2);
         GameplayController.Instance.LoadNextMinigame();
         Frames(2);
-        return Assert.IsType<CamouflageMinigameView>(FlowManager.Instance.CurrentView);
+        return Assert.IsType<CamouflageMinigameView>(CurrentView);
     }
 
     [Fact]
@@ -256,9 +226,7 @@ public class CamouflageTests : GameTest
         EngineLoop.Run(0.7f);
         Assert.True(foxes[0].IsFound);
         Press(target, false);
-        AudioSource countLine = System.Array.Find(AudioManager.Instance.GetComponents<AudioSource>(),
-            source => source.isPlaying && source.clip != null && source.clip.name == "EvmevanCC_Camouflage_Number1");
-        Assert.NotNull(countLine);
+        Assert.True(Playing("EvmevanCC_Camouflage_Number1"));
         EngineLoop.Run(1f);
         Assert.True(layout.Items[0].m_CheckMark.gameObject.activeSelf);
         Assert.False(layout.Items[1].m_CheckMark.gameObject.activeSelf);
@@ -266,14 +234,14 @@ public class CamouflageTests : GameTest
         // The other four are tapped.
         for (int i = 1; i < 5; i++)
         {
-            Tap(foxes[i].transform.position);
+            Tap(foxes[i]);
             EngineLoop.Run(1f);
         }
         Assert.Equal(5, view.NbItemsFound);
         Assert.True(layout.Items[4].m_CheckMark.gameObject.activeSelf);
         EngineLoop.Run(3f);
         Assert.True(AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.FOX).IsCompleted);
-        Assert.IsType<MainMenuView>(FlowManager.Instance.CurrentView);
+        Assert.IsType<MainMenuView>(CurrentView);
     }
 
     [Fact]

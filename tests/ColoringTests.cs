@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,28 +9,14 @@ using Xunit;
 /// </summary>
 public class ColoringTests : GameTest
 {
-    private readonly Camera m_Camera;
-    private readonly GameObject m_Holder;
     private readonly Texture2D m_BlueRamp = new Texture2D(4, 1);
-    private readonly List<string> m_Telemetry = new List<string>();
+    private readonly List<string> m_Telemetry;
 
     public ColoringTests()
     {
         // Built here, after the base has reset the engine.
-        m_Holder = new GameObject("Prefabs");
-        m_Holder.SetActive(false);
-        m_Camera = new GameObject("Main Camera").AddComponent<Camera>();
-        m_Camera.gameObject.tag = "MainCamera";
-        m_Camera.orthographic = true;
-        m_Camera.orthographicSize = 384;
-        m_Camera.transform.position = new Vector3(0, 0, -10);
-        Application.logMessageReceived += (message, stack, type) =>
-        {
-            if (message.StartsWith("Telemetry MiniGame"))
-            {
-                m_Telemetry.Add(message);
-            }
-        };
+        MainCamera(384);
+        m_Telemetry = LoggedMessages("Telemetry MiniGame");
 
         // The game's configuration plus the canvas groups of the test's animal: its Body and its Wing.
         string configuration = Resources.Load<TextAsset>("Data/Configuration").text.Replace("</Configuration>",
@@ -75,37 +59,37 @@ public class ColoringTests : GameTest
         Prefab("Minigames/Coloring/ColoringCanvasQuad").AddComponent<Renderer>();
 
         CrayonTool tool = Prefab("Minigames/Coloring/CrayonTool").AddComponent<CrayonTool>();
-        GameObject visual = Child(tool.gameObject, "Visual", Vector3.zero);
+        GameObject visual = Child(tool.gameObject, "Visual");
         Set(tool, "m_ToolVisual", visual.transform);
         Set(tool, "m_CrayonRenderer", visual.AddComponent<Renderer>());
-        Set(tool, "m_OffscreenAnchor", Child(tool.gameObject, "Offscreen", new Vector3(700, -500, 0)).transform);
+        Set(tool, "m_OffscreenAnchor", Child(tool.gameObject, "Offscreen", 700, -500).transform);
         Set(tool, "m_InactivityHint", tool.gameObject.AddComponent<ScrilbbleOnTargetHint>());
 
         CrayonTray tray = Prefab("Minigames/Coloring/CrayonTray").AddComponent<CrayonTray>();
-        ScrollItemController scroll = Child(tray.gameObject, "Scroll", Vector3.zero).AddComponent<ScrollItemController>();
+        ScrollItemController scroll = Add<ScrollItemController>(tray.gameObject, "Scroll");
         Set(scroll, "m_IsVertical", true);
         Set(tray, "m_ScrollItemController", scroll);
-        Set(tray, "m_CrayonToolAnchor", Child(tray.gameObject, "ToolAnchor", new Vector3(60, 0, 0)).transform);
+        Set(tray, "m_CrayonToolAnchor", Child(tray.gameObject, "ToolAnchor", 60, 0).transform);
 
         ColoringMinigameSceneSetup setup = Prefab("Minigames/SceneSetups/ColoringMinigameSceneSetup").AddComponent<ColoringMinigameSceneSetup>();
-        Set(setup, "m_AnimalAnchor", Child(setup.gameObject, "AnimalAnchor", Vector3.zero).transform);
+        Set(setup, "m_AnimalAnchor", Child(setup.gameObject, "AnimalAnchor").transform);
         Set(setup, "m_ToolAnchor", Child(setup.gameObject, "ToolAnchor", new Vector3(0, 0, -5)).transform);
-        Set(setup, "m_TrayAnchor", Child(setup.gameObject, "TrayAnchor", new Vector3(-450, 250, 0)).transform);
+        Set(setup, "m_TrayAnchor", Child(setup.gameObject, "TrayAnchor", -450, 250).transform);
 
         ColoringMinigameView view = Prefab("Prefabs/Views/ColoringMinigameView").AddComponent<ColoringMinigameView>();
         ColoringCanvasConstructor constructor = view.gameObject.AddComponent<ColoringCanvasConstructor>();
         Set(constructor, "m_BrushTexture", Filled(1, Color.white));
         Set(constructor, "m_BrushScale", 0.125f);
-        ColoringTouchController controller = Child(view.gameObject, "ColoringTouchController", Vector3.zero).AddComponent<ColoringTouchController>();
+        ColoringTouchController controller = Add<ColoringTouchController>(view.gameObject, "ColoringTouchController");
         Set(controller, "m_ColoringCanvasConstructor", constructor);
-        GameObject next = Child(view.gameObject, "NextButton", new Vector3(450, -300, 0));
+        GameObject next = Child(view.gameObject, "NextButton", 450, -300);
         next.transform.localScale = new Vector3(80, 80, 1);
         next.AddComponent<BoxCollider>();
         next.SetActive(false);
-        RevealNextButton reveal = Child(view.gameObject, "RevealNextButton", Vector3.zero).AddComponent<RevealNextButton>();
+        RevealNextButton reveal = Add<RevealNextButton>(view.gameObject, "RevealNextButton");
         Set(reveal, "m_NextButton", next);
-        Set(reveal, "m_ParticleSystem", Child(reveal.gameObject, "Trail", Vector3.zero));
-        Set(reveal, "m_BurstParticle", Child(reveal.gameObject, "Burst", Vector3.zero));
+        Set(reveal, "m_ParticleSystem", Child(reveal.gameObject, "Trail"));
+        Set(reveal, "m_BurstParticle", Child(reveal.gameObject, "Burst"));
         Set(view, "m_ColoringCanvasConstructor", constructor);
         Set(view, "m_CrayonColorPalette", palette);
         Set(view, "m_NextButton", next.AddComponent<UIButton>());
@@ -129,35 +113,11 @@ public class ColoringTests : GameTest
         return texture;
     }
 
-    // A prefab: under the inactive holder, so it never wakes, and placed at its Resources path.
-    private GameObject Prefab(string path)
-    {
-        GameObject prefab = Child(m_Holder, path.Substring(path.LastIndexOf('/') + 1), Vector3.zero);
-        Resources.Add(path, prefab);
-        return prefab;
-    }
-
     private ColoringMinigameView Open()
     {
         GameplayController.Instance.LoadMinigame("MainScene", "Eagle", true);
         Frames(3);
-        return Assert.IsType<ColoringMinigameView>(FlowManager.Instance.CurrentView);
-    }
-
-    private void Drag(params Vector3[] world)
-    {
-        foreach (Vector3 point in world)
-        {
-            Input.SetMouse(m_Camera.WorldToScreenPoint(point), true);
-            EngineLoop.Step();
-        }
-        Input.SetMouse(m_Camera.WorldToScreenPoint(world[world.Length - 1]), false);
-        EngineLoop.Step();
-    }
-
-    private void Tap(Component target)
-    {
-        Drag(target.transform.position);
+        return Assert.IsType<ColoringMinigameView>(CurrentView);
     }
 
     private static ColoringAnimalCanvas Canvas(Component view, string part)
@@ -203,9 +163,7 @@ public class ColoringTests : GameTest
         Assert.Equal(new[] { "Telemetry MiniGame_MiniGameType_AnimalName_ColorsUsed ColoringMinigame Eagle Blue" }, m_Telemetry);
 
         EngineLoop.Run(2f);
-        MainMenuView menu = Assert.IsType<MainMenuView>(FlowManager.Instance.CurrentView);
-        Assert.Equal(GameEnums.eAnimal.EAGLE, menu.GetParameter(MainMenuView.PARAMETER_COMPLETED_ANIMAL));
-        Assert.True(AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.EAGLE).IsCompleted);
+        AssertCompletedOnTheMainMenu(GameEnums.eAnimal.EAGLE);
     }
 
     [Fact]

@@ -11,9 +11,7 @@ public class ComponentTests : GameTest
 {
     private static GameObject Child(GameObject parent, string name, Vector3 position, Vector3 scale)
     {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.localPosition = position;
+        GameObject child = Child(parent, name, position);
         child.transform.localScale = scale;
         return child;
     }
@@ -36,16 +34,13 @@ public class ComponentTests : GameTest
     [Fact]
     public void PictureTaker_FramesTheAnimalWithoutItsIgnoredParts_SavesIt_AndLoadPictureReadsItBack()
     {
-        GameObject holder = new GameObject("Prefabs");
-        holder.SetActive(false);
-        GameObject taker = Child(holder, "PictureTaker", Vector3.zero, Vector3.one);
+        GameObject taker = Prefab("Prefabs/PictureTaker");
         PictureTaker pictureTaker = taker.AddComponent<PictureTaker>();
-        Set(pictureTaker, "m_RenderCamera", Child(taker, "RenderCamera", new Vector3(0, 0, -10), Vector3.one).AddComponent<Camera>());
-        Set(pictureTaker, "m_ResultRenderer", Child(taker, "Result", Vector3.zero, Vector3.one).AddComponent<Renderer>());
-        Resources.Add("Prefabs/PictureTaker", taker);
+        Set(pictureTaker, "m_RenderCamera", Child(taker, "RenderCamera", new Vector3(0, 0, -10)).AddComponent<Camera>());
+        Set(pictureTaker, "m_ResultRenderer", Child(taker, "Result").AddComponent<Renderer>());
 
         // The animal: a 200x100 body and a 50x50 head sticking out right; its shadow is kept out of the picture.
-        GameObject cobra = Child(holder, "Cobra", Vector3.zero, Vector3.one);
+        GameObject cobra = Prefab("Minigames/Sounds/Animals/Cobra");
         Child(cobra, "Body", Vector3.zero, new Vector3(200, 100, 1)).AddComponent<Renderer>();
         Child(cobra, "Head", new Vector3(125, 25, 0), new Vector3(50, 50, 1)).AddComponent<Renderer>();
         GameObject shadow = Child(cobra, "Shadow", new Vector3(0, -300, 0), new Vector3(400, 400, 1));
@@ -53,11 +48,10 @@ public class ComponentTests : GameTest
         MinigameAnimal animal = cobra.AddComponent<MinigameAnimal>();
         Set(animal, "m_Type", GameEnums.eAnimal.COBRA);
         Set(animal, "m_ObjectsIgnoredByRenderCamera", new[] { shadow });
-        Resources.Add("Minigames/Sounds/Animals/Cobra", cobra);
 
         GameplayController.Instance.LoadMinigame("MainScene", "Cobra", true);
         Frames(3);
-        CustomMinigameView view = Assert.IsAssignableFrom<CustomMinigameView>(FlowManager.Instance.CurrentView);
+        CustomMinigameView view = Assert.IsAssignableFrom<CustomMinigameView>(CurrentView);
         // What the minigame runs on completion (SaveAnimalData is protected).
         typeof(CustomMinigameView).GetMethod("SaveAnimalData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
         PictureTaker clone = GameObject.Find("PictureTaker(Clone)").GetComponent<PictureTaker>();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,12 +15,10 @@ public class FeedingTests : GameTest
     private static readonly string[] FOODS = { "Fly", "Dragonfly", "Mosquito" };
     private const string FLY_CAUGHT = "Telemetry MiniGame_MiniGameType_AnimalName_FlyCaught FeedingMinigame ";
 
-    private readonly Transform m_Prefabs;
     private readonly Texture2D[] m_Ramps = new Texture2D[5];
-    private readonly List<string> m_Log = new List<string>();
+    private readonly List<string> m_Log;
     // The foods eaten, each found back in its pool when the eating context reports it.
     private readonly List<Food> m_Pooled = new List<Food>();
-    private readonly Camera m_Camera;
     private FeedingMinigameView m_View;
     private FeedingAnimal m_Animal;
     private EatingContext m_Context;
@@ -29,20 +26,14 @@ public class FeedingTests : GameTest
 
     public FeedingTests()
     {
-        Application.logMessageReceived += (message, stackTrace, type) => m_Log.Add(message);
-        m_Camera = Node("Main Camera", null, 0, 0, -10).gameObject.AddComponent<Camera>();
-        m_Camera.gameObject.tag = "MainCamera";
-        m_Camera.orthographic = true;
-        m_Camera.orthographicSize = 384;
+        m_Log = LoggedMessages();
+        MainCamera(384);
         Shader.Create("Custom/ColorRamp", "_RampTex");
         for (int i = 0; i < m_Ramps.Length; i++)
         {
             m_Ramps[i] = new Texture2D(8, 1) { name = "Ramp" + i };
         }
 
-        // Prefabs sit under an inactive holder, so only their clones wake.
-        m_Prefabs = Node("Prefabs", null);
-        m_Prefabs.gameObject.SetActive(false);
         BuildView();
         BuildSceneSetup();
         BuildAnimal("Frog", GameEnums.eAnimal.FROG);
@@ -84,8 +75,8 @@ public class FeedingTests : GameTest
         // The payoff animation, then the outro's congratulation line: the minigame ends once it has played.
         AudioSource voice = Get<AudioSource>(AudioManager.Instance, "m_VOSource");
         Until(() => voice.isPlaying && VOData.MINIGAME_COMPLETED_CONGRATULATIONS.Exists(vo => vo.m_VOPath == voice.clip.name));
-        Assert.Same(m_View, FlowManager.Instance.CurrentView);
-        Until(() => FlowManager.Instance.CurrentView.Key == "MAIN_MENU");
+        Assert.Same(m_View, CurrentView);
+        Until(() => CurrentView.Key == "MAIN_MENU");
         Assert.False(voice.isPlaying);
         Assert.True(AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.FROG).IsCompleted);
     }
@@ -138,7 +129,7 @@ public class FeedingTests : GameTest
     {
         GameplayController.Instance.LoadMinigame("MainScene", animal, true);
         Frames(3);
-        m_View = (FeedingMinigameView)FlowManager.Instance.CurrentView;
+        m_View = (FeedingMinigameView)CurrentView;
         m_Animal = m_View.GetComponentInChildren<FeedingAnimal>();
         m_Context = m_View.GetComponentInChildren<EatingContext>();
         m_Generator = m_View.GetComponent<FoodGenerator>();
@@ -195,11 +186,6 @@ public class FeedingTests : GameTest
         return states.ToArray();
     }
 
-    private Vector3 ScreenPoint(Vector3 world)
-    {
-        return m_Camera.WorldToScreenPoint(world);
-    }
-
     private List<string> SoundsPlayed()
     {
         return AudioManager.Instance.GetComponents<AudioSource>().Where(s => s.clip != null).Select(s => s.clip.name).ToList();
@@ -229,7 +215,7 @@ public class FeedingTests : GameTest
     // machine, the miss zone, the inactivity hint and the colour-change particles.
     private void BuildView()
     {
-        FeedingMinigameView view = Prefab<FeedingMinigameView>("Prefabs/Views/FeedingMinigameView");
+        FeedingMinigameView view = Prefab("Prefabs/Views/FeedingMinigameView").AddComponent<FeedingMinigameView>();
         view.gameObject.AddComponent<FeedingMinigameOutroController>();
         FoodGenerator generator = view.GetComponent<FoodGenerator>();
         EatingContext context = Add<EatingContext>("EatingContext", view.transform);
@@ -261,7 +247,7 @@ public class FeedingTests : GameTest
     // food anchors and the bounds.
     private void BuildSceneSetup()
     {
-        FeedingMinigameSceneSetup setup = Prefab<FeedingMinigameSceneSetup>("Minigames/SceneSetups/FeedingMinigameSceneSetup");
+        FeedingMinigameSceneSetup setup = Prefab("Minigames/SceneSetups/FeedingMinigameSceneSetup").AddComponent<FeedingMinigameSceneSetup>();
         FeedingTray tray = Add<FeedingTray>("Tray", setup.transform, 0, 330);
         Transform[] slots = new Transform[3];
         for (int i = 0; i < slots.Length; i++)
@@ -285,7 +271,7 @@ public class FeedingTests : GameTest
     // The animal prefab: its clips, tongue anchors and line, three body groups and the thought bubble.
     private void BuildAnimal(string name, GameEnums.eAnimal type)
     {
-        FeedingAnimal animal = Prefab<FeedingAnimal>("Minigames/Feeding/Animals/" + name);
+        FeedingAnimal animal = Prefab("Minigames/Feeding/Animals/" + name).AddComponent<FeedingAnimal>();
         Transform root = animal.transform;
         Animation animation = Clips(animal.gameObject, "PreExtend", 0.2f, "MouthOpened", 0.2f, "Swallow", 0.3f, "Idle", 2f, "Payoff", 1f);
         FeedingAnimal.sRendererGroup[] groups = new FeedingAnimal.sRendererGroup[3];
@@ -315,17 +301,10 @@ public class FeedingTests : GameTest
     // A food prefab, at the path the minigame loads the data's food names from.
     private void BuildFood(string name)
     {
-        Food food = Prefab<Food>("Minigames/Feeding/Food/" + name);
+        Food food = Prefab("Minigames/Feeding/Food/" + name).AddComponent<Food>();
         food.gameObject.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
         Set(food, "m_FoodType", Enum.Parse(typeof(Food.eFoodType), name), "m_ColorRamps", m_Ramps,
             "m_RenderersToTint", new[] { Add<Renderer>("Body", food.transform) }, "m_TrayIconOutline", Add<BudgeSprite>("Outline", food.transform));
-    }
-
-    private T Prefab<T>(string path) where T : Component
-    {
-        T prefab = Add<T>(path.Substring(path.LastIndexOf('/') + 1), m_Prefabs);
-        Resources.Add(path, prefab.gameObject);
-        return prefab;
     }
 
     private static T State<T>(EatingContext context, string id, string next) where T : EatingState

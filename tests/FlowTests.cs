@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,43 +17,27 @@ public class FlowTests : GameTest
         base.Dispose();
     }
 
-    // A payoff animation of one second.
-    private static Animation Payoff(GameObject target)
-    {
-        Animation animation = target.AddComponent<Animation>();
-        animation.clip = new AnimationClip { name = "Payoff", length = 1f };
-        return animation;
-    }
-
-    private static View CurrentView
-    {
-        get { return FlowManager.Instance.CurrentView; }
-    }
-
     [Fact]
     public void LoadMinigame_PlaysTheSoundsSequence_ThenMainMenuWithTheAnimalSavedCompleted()
     {
         // The player refused the microphone, so the recording minigame ends without recording.
         Environment.SetEnvironmentVariable(MICROPHONE_PERMISSION, "DENIED");
-        GameObject prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
 
         // The cobra's sounds animal with one look-alike, which the recording view takes over.
-        GameObject cobra = Child(prefabs, "Cobra");
+        GameObject cobra = Prefab("Minigames/Sounds/Animals/Cobra");
         SoundsAnimal soundsAnimal = cobra.AddComponent<SoundsAnimal>();
         GameObject lookAlike = Child(cobra, "LookAlike");
         SoundsMinigameAnimal minigameAnimal = lookAlike.AddComponent<SoundsMinigameAnimal>();
         SoundRecordingAnimal recordingAnimal = lookAlike.AddComponent<SoundRecordingAnimal>();
         Set(soundsAnimal, "m_Type", GameEnums.eAnimal.COBRA);
         Set(soundsAnimal, "m_Animals", new List<SoundsMinigameAnimal> { minigameAnimal });
-        Set(soundsAnimal, "m_Animation", Payoff(cobra));
+        Set(soundsAnimal, "m_Animation", PayoffAnimation(cobra));
         Set(recordingAnimal, "m_Type", GameEnums.eAnimal.COBRA);
-        Set(recordingAnimal, "m_Animation", Payoff(lookAlike));
-        Resources.Add("Minigames/Sounds/Animals/Cobra", cobra);
+        Set(recordingAnimal, "m_Animation", PayoffAnimation(lookAlike));
 
         // The sounds view: its state machine holds the complete state (the rounds' states are the
         // sounds minigame's own job), and its buttons slide between anchors.
-        GameObject soundsViewObject = Child(prefabs, "SoundsMinigameView");
+        GameObject soundsViewObject = Prefab("Prefabs/Views/SoundsMinigameView");
         SoundsMinigameView soundsView = soundsViewObject.AddComponent<SoundsMinigameView>();
         GameObject contextObject = Child(soundsViewObject, "States");
         Set(soundsView, "m_AnimalSoundsContext", contextObject.AddComponent<AnimalSoundsContext>());
@@ -65,19 +48,16 @@ public class FlowTests : GameTest
         Set(soundsView, "m_ButtonsContainer", buttons);
         Set(soundsView, "m_ButtonsHiddenAnchor", buttons);
         Set(soundsView, "m_ButtonsVisibleAnchor", buttons);
-        Resources.Add("Prefabs/Views/SoundsMinigameView", soundsViewObject);
 
         // The recording view with its microphone, and its scene setup's anchors.
-        GameObject recordingViewObject = Child(prefabs, "SoundRecordingView");
+        GameObject recordingViewObject = Prefab("Prefabs/Views/SoundRecordingView");
         SoundRecordingView recordingView = recordingViewObject.AddComponent<SoundRecordingView>();
         Set(recordingView, "m_Microphone", Child(recordingViewObject, "Microphone").AddComponent<GenericMicrophone>());
-        Resources.Add("Prefabs/Views/SoundRecordingView", recordingViewObject);
-        GameObject setupObject = Child(prefabs, "SoundRecordingSceneSetup");
+        GameObject setupObject = Prefab("Minigames/SceneSetups/SoundRecordingSceneSetup");
         SoundRecordingSceneSetup setup = setupObject.AddComponent<SoundRecordingSceneSetup>();
         setup.AnimalAnchor = Child(setupObject, "AnimalAnchor").transform;
         setup.MicrophoneAnchor = Child(setupObject, "MicrophoneAnchor").transform;
         setup.MicrophoneOffscreenAnchor = Child(setupObject, "MicrophoneOffscreenAnchor").transform;
-        Resources.Add("Minigames/SceneSetups/SoundRecordingSceneSetup", setupObject);
 
         // The game has started on the globe, where the player picks the cobra.
         new GameObject("GameStart").AddComponent<GameStart>();
@@ -109,11 +89,7 @@ public class FlowTests : GameTest
     [Fact]
     public void YesNoPopup_OkButtonClosesIt_ViewBelowReadsFromAndAction_ResetConfirmedOnlyFromResetPopup()
     {
-        GameObject cameraObject = new GameObject("Main Camera");
-        cameraObject.tag = "MainCamera";
-        cameraObject.transform.position = new Vector3(0, 0, -10);
-        Camera camera = cameraObject.AddComponent<Camera>();
-        camera.orthographic = true;
+        MainCamera();
         FlowManager.Instance.OpenView("MAIN_MENU", false);
         Frames(2);
         View mainMenu = CurrentView;
@@ -122,7 +98,7 @@ public class FlowTests : GameTest
         Frames(2);
         Assert.Equal("YES_NO_POPUP", CurrentView.Key);
         Assert.Equal("Start again?", CurrentView.GetParameter("MESSAGE"));
-        TapButton(camera, "YesButton");
+        TapButton("YesButton");
         Assert.Same(mainMenu, CurrentView);
         Assert.Equal("YES_NO_POPUP", mainMenu.GetParameter(View.PARAMETER_FROM));
         Assert.Equal("OK", mainMenu.GetParameter(View.PARAMETER_ACTION));
@@ -130,26 +106,22 @@ public class FlowTests : GameTest
 
         GenericFunctions.ShowResetPopup();
         Frames(2);
-        TapButton(camera, "NoButton");
+        TapButton("NoButton");
         Assert.Equal("CANCEL", mainMenu.GetParameter(View.PARAMETER_ACTION));
         Assert.False(GenericFunctions.IsResetPopupConfirmed());
 
         GenericFunctions.ShowResetPopup();
         Frames(2);
-        TapButton(camera, "YesButton");
+        TapButton("YesButton");
         Assert.Equal("SETTINGS_RESET_POPUP", mainMenu.GetParameter(View.PARAMETER_FROM));
         Assert.True(GenericFunctions.IsResetPopupConfirmed());
     }
 
     // Taps the popup's button on its collider (the popup prefab would give it one).
-    private static void TapButton(Camera camera, string buttonName)
+    private static void TapButton(string buttonName)
     {
         Transform button = CurrentView.transform.Find(buttonName);
         button.gameObject.AddComponent<BoxCollider>();
-        Vector3 point = camera.WorldToScreenPoint(button.position);
-        Input.SetMouse(point, true);
-        EngineLoop.Step();
-        Input.SetMouse(point, false);
-        EngineLoop.Step();
+        Tap(button);
     }
 }

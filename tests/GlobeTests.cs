@@ -11,13 +11,13 @@ using Xunit;
 /// </summary>
 public class GlobeTests : GameTest
 {
-    private readonly List<string> m_Logs = new List<string>();
+    private readonly List<string> m_Logs;
     private readonly List<string> m_Played = new List<string>();
     private readonly Dictionary<AudioSource, AudioClip> m_Playing = new Dictionary<AudioSource, AudioClip>();
 
     public GlobeTests()
     {
-        Application.logMessageReceived += (message, stackTrace, type) => m_Logs.Add(message);
+        m_Logs = LoggedMessages();
     }
 
     private static T State<T>(GameObject context, string id, bool disableTouches = true) where T : GlobeAnimalsState
@@ -35,11 +35,9 @@ public class GlobeTests : GameTest
     /// to a billboard undoes its grandparent's rotation), and the context with its states and
     /// managers. The marker prefab sits beside it.
     /// </summary>
-    private static void BuildMainMenu(params GameEnums.eAnimal[] animals)
+    private void BuildMainMenu(params GameEnums.eAnimal[] animals)
     {
-        GameObject holder = new GameObject("Prefabs");
-        holder.SetActive(false);
-        GameObject view = Child(holder, "MAIN_MENU");
+        GameObject view = Prefab("Prefabs/Views/MAIN_MENU");
         view.AddComponent<MainMenuView>();
 
         Camera uiCamera = Child(view, "Main Camera", new Vector3(0, 0, -3000)).AddComponent<Camera>();
@@ -59,7 +57,7 @@ public class GlobeTests : GameTest
         Canvas canvas = sphere.AddComponent<Canvas>();
         canvas.m_Renderer = globeRenderer;
 
-        GameObject marker = Child(holder, "AnimalMarker");
+        GameObject marker = Child(Prefabs, "AnimalMarker");
         marker.AddComponent<BoxCollider>();
         AnimalMarker markerPrefab = marker.AddComponent<AnimalMarker>();
         Set(markerPrefab, "m_Button", marker.AddComponent<AnimalMarkerButton>());
@@ -122,8 +120,6 @@ public class GlobeTests : GameTest
         State<GlobeAnimalsUserInputState>(contextObject, eGlobeAnimalsStateId.USER_INPUT_STATE, false);
         Set(State<GlobeAnimalsCurrentAnimalRevealPayoffState>(contextObject, eGlobeAnimalsStateId.INITIAL_PAYOFF_STATE),
             "m_ExplosionSoundEffect", AudioClip.Create("Explosion", 44100, 1, 44100, false));
-
-        Resources.Add("Prefabs/Views/MAIN_MENU", view);
     }
 
     /// <summary>
@@ -150,12 +146,12 @@ public class GlobeTests : GameTest
 
     private static GlobeAnimalsContext Context
     {
-        get { return FlowManager.Instance.CurrentView.GetComponentInChildren<GlobeAnimalsContext>(); }
+        get { return CurrentView.GetComponentInChildren<GlobeAnimalsContext>(); }
     }
 
     private static Texture2D GlobeTexture
     {
-        get { return FlowManager.Instance.CurrentView.GetComponentInChildren<Canvas>().CanvasTexture; }
+        get { return CurrentView.GetComponentInChildren<Canvas>().CanvasTexture; }
     }
 
     private static int Painted(Texture2D texture)
@@ -178,11 +174,6 @@ public class GlobeTests : GameTest
         return 2f * Mathf.Acos(Mathf.Min(1f, Mathf.Abs(Quaternion.Dot(a, b)))) * Mathf.Rad2Deg;
     }
 
-    private static Vector3 ScreenPoint(Component target)
-    {
-        return Camera.main.WorldToScreenPoint(target.transform.position);
-    }
-
     private void Launch(float seconds)
     {
         BuildMainMenu(GameEnums.eAnimal.ELEPHANT, GameEnums.eAnimal.CROCODILE, GameEnums.eAnimal.WOLF);
@@ -192,7 +183,7 @@ public class GlobeTests : GameTest
 
     private void Tap(GameEnums.eAnimal animal)
     {
-        Vector3 point = ScreenPoint(FlowManager.Instance.CurrentView.GetComponentInChildren<AnimalMarkerManager>().GetAnimalMarker(animal));
+        Vector3 point = ScreenPoint(CurrentView.GetComponentInChildren<AnimalMarkerManager>().GetAnimalMarker(animal).transform.position);
         Input.SetMouse(point, true);
         Run(0.01f);
         Input.SetMouse(point, false);
@@ -210,7 +201,7 @@ public class GlobeTests : GameTest
 
         if (launchesBefore == 1)
         {
-            Assert.Equal("STORE_POPUP", FlowManager.Instance.CurrentView.Key);
+            Assert.Equal("STORE_POPUP", CurrentView.Key);
             Assert.DoesNotContain("CBWrapper.ShowInterstitial Launch", m_Logs);
             Assert.Equal(0, SaveManager.Instance.Load("StorePopupLaunchFrequency", -1));
             return;
@@ -266,13 +257,13 @@ public class GlobeTests : GameTest
         Assert.False(TouchManager.Instance.IsHandlingTouches);
         Camera globeCamera = GlobeCameraManager.Instance.GlobeCamera;
         // The view opened stays unloaded: the coloring scene is not built here.
-        while (FlowManager.Instance.CurrentView.Key == "MAIN_MENU" && Time.time < 60f)
+        while (CurrentView.Key == "MAIN_MENU" && Time.time < 60f)
         {
             Run(0.01f);
         }
         Assert.Equal(10f, globeCamera.fieldOfView);
         Assert.Equal("Elephant", m_Played.Last());
-        Assert.Equal("ColoringMinigameView", FlowManager.Instance.CurrentView.Key);
+        Assert.Equal("ColoringMinigameView", CurrentView.Key);
         Assert.Equal(GameEnums.eAnimal.ELEPHANT, GameplayController.Instance.CurrentMinigameData.AnimalType);
     }
 
@@ -280,11 +271,11 @@ public class GlobeTests : GameTest
     public void TappingALockedMarker_OpensTheInfoMenuAndLoadsNothing()
     {
         Launch(6f);
-        FlowManager.Instance.CurrentView.GetComponentInChildren<AnimalMarkerManager>().SetAllAnimalsDiscovered(true);
+        CurrentView.GetComponentInChildren<AnimalMarkerManager>().SetAllAnimalsDiscovered(true);
         m_Played.Clear();
         Tap(GameEnums.eAnimal.WOLF);
         Run(2f);
-        Assert.Equal("INFO_MENU_LOCKED", FlowManager.Instance.CurrentView.Key);
+        Assert.Equal("INFO_MENU_LOCKED", CurrentView.Key);
         Assert.Empty(m_Played);
         Assert.Null(GameplayController.Instance.CurrentMinigameData);
     }
@@ -335,7 +326,7 @@ public class GlobeTests : GameTest
         Assert.Equal(!storePopupDue, adAsked);
         bool adShown = adAsked && CBWrapper.DefaultInterstitialDisplayRules("MainMenu");
         string expected = completedBefore == 4 ? "STORE_POPUP" : adShown ? "MAIN_MENU" : "RATE_THIS_APP_POPUP";
-        Assert.Equal(expected, FlowManager.Instance.CurrentView.Key);
+        Assert.Equal(expected, CurrentView.Key);
         Assert.Equal((completedBefore + 1) % 5, SaveManager.Instance.Load("MiniGameCompleted", -1));
     }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,38 +13,25 @@ public class MatchingTests : GameTest
     private const float UPPER_PATH_Y = -2.5f;
     private const float LOWER_PATH_Y = -4f;
 
-    private readonly Camera m_Camera;
-    private readonly GameObject m_Holder;
-    private readonly List<string> m_Telemetry = new List<string>();
+    private readonly List<string> m_Telemetry;
 
     public MatchingTests()
     {
         UnityEngine.Random.InitState(10);
         // Made at boot (GameStart) before any line plays; a line started without it never ends.
         AudioManager audioManager = AudioManager.Instance;
-        m_Holder = new GameObject("Prefabs");
-        m_Holder.SetActive(false);
-        m_Camera = new GameObject("Main Camera").AddComponent<Camera>();
-        m_Camera.gameObject.tag = "MainCamera";
-        m_Camera.orthographic = true;
-        m_Camera.transform.position = new Vector3(0, 0, -10);
-        Application.logMessageReceived += (message, stack, type) =>
-        {
-            if (message.StartsWith("Telemetry MiniGame"))
-            {
-                m_Telemetry.Add(message);
-            }
-        };
+        MainCamera();
+        m_Telemetry = LoggedMessages("Telemetry MiniGame");
 
         // The animal: two variants of each part type and three ramps, so each type gets one clone; three zones above.
         MatchingAnimal animal = Prefab("Minigames/Matching/Animals/Crocodile").AddComponent<MatchingAnimal>();
         Set(animal, "m_Type", GameEnums.eAnimal.CROCODILE);
         Set(animal, "m_AnimationSettings", animal.gameObject.AddComponent<CrocodileAnimationSettings>());
         Set(animal, "m_ColorRamps", new[] { "Green", "Blue", "Red" }.Select(c => new Texture2D(4, 1) { name = "Crocodile" + c + "Ramp" }).ToArray());
-        Set(animal, "m_Outlines", new[] { Child(animal.gameObject, "Outline", Vector3.zero).transform });
-        GameObject partsRoot = Child(animal.gameObject, "Parts", Vector3.zero);
+        Set(animal, "m_Outlines", new[] { Child(animal.gameObject, "Outline").transform });
+        GameObject partsRoot = Child(animal.gameObject, "Parts");
         Set(animal, "m_PartsRoot", partsRoot.transform);
-        GameObject payoff = Child(animal.gameObject, "Payoff", Vector3.zero);
+        GameObject payoff = Child(animal.gameObject, "Payoff");
         payoff.SetActive(false);
         AnimationClip clip = new AnimationClip { name = "Payoff", length = 1f };
         Animation animation = payoff.AddComponent<Animation>();
@@ -61,7 +47,7 @@ public class MatchingTests : GameTest
             zone.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
             GameObject anchor = Child(zone, "Anchor", new Vector3(0, 0, -1));
             anchor.transform.localScale = new Vector3(1.5f, 1.5f, 1);
-            GameObject silhouette = Child(zone, "Silhouette", Vector3.zero);
+            GameObject silhouette = Child(zone, "Silhouette");
             MatchingAnimalPartZone partZone = zone.AddComponent<MatchingAnimalPartZone>();
             Set(partZone, "m_Type", type);
             Set(partZone, "m_Anchor", anchor.transform);
@@ -69,7 +55,7 @@ public class MatchingTests : GameTest
             zones.Add(partZone);
             for (int id = 1; id <= 2; id++)
             {
-                GameObject part = Child(partsRoot, typeName + id, Vector3.zero);
+                GameObject part = Child(partsRoot, typeName + id);
                 part.AddComponent<BoxCollider>();
                 MatchingAnimalPart animalPart = part.AddComponent<MatchingAnimalPart>();
                 Set(animalPart, "m_Type", type);
@@ -84,32 +70,32 @@ public class MatchingTests : GameTest
 
         // The scene setup: two straight paths below the animal, nine slots along them, the unused parts far below.
         MatchingMinigameSceneSetup setup = Prefab("Minigames/SceneSetups/MatchingMinigameSceneSetup").AddComponent<MatchingMinigameSceneSetup>();
-        Set(setup, "m_AnimalAnchor", Child(setup.gameObject, "AnimalAnchor", new Vector3(0, 1, 0)).transform);
-        Set(setup, "m_OffscreenAnchor", Child(setup.gameObject, "Offscreen", new Vector3(0, -20, 0)).transform);
+        Set(setup, "m_AnimalAnchor", Child(setup.gameObject, "AnimalAnchor", 0, 1).transform);
+        Set(setup, "m_OffscreenAnchor", Child(setup.gameObject, "Offscreen", 0, -20).transform);
         Set(setup, "m_NbPathSections", 8);
         Set(setup, "m_UnusedPartScale", 1f);
         Set(setup, "m_Paths", new[] { UPPER_PATH_Y, LOWER_PATH_Y }.Select(y =>
         {
-            BezierPath path = Child(setup.gameObject, "Path", Vector3.zero).AddComponent<BezierPath>();
+            BezierPath path = Add<BezierPath>(setup.gameObject, "Path");
             path.m_ControlPoints = new[] { new Vector3(-6, y, 0), new Vector3(6, y, 0) };
             return path;
         }).ToArray());
 
         MatchingMinigameView view = Prefab("Prefabs/Views/MatchingMinigameView").AddComponent<MatchingMinigameView>();
-        MatchingController controller = Child(view.gameObject, "MatchingController", Vector3.zero).AddComponent<MatchingController>();
-        GameObject generatorObject = Child(view.gameObject, "PathGenerator", Vector3.zero);
+        MatchingController controller = Add<MatchingController>(view.gameObject, "MatchingController");
+        GameObject generatorObject = Child(view.gameObject, "PathGenerator");
         generatorObject.AddComponent<BoxCollider>().size = new Vector3(13, 10, 20);
         MatchingPathGenerator generator = generatorObject.AddComponent<MatchingPathGenerator>();
         Set(generator, "m_MatchingController", controller);
-        GameObject next = Child(view.gameObject, "NextButton", new Vector3(5, 3.5f, 0));
+        GameObject next = Child(view.gameObject, "NextButton", 5, 3.5f);
         next.AddComponent<BoxCollider>();
         next.SetActive(false);
-        RevealNextButton reveal = Child(view.gameObject, "RevealNextButton", Vector3.zero).AddComponent<RevealNextButton>();
+        RevealNextButton reveal = Add<RevealNextButton>(view.gameObject, "RevealNextButton");
         Set(reveal, "m_NextButton", next);
-        Set(reveal, "m_ParticleSystem", Child(reveal.gameObject, "Trail", Vector3.zero));
-        Set(reveal, "m_BurstParticle", Child(reveal.gameObject, "Burst", Vector3.zero));
+        Set(reveal, "m_ParticleSystem", Child(reveal.gameObject, "Trail"));
+        Set(reveal, "m_BurstParticle", Child(reveal.gameObject, "Burst"));
         Set(controller, "m_MatchingPathGenerator", generator);
-        Set(controller, "m_InactivityHint", Child(view.gameObject, "Hint", Vector3.zero).AddComponent<MoveToTargetHint>());
+        Set(controller, "m_InactivityHint", Add<MoveToTargetHint>(view.gameObject, "Hint"));
         Set(controller, "m_NextButton", next.AddComponent<UIButton>());
         Set(controller, "m_RevealNextButton", reveal);
         Set(view, "m_MatchingController", controller);
@@ -119,19 +105,11 @@ public class MatchingTests : GameTest
     // A renderer showing one named frame.
     private static BudgeSprite Sprite(GameObject parent, string frame)
     {
-        GameObject sprite = Child(parent, frame, Vector3.zero);
+        GameObject sprite = Child(parent, frame);
         sprite.AddComponent<Renderer>();
         BudgeSprite budgeSprite = sprite.AddComponent<BudgeSprite>();
         budgeSprite.AtlasData.SpriteDataList.Add(new SpriteData { name = frame });
         return budgeSprite;
-    }
-
-    // A prefab: under the inactive holder, so it never wakes, and placed at its Resources path.
-    private GameObject Prefab(string path)
-    {
-        GameObject prefab = Child(m_Holder, path.Substring(path.LastIndexOf('/') + 1), Vector3.zero);
-        Resources.Add(path, prefab);
-        return prefab;
     }
 
     private static bool RunUntil(Func<bool> condition, float seconds)
@@ -141,11 +119,6 @@ public class MatchingTests : GameTest
             EngineLoop.Step();
         }
         return condition();
-    }
-
-    private static bool Playing(string clipName)
-    {
-        return AudioManager.Instance.GetComponents<AudioSource>().Any(source => source.isPlaying && source.clip != null && source.clip.name == clipName);
     }
 
     // On one of the paths, and with a smaller reach, clear of the path ends where parts bunch up.
@@ -159,7 +132,7 @@ public class MatchingTests : GameTest
     {
         GameplayController.Instance.LoadMinigame("MainScene", "Crocodile", true);
         Frames(3);
-        MatchingMinigameView view = Assert.IsType<MatchingMinigameView>(FlowManager.Instance.CurrentView);
+        MatchingMinigameView view = Assert.IsType<MatchingMinigameView>(CurrentView);
         Assert.IsType<MatchingMinigameData>(GameplayController.Instance.CurrentMinigameData);
         MatchingAnimal animal = view.GetComponentInChildren<MatchingAnimal>();
         Assert.Equal(9, animal.Parts.Count);
@@ -180,14 +153,10 @@ public class MatchingTests : GameTest
         Func<MatchingAnimalPart> find = () => animal.Parts.FirstOrDefault(p => p.Type == type && OnPath(p, 4.5f));
         Assert.True(RunUntil(() => find() != null, 4f));
         MatchingAnimalPart part = find();
-        Input.SetMouse(m_Camera.WorldToScreenPoint(part.transform.position), true);
-        EngineLoop.Step();
-        Input.SetMouse(m_Camera.WorldToScreenPoint((part.transform.position + to) / 2), true);
-        EngineLoop.Step();
-        Input.SetMouse(m_Camera.WorldToScreenPoint(to), true);
-        EngineLoop.Step();
-        Input.SetMouse(m_Camera.WorldToScreenPoint(to), false);
-        EngineLoop.Step();
+        Press(part.transform.position, true);
+        Press((part.transform.position + to) / 2, true);
+        Press(to, true);
+        Press(to, false);
         return part;
     }
 
@@ -200,7 +169,7 @@ public class MatchingTests : GameTest
     public void DragPartsIntoTheirZones_SwapsLastPartPromptRevealsNext_NextPlaysPayoffSendsColorsAndEndsTheSequence()
     {
         MatchingAnimal animal = Open();
-        UIButton next = FlowManager.Instance.CurrentView.GetComponentsInChildren<UIButton>(true).Single();
+        UIButton next = CurrentView.GetComponentsInChildren<UIButton>(true).Single();
 
         MatchingAnimalPartZone headZone = animal.GetZone(MatchingAnimal.eAnimalPartType.HEAD);
         MatchingAnimalPart firstHead = Drag(animal, MatchingAnimal.eAnimalPartType.HEAD, headZone.transform.position);
@@ -226,10 +195,7 @@ public class MatchingTests : GameTest
         Assert.True(Playing("EvmevanCC_MatchingParts_Done"));
         Assert.True(RunUntil(() => next.gameObject.activeInHierarchy, 1.5f));
 
-        Input.SetMouse(m_Camera.WorldToScreenPoint(next.transform.position), true);
-        EngineLoop.Step();
-        Input.SetMouse(m_Camera.WorldToScreenPoint(next.transform.position), false);
-        EngineLoop.Step();
+        Tap(next);
         Assert.False(next.gameObject.activeSelf);
         MatchingAnimalPart[] chosen = { head, body, tail };
         Assert.All(animal.Parts, part => Assert.Equal(chosen.Contains(part), part.gameObject.activeSelf));
@@ -250,9 +216,7 @@ public class MatchingTests : GameTest
         }, m_Telemetry);
 
         EngineLoop.Run(1.5f);
-        MainMenuView menu = Assert.IsType<MainMenuView>(FlowManager.Instance.CurrentView);
-        Assert.Equal(GameEnums.eAnimal.CROCODILE, menu.GetParameter(MainMenuView.PARAMETER_COMPLETED_ANIMAL));
-        Assert.True(AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.CROCODILE).IsCompleted);
+        AssertCompletedOnTheMainMenu(GameEnums.eAnimal.CROCODILE);
     }
 
     [Fact]
@@ -268,6 +232,6 @@ public class MatchingTests : GameTest
             Assert.Equal(Vector3.one, head.transform.localScale);
             Assert.Equal(0, animal.GetNumZonesOccupied());
         }
-        Assert.False(FlowManager.Instance.CurrentView.GetComponentsInChildren<UIButton>(true).Single().gameObject.activeInHierarchy);
+        Assert.False(CurrentView.GetComponentsInChildren<UIButton>(true).Single().gameObject.activeInHierarchy);
     }
 }

@@ -17,7 +17,6 @@ public class SoundsTests : GameTest
 
     private readonly string[] m_SavedVariables;
     private readonly Permissions.eStatusType m_SavedBudgeStatus;
-    private readonly GameObject m_Prefabs;
     private readonly AudioClip m_CorrectSFX = Clip("Hiss");
     // Clip names in the order they were first heard through the AudioManager.
     private readonly List<string> m_Heard = new List<string>();
@@ -38,14 +37,9 @@ public class SoundsTests : GameTest
             }
         };
 
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0, 0, -10);
-        camera.AddComponent<Camera>().orthographic = true;
+        MainCamera();
         // The scene's audio, there before any voice-over plays.
         new GameObject("AudioManager").AddComponent<AudioManager>();
-        m_Prefabs = new GameObject("Prefabs");
-        m_Prefabs.SetActive(false);
     }
 
     public override void Dispose()
@@ -63,14 +57,6 @@ public class SoundsTests : GameTest
     private static AudioClip Clip(string name)
     {
         return AudioClip.Create(name, 8820, 1, 44100, false);
-    }
-
-    private GameObject Prefab(string path)
-    {
-        GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-        prefab.transform.SetParent(m_Prefabs.transform, false);
-        Resources.Add(path, prefab);
-        return prefab;
     }
 
     private static T Button<T>(GameObject parent, string name, float x, float y) where T : UIButton
@@ -95,9 +81,7 @@ public class SoundsTests : GameTest
 
     private static void Payoff(MinigameAnimal animal)
     {
-        Animation animation = animal.gameObject.AddComponent<Animation>();
-        animation.clip = new AnimationClip { name = "Payoff", length = 1f };
-        Set(animal, "m_Animation", animation);
+        Set(animal, "m_Animation", PayoffAnimation(animal.gameObject));
         Set(animal, "m_Type", GameEnums.eAnimal.COBRA);
     }
 
@@ -224,26 +208,17 @@ public class SoundsTests : GameTest
 
     private static bool Shows<T>() where T : View
     {
-        return FlowManager.Instance.CurrentView is T;
-    }
-
-    private static void Tap(Component target)
-    {
-        Vector3 point = Camera.main.WorldToScreenPoint(target.transform.position);
-        Input.SetMouse(point, true);
-        EngineLoop.Step();
-        Input.SetMouse(point, false);
-        EngineLoop.Step();
+        return CurrentView is T;
     }
 
     private static void TapInCurrentView(string button)
     {
-        Tap(FlowManager.Instance.CurrentView.transform.Find(button));
+        Tap(CurrentView.transform.Find(button));
     }
 
     private static List<SoundsMinigameAnimal> Animals()
     {
-        return FlowManager.Instance.CurrentView.GetComponentInChildren<SoundsAnimal>().Animals;
+        return CurrentView.GetComponentInChildren<SoundsAnimal>().Animals;
     }
 
     // Once the sound buttons take taps, taps the animal that made the correct sound, or another one.
@@ -297,19 +272,19 @@ public class SoundsTests : GameTest
         RunUntil(() => false, 0.1f);
 
         // As AnimalMarker.RequestMicrophonePermission does for a Sounds animal: either answer loads the minigame.
-        MicrophonePermissionViewComponent permission = FlowManager.Instance.CurrentView.GetComponent<MicrophonePermissionViewComponent>();
+        MicrophonePermissionViewComponent permission = CurrentView.GetComponent<MicrophonePermissionViewComponent>();
         permission.OnPermissionGrantedEvent += () => GameplayController.Instance.LoadMinigame("MainScene", "Cobra", true);
         permission.OnPermissionDeniedEvent += () => GameplayController.Instance.LoadMinigame("MainScene", "Cobra", true);
         permission.ShowBudgeMicrophonePermissionPrompt();
         RunUntil(() => false, 0.1f);
-        Assert.Equal("MESSAGE_BOX_POPUP", FlowManager.Instance.CurrentView.Key);
+        Assert.Equal("MESSAGE_BOX_POPUP", CurrentView.Key);
         Assert.Contains(m_Heard, clip => clip.StartsWith("EvmevanCC_AnimalSounds_MicPermission"));
 
         TapInCurrentView("YesButton");
         if (osAnswer == "DENIED")
         {
             RunUntil(() => false, 0.1f);
-            Assert.Equal("MICROPHONE_RESTRICTION_POPUP", FlowManager.Instance.CurrentView.Key);
+            Assert.Equal("MICROPHONE_RESTRICTION_POPUP", CurrentView.Key);
             Assert.Equal(new[] { "Permission_Microphone_Apple Dont Allow", "Permission_Microphone_BudgeRepeat" }, m_Telemetry);
             bool settingsOpened = false;
             Application.logMessageReceived += (message, stackTrace, type) => settingsOpened |= message == "Permissions.GoToPrivacySettings";

@@ -12,8 +12,8 @@ public class StartTests : GameTest
         new GameObject("GameStart").AddComponent<GameStart>();
         Frames(3);
 
-        Assert.Equal("MAIN_MENU", FlowManager.Instance.CurrentView.Key);
-        Assert.IsType<MainMenuView>(FlowManager.Instance.CurrentView);
+        Assert.Equal("MAIN_MENU", CurrentView.Key);
+        Assert.IsType<MainMenuView>(CurrentView);
         Assert.IsType<CustomVOController>(VOController.Instance);
         // Loaded: the manager hands out its cached data, not a fresh copy each time.
         AnimalDataManager animals = AnimalDataManager.Instance;

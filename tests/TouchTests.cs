@@ -18,33 +18,23 @@ public class TouchTests : GameTest
         }
     }
 
-    private static Camera CreateCamera()
-    {
-        GameObject cameraObject = new GameObject("Main Camera");
-        cameraObject.tag = "MainCamera";
-        cameraObject.transform.position = new Vector3(0, 0, -10);
-        Camera camera = cameraObject.AddComponent<Camera>();
-        camera.orthographic = true;
-        return camera;
-    }
-
-    private static Touch Finger(Camera camera, Vector3 worldPosition, TouchPhase phase)
+    private static Touch Finger(Vector3 worldPosition, TouchPhase phase)
     {
         Touch touch = new Touch();
         touch.fingerId = 0;
-        touch.position = camera.WorldToScreenPoint(worldPosition);
+        touch.position = ScreenPoint(worldPosition);
         touch.phase = phase;
         return touch;
     }
 
     // One finger: down at 'from', moved to 'to', lifted there; each phase one frame.
-    private static void Tap(Camera camera, Vector3 from, Vector3 to)
+    private static void Tap(Vector3 from, Vector3 to)
     {
-        Input.SetTouches(Finger(camera, from, TouchPhase.Began));
+        Input.SetTouches(Finger(from, TouchPhase.Began));
         EngineLoop.Step();
-        Input.SetTouches(Finger(camera, to, TouchPhase.Moved));
+        Input.SetTouches(Finger(to, TouchPhase.Moved));
         EngineLoop.Step();
-        Input.SetTouches(Finger(camera, to, TouchPhase.Ended));
+        Input.SetTouches(Finger(to, TouchPhase.Ended));
         EngineLoop.Step();
         Input.SetTouches();
         EngineLoop.Step();
@@ -72,7 +62,7 @@ public class TouchTests : GameTest
     [Fact]
     public void Button_FiresOnlyForAnEnabledPressReleasedOnIt()
     {
-        Camera camera = CreateCamera();
+        MainCamera();
         GameObject buttonObject = new GameObject("Button");
         buttonObject.AddComponent<BoxCollider>();
         UIButton button = buttonObject.AddComponent<UIButton>();
@@ -80,22 +70,22 @@ public class TouchTests : GameTest
         button.RegisterObserver(recorder);
         EngineLoop.Step();
 
-        Tap(camera, Vector3.zero, new Vector3(0.2f, 0.1f, 0));
+        Tap(Vector3.zero, new Vector3(0.2f, 0.1f, 0));
         Assert.Equal(1, FireCount(button, recorder));
 
         // Pressed on it, released off it.
-        Tap(camera, Vector3.zero, new Vector3(3, 0, 0));
+        Tap(Vector3.zero, new Vector3(3, 0, 0));
         Assert.Equal(1, FireCount(button, recorder));
 
         button.SetEnabled(false);
-        Tap(camera, Vector3.zero, Vector3.zero);
+        Tap(Vector3.zero, Vector3.zero);
         Assert.Equal(1, FireCount(button, recorder));
     }
 
     [Fact]
     public void ColoringCanvas_DragPaintsInsideMaskAndCountsHits_StrokeOutsidePaintsNothing()
     {
-        Camera camera = CreateCamera();
+        MainCamera();
 
         // Mask 32x32: paintable on its left half only.
         Texture2D mask = Filled(32, x => x < 16 ? 1 : 0);
@@ -127,15 +117,8 @@ public class TouchTests : GameTest
         EngineLoop.Step();
 
         // A drag from inside the mask across into its transparent half.
-        Input.SetMouse(camera.WorldToScreenPoint(new Vector3(-1.5f, 0, 0)), true);
-        EngineLoop.Step();
-        for (float x = -1.0f; x <= 1.5f; x += 0.5f)
-        {
-            Input.SetMouse(camera.WorldToScreenPoint(new Vector3(x, 0, 0)), true);
-            EngineLoop.Step();
-        }
-        Input.SetMouse(camera.WorldToScreenPoint(new Vector3(1.5f, 0, 0)), false);
-        EngineLoop.Step();
+        Drag(new Vector3(-1.5f, 0, 0), new Vector3(-1, 0, 0), new Vector3(-0.5f, 0, 0), Vector3.zero, new Vector3(0.5f, 0, 0),
+            new Vector3(1, 0, 0), new Vector3(1.5f, 0, 0));
 
         Texture2D shown = (Texture2D)renderer.material.mainTexture;
         Assert.Equal(Color.red, shown.GetPixel(224, 256));
@@ -152,12 +135,7 @@ public class TouchTests : GameTest
         Assert.InRange(hits, 1, evaluation.CheckPointCount - 1);
 
         // A stroke wholly in the transparent half.
-        Input.SetMouse(camera.WorldToScreenPoint(new Vector3(1, 1, 0)), true);
-        EngineLoop.Step();
-        Input.SetMouse(camera.WorldToScreenPoint(new Vector3(1.5f, -1, 0)), true);
-        EngineLoop.Step();
-        Input.SetMouse(camera.WorldToScreenPoint(new Vector3(1.5f, -1, 0)), false);
-        EngineLoop.Step();
+        Drag(new Vector3(1, 1, 0), new Vector3(1.5f, -1, 0));
 
         Assert.Equal(painted, shown.GetPixels());
         Assert.Equal(hits, evaluation.HitCount);

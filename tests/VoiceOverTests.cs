@@ -11,13 +11,11 @@ public class VoiceOverTests : GameTest
     private static readonly Vector3 HIDDEN = new Vector3(-600, -500, 0);
 
     // The narrator prefab: the window, its animated narrator with the clips it plays, and the bottom-left anchors.
-    private static void NarratorPrefab()
+    private void NarratorPrefab()
     {
-        GameObject holder = new GameObject("Prefabs");
-        holder.SetActive(false);
-        GameObject prefab = Child(holder, "VOAnimation", Vector3.zero);
+        GameObject prefab = Prefab("Prefabs/VOController/VOAnimation");
         CustomVOAnimation window = prefab.AddComponent<CustomVOAnimation>();
-        Animation animation = Child(prefab, "Narrator", Vector3.zero).AddComponent<Animation>();
+        Animation animation = Add<Animation>(prefab, "Narrator");
         foreach (string clip in new[] { "Start_talking", "Talking_Cycle", "Talking_end", "Idle" })
         {
             animation.AddClip(new AnimationClip { name = clip, length = 0.25f }, clip);
@@ -33,7 +31,6 @@ public class VoiceOverTests : GameTest
         Set(window, "m_DisplayedAnchor", anchor.m_OpenedMiniGameTipAnchor);
         Set(window, "m_TipHintTabletAnchors", new[] { anchor });
         Set(window, "m_TipHintPhoneAnchors", new[] { anchor });
-        Resources.Add("Prefabs/VOController/VOAnimation", prefab);
     }
 
     private static CustomVOController Boot()
@@ -124,7 +121,7 @@ public class VoiceOverTests : GameTest
 
         FlowManager.Instance.TriggerAction("OK");
         Frames(2);
-        Assert.Equal("MAIN_MENU", FlowManager.Instance.CurrentView.Key);
+        Assert.Equal("MAIN_MENU", CurrentView.Key);
         vo.PlayVO(Line("LineB"));
         EngineLoop.Run(0.6f);
         Assert.Equal("LineB", Heard());
