@@ -269,7 +269,7 @@ namespace UnityEngine
 
         private static bool IsSerialized(FieldInfo field)
         {
-            return !field.IsInitOnly && (field.Attributes & FieldAttributes.NotSerialized) == 0
+            return !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false)
                 && (field.IsPublic || field.IsDefined(typeof(SerializeField), false));
         }
 
