@@ -82,17 +82,12 @@ public class ColoringTests : GameTest
         Set(constructor, "m_BrushScale", 0.125f);
         ColoringTouchController controller = Add<ColoringTouchController>(view.gameObject, "ColoringTouchController");
         Set(controller, "m_ColoringCanvasConstructor", constructor);
-        GameObject next = Child(view.gameObject, "NextButton", 450, -300);
+        UIButton next;
+        RevealNextButton reveal = NextButton(view.gameObject, 450, -300, out next);
         next.transform.localScale = new Vector3(80, 80, 1);
-        next.AddComponent<BoxCollider>();
-        next.SetActive(false);
-        RevealNextButton reveal = Add<RevealNextButton>(view.gameObject, "RevealNextButton");
-        Set(reveal, "m_NextButton", next);
-        Set(reveal, "m_ParticleSystem", Child(reveal.gameObject, "Trail"));
-        Set(reveal, "m_BurstParticle", Child(reveal.gameObject, "Burst"));
         Set(view, "m_ColoringCanvasConstructor", constructor);
         Set(view, "m_CrayonColorPalette", palette);
-        Set(view, "m_NextButton", next.AddComponent<UIButton>());
+        Set(view, "m_NextButton", next);
         Set(view, "m_RevealNextButton", reveal);
     }
 
