@@ -3,10 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The narrator window VOController loads from Resources "Prefabs/VOController/VOAnimation". Display
-/// and Hide move the animated asset between the hidden and displayed anchors (IsTransiting while
-/// it moves) and raise m_OnDisplayingEnded / m_OnHidingEnded at the end. PlayAnimation starts a
-/// talk animation and raises m_OnTransitionEnded once a line may start; StopAnimation goes back to
-/// idle.
+/// and Hide move the animated asset between the hidden and displayed anchors and raise
+/// m_OnDisplayingEnded / m_OnHidingEnded at the end. PlayAnimation starts a talk animation and
+/// raises m_OnTransitionEnded once a line may start; StopAnimation goes back to idle.
 /// </summary>
 public class VOAnimation : Subject
 {
@@ -32,9 +31,13 @@ public class VOAnimation : Subject
     private bool m_IsTransiting;
     private bool m_CallHidingEnded;
 
+    /// <summary>
+    /// While the window moves, and while a clip that leads into the requested animation (a talk
+    /// transition's start clip) plays.
+    /// </summary>
     public bool IsTransiting
     {
-        get { return m_IsTransiting; }
+        get { return m_IsTransiting || (m_CurrentAnimationName != m_ToAnimationName && m_AssetAnimation != null && m_AssetAnimation.IsPlaying(m_CurrentAnimationName)); }
     }
 
     protected virtual void Start()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +76,30 @@ public class VoiceOverTests : GameTest
         Assert.Null(Heard());
         Assert.Equal(1, queuedEnded);
         Assert.Equal(1, dropped);
+    }
+
+    [Fact]
+    public void QueuedLines_WaitForTheNarratorsStartTransition_AndAllPlayInOrder()
+    {
+        NarratorPrefab();
+        VOController vo = Boot();
+        EngineLoop.Run(1f);
+        List<string> heard = new List<string>();
+
+        foreach (string line in new[] { "LineA", "LineB", "LineC", "LineD" })
+        {
+            vo.PlayVO(Line(line));
+        }
+        for (int frame = 0; frame < 480; frame++)
+        {
+            EngineLoop.Step();
+            string now = Heard();
+            if (now != null && (heard.Count == 0 || heard[heard.Count - 1] != now))
+            {
+                heard.Add(now);
+            }
+        }
+        Assert.Equal(new[] { "LineA", "LineB", "LineC", "LineD" }, heard);
     }
 
     [Fact]
