@@ -268,16 +268,20 @@ public class SoundsTests : GameTest
         BuildDialog<DialogView>("MESSAGE_BOX_POPUP");
         BuildDialog<MicrophonePermissionView>("MICROPHONE_RESTRICTION_POPUP");
         BuildSounds();
+        BuildMainMenu(GameEnums.eAnimal.ELEPHANT, GameEnums.eAnimal.COBRA);
+        InAppStore.Instance.SimulatePurchase("UnlockAll");
+        AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.COBRA).IsDiscovered = true;
+        // The globe's own camera takes the tap on the discovered Cobra's marker; either answer loads the minigame.
+        Camera camera = Camera.main;
+        camera.enabled = false;
         FlowManager.Instance.OpenView("MAIN_MENU", false);
-        RunUntil(() => false, 0.1f);
-
-        // As AnimalMarker.RequestMicrophonePermission does for a Sounds animal: either answer loads the minigame.
-        MicrophonePermissionViewComponent permission = CurrentView.GetComponent<MicrophonePermissionViewComponent>();
-        permission.OnPermissionGrantedEvent += () => GameplayController.Instance.LoadMinigame("MainScene", "Cobra", true);
-        permission.OnPermissionDeniedEvent += () => GameplayController.Instance.LoadMinigame("MainScene", "Cobra", true);
-        permission.ShowBudgeMicrophonePermissionPrompt();
-        RunUntil(() => false, 0.1f);
+        RunUntil(() => false, 6f);
+        List<string> prompts = LoggedMessages("FlowManager: opened MESSAGE_BOX_POPUP");
+        Tap(CurrentView.GetComponentInChildren<AnimalMarkerManager>().GetAnimalMarker(GameEnums.eAnimal.COBRA));
+        RunUntil(() => false, 3f);
+        camera.enabled = true;
         Assert.Equal("MESSAGE_BOX_POPUP", CurrentView.Key);
+        Assert.Single(prompts);
         Assert.Contains(m_Heard, clip => clip.StartsWith("EvmevanCC_AnimalSounds_MicPermission"));
 
         TapInCurrentView("YesButton");

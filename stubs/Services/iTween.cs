@@ -213,7 +213,9 @@ public class iTween : MonoBehaviour
         }
 
         m_Elapsed += Time.deltaTime;
-        float ratio = m_Time > 0f ? Mathf.Clamp01(m_Elapsed / m_Time) : 1f;
+        // The time is up on the frame that reaches it, allowing for the rounding of the summed
+        // frame times (as EngineLoop.Run does), so the end value is sent once.
+        float ratio = m_Time > 0f && m_Elapsed < m_Time * (1f - 1e-4f) ? m_Elapsed / m_Time : 1f;
         Apply(ratio);
 
         if (m_Kind == Kind.Value)
