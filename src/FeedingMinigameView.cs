@@ -89,6 +89,7 @@ public class FeedingMinigameView : CustomMinigameView
 	protected override void OnViewClosed()
 	{
 		TouchManager.Instance.IsHandlingTouches = true;
+		AudioManager.Instance.StopLoopingSFX(AMBIENT_FOOD_SFX_TAG);
 		base.OnViewClosed();
 	}
 

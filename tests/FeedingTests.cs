@@ -76,8 +76,10 @@ public class FeedingTests : GameTest
         AudioSource voice = Get<AudioSource>(AudioManager.Instance, "m_VOSource");
         Until(() => voice.isPlaying && VOData.MINIGAME_COMPLETED_CONGRATULATIONS.Exists(vo => vo.m_VOPath == voice.clip.name));
         Assert.Same(m_View, CurrentView);
+        Assert.True(Playing("AmbientFlies"));
         Until(() => CurrentView.Key == "MAIN_MENU");
         Assert.False(voice.isPlaying);
+        Assert.False(Playing("AmbientFlies"));
         Assert.True(AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.FROG).IsCompleted);
     }
 
@@ -240,7 +242,7 @@ public class FeedingTests : GameTest
         colorChanged.gameObject.AddComponent<Renderer>();
         Set(view.GetComponent<EatingController>(), "m_EatingContext", context, "m_FoodGenerator", generator,
             "m_InactivityHint", Add<MoveToTargetHint>("InactivityHint", view.transform), "m_TappableMissZone", missZone);
-        Set(view, "m_EatingContext", context, "m_ColorChangedParticleSystem", colorChanged);
+        Set(view, "m_EatingContext", context, "m_ColorChangedParticleSystem", colorChanged, "m_AmbientFliesSFX", Resources.Load<AudioClip>("Audio/SFX/AmbientFlies"));
     }
 
     // The scene setup: the tray with three icon slots, the paths the insects fly along (one a row), the
