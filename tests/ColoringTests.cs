@@ -18,11 +18,6 @@ public class ColoringTests : GameTest
         MainCamera(384);
         m_Telemetry = LoggedMessages("Telemetry MiniGame");
 
-        // The game's configuration plus the canvas groups of the test's animal: its Body and its Wing.
-        string configuration = Resources.Load<TextAsset>("Data/Configuration").text.Replace("</Configuration>",
-            "<Value key='ColoringCanvasGroupsEagle'><Group><Id>Body</Id></Group><Group><Id>Wing</Id></Group></Value></Configuration>");
-        Resources.Add("Data/Configuration", new TextAsset(configuration));
-
         CrayonColorPalette palette = Prefab("CrayonColorPalette").AddComponent<CrayonColorPalette>();
         Set(palette, "m_Colors", new List<CrayonColor> { Crayon(CrayonColor.eColorId.RED, Color.red, new Texture2D(4, 1)),
             Crayon(CrayonColor.eColorId.BLUE, Color.blue, m_BlueRamp) });
@@ -40,6 +35,7 @@ public class ColoringTests : GameTest
 
         ColoringAnimal animal = Prefab("Minigames/Coloring/Animals/Eagle").AddComponent<ColoringAnimal>();
         Set(animal, "m_Type", GameEnums.eAnimal.EAGLE);
+        // The canvas targets carry the ids of the shipped configuration's canvas groups for the Eagle.
         Set(animal, "m_CanvasTargets", new List<string> { "Body", "Wing" });
         Set(animal, "m_ScrollData", scrollData);
         AnimationClip payoff = new AnimationClip { name = "Payoff", length = 1f };
