@@ -42,11 +42,28 @@ public static class ImageManager
 	}
 
 	/// <summary>
-	/// Returns a new texture of the requested size for the camera's view. The engine stand-in draws
-	/// nothing, so the texture stays blank.
+	/// Renders the camera into a render texture of the requested size and format and reads it back
+	/// into a new texture, which onRendered also receives when given.
 	/// </summary>
 	public static Texture2D RenderToTexture(Camera camera, int width, int height, TextureFormat textureFormat, RenderTextureFormat renderTextureFormat, System.Action<Texture2D> onRendered = null)
 	{
-		return new Texture2D(width, height, textureFormat, false);
+		RenderTexture renderTexture = new RenderTexture(width, height, 24, renderTextureFormat);
+		camera.targetTexture = renderTexture;
+		camera.Render();
+
+		RenderTexture previousActive = RenderTexture.active;
+		RenderTexture.active = renderTexture;
+		Texture2D texture = new Texture2D(width, height, textureFormat, false);
+		texture.ReadPixels(new Rect(0, 0, width, height), 0, 0);
+		texture.Apply();
+		RenderTexture.active = previousActive;
+
+		camera.targetTexture = null;
+		Object.Destroy(renderTexture);
+		if (onRendered != null)
+		{
+			onRendered(texture);
+		}
+		return texture;
 	}
 }

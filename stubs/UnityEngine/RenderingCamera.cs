@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Camera projection math over the screen size (no drawing).
+// Stand-in for the Unity engine: Camera projection math over the screen size; Render stands in for the renderer and draws nothing (it clears the target texture to the background colour, transparent black).
 using System;
 using System.Linq;
 
@@ -14,6 +14,7 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
+        public RenderTexture targetTexture { get; set; }
 
         /// <summary>Width over height: the screen's unless set.</summary>
         public float aspect
@@ -44,6 +45,12 @@ namespace UnityEngine
                 Camera tagged = Array.Find(cameras, c => c.gameObject.tag == "MainCamera");
                 return tagged != null ? tagged : (cameras.Length > 0 ? cameras[0] : null);
             }
+        }
+
+        /// <summary>Nothing is drawn: the target texture is cleared to the background colour.</summary>
+        public void Render()
+        {
+            Array.Fill(targetTexture.m_Pixels, Color.clear);
         }
 
         /// <summary>The z of the position is the distance in front of the camera.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: textures held as Color[] in memory, PNG/JPG through StbImageSharp.
+// Stand-in for the Unity engine: textures and render textures held as Color[] in memory, PNG/JPG through StbImageSharp.
 using System;
 using System.IO;
 
@@ -109,6 +109,19 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Copies the block of the active render texture (from its bottom left) to destX, destY.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            RenderTexture target = RenderTexture.active;
+            for (int y = 0; y < (int)source.height; y++)
+            {
+                for (int x = 0; x < (int)source.width; x++)
+                {
+                    SetPixel(destX + x, destY + y, target.m_Pixels[((int)source.y + y) * target.width + (int)source.x + x]);
+                }
+            }
+        }
+
         /// <summary>The pixels live in memory only, so there is nothing to upload.</summary>
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false)
         {
@@ -163,6 +176,21 @@ namespace UnityEngine
         {
             return (byte)Math.Round(Math.Clamp(value, 0f, 1f) * 255f);
         }
+    }
+
+    /// <summary>A camera's render target; Camera.Render fills it and Texture2D.ReadPixels reads the active one.</summary>
+    public sealed class RenderTexture : Texture
+    {
+        internal readonly Color[] m_Pixels;
+
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+        {
+            m_Width = width;
+            m_Height = height;
+            m_Pixels = new Color[width * height];
+        }
+
+        public static RenderTexture active { get; set; }
     }
 
     public static class ImageConversion
