@@ -57,10 +57,19 @@ public class MainMenuView : View
         }
     }
 
+    /// <summary>
+    /// OK on a reset popup clears the progress and opens the globe again as a new game; this
+    /// globe's states stay frozen until it is gone.
+    /// </summary>
     protected override void OnFocusGain()
     {
         base.OnFocusGain();
-        if (m_GlobeAnimalsContext != null)
+        if (GenericFunctions.IsResetPopupConfirmed())
+        {
+            GenericFunctions.ResetProgression();
+            FlowManager.Instance.OpenView(Key, false);
+        }
+        else if (m_GlobeAnimalsContext != null)
         {
             m_GlobeAnimalsContext.ViewLostFocus = false;
         }

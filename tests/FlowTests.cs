@@ -87,7 +87,7 @@ public class FlowTests : GameTest
     }
 
     [Fact]
-    public void YesNoPopup_OkButtonClosesIt_ViewBelowReadsFromAndAction_ResetConfirmedOnlyFromResetPopup()
+    public void YesNoPopup_OkButtonClosesIt_ViewBelowReadsFromAndAction_OkOnTheResetPopupClearsTheProgress()
     {
         MainCamera();
         FlowManager.Instance.OpenView("MAIN_MENU", false);
@@ -104,17 +104,23 @@ public class FlowTests : GameTest
         Assert.Equal("OK", mainMenu.GetParameter(View.PARAMETER_ACTION));
         Assert.False(GenericFunctions.IsResetPopupConfirmed());
 
+        AnimalData cobra = AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.COBRA);
+        cobra.IsCompleted = true;
         GenericFunctions.ShowResetPopup();
         Frames(2);
         TapButton("NoButton");
         Assert.Equal("CANCEL", mainMenu.GetParameter(View.PARAMETER_ACTION));
         Assert.False(GenericFunctions.IsResetPopupConfirmed());
+        Assert.True(cobra.IsCompleted);
 
+        // OK: the main menu clears the progress and opens again as a new game.
         GenericFunctions.ShowResetPopup();
         Frames(2);
         TapButton("YesButton");
         Assert.Equal("SETTINGS_RESET_POPUP", mainMenu.GetParameter(View.PARAMETER_FROM));
-        Assert.True(GenericFunctions.IsResetPopupConfirmed());
+        Assert.False(cobra.IsCompleted);
+        Assert.Equal("MAIN_MENU", CurrentView.Key);
+        Assert.NotSame(mainMenu, CurrentView);
     }
 
     // Taps the popup's button on its collider (the popup prefab would give it one).

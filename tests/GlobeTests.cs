@@ -226,19 +226,54 @@ public class GlobeTests : GameTest
         string expected = completedBefore == 4 ? "STORE_POPUP" : adShown ? "MAIN_MENU" : "RATE_THIS_APP_POPUP";
         Assert.Equal(expected, CurrentView.Key);
         Assert.Equal((completedBefore + 1) % 5, SaveManager.Instance.Load("MiniGameCompleted", -1));
+
+        // Once the popup is gone, the globe turns to the next animal, circles it and makes it playable, then idles.
+        int painted = Painted(globe);
+        if (expected != "MAIN_MENU")
+        {
+            FlowManager.Instance.TriggerAction("CANCEL");
+        }
+        Run(0.5f);
+        Assert.Equal("IDLE_STATE", CurrentStateId);
+        Assert.True(Angle(Quaternion.Euler(-10, 0, 0) * Quaternion.Euler(0, -40, 0), Context.Globe.Rotation) < 1f);
+        Assert.True(Context.IsNextAnimalPlayable);
+        Assert.True(expected == "MAIN_MENU" || Painted(globe) > painted);
     }
 
-    [Fact]
-    public void RevealPayoff_OfTheLastAnimal_ZoomsToTheFinalPayoff()
+    [Theory]
+    [InlineData("OK")]
+    [InlineData("CANCEL")]
+    public void RevealPayoff_OfTheLastAnimal_FinalPayoffTurnsTheGlobeAndAsksToReset_OkClearsTheProgress(string answer)
     {
         InAppStore.Instance.SimulatePurchase("UnlockAll");
         foreach (GameEnums.eAnimal animal in GameConstants.AnimalAppearsMainMenuSFX.Keys)
         {
             AnimalDataManager.Instance.GetAnimalData(animal).IsCompleted = true;
         }
+        ImageManager.SaveTextureToDisk(GameConstants.ANIMAL_IMAGES_PATH, "Elephant", new Texture2D(8, 8));
         EndSequence(GameEnums.eAnimal.ELEPHANT);
         Run(10f);
         Assert.Equal(GlobeCameraManager.eZoomLevel.FINAL_PAYOFF, GlobeCameraManager.Instance.CurrentZoomLevel);
         Assert.Equal(-2750f, GlobeCameraManager.Instance.GlobeCamera.transform.position.z);
+        if (CurrentView.Key == "RATE_THIS_APP_POPUP")
+        {
+            FlowManager.Instance.TriggerAction("CANCEL");
+        }
+
+        Run(6f);
+        Assert.Equal("PAYOFF_RESET_POPUP", CurrentView.Key);
+        Assert.True(Saved("SeenFinalPayoff"));
+        m_Played.Clear();
+        FlowManager.Instance.TriggerAction(answer);
+        bool reset = answer == "OK";
+        Assert.Equal(!reset, AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.CROCODILE).IsCompleted);
+        Assert.Equal(!reset, Saved("SeenFinalPayoff"));
+        Assert.Equal(!reset, File.Exists(Path.Combine(GameConstants.ANIMAL_IMAGES_PATH, "Elephant")));
+        Assert.Equal(!reset, File.Exists(Path.Combine(GameConstants.GLOBE_DRAWING_TEXTURE_PATH, GameConstants.GLOBE_DRAWING_TEXTURE_NAME)));
+
+        Run(1f);
+        Assert.Equal("MAIN_MENU", CurrentView.Key);
+        Assert.Equal(reset ? "LAUNCH_INITIAL_STATE" : "IDLE_STATE", CurrentStateId);
+        Assert.Equal(reset ? "EvmevanCC_Narrative01" : "EvmevanCC_Replay", m_Played.First());
     }
 }
