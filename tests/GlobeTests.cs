@@ -12,34 +12,10 @@ using Xunit;
 public class GlobeTests : GameTest
 {
     private readonly List<string> m_Logs;
-    private readonly List<string> m_Played = new List<string>();
-    private readonly Dictionary<AudioSource, AudioClip> m_Playing = new Dictionary<AudioSource, AudioClip>();
 
     public GlobeTests()
     {
         m_Logs = LoggedMessages();
-    }
-
-    /// <summary>
-    /// Steps the loop; notes every clip the audio manager starts (voice-over and effects).
-    /// </summary>
-    private void Run(float seconds)
-    {
-        for (float time = 0; time < seconds; time += EngineLoop.FixedStep)
-        {
-            EngineLoop.Step();
-            foreach (AudioSource source in AudioManager.Instance.GetComponents<AudioSource>())
-            {
-                AudioClip previous;
-                m_Playing.TryGetValue(source, out previous);
-                AudioClip now = source.isPlaying ? source.clip : null;
-                if (now != null && now != previous)
-                {
-                    m_Played.Add(now.name);
-                }
-                m_Playing[source] = now;
-            }
-        }
     }
 
     private static GlobeAnimalsContext Context

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -84,22 +83,13 @@ public class VoiceOverTests : GameTest
         NarratorPrefab();
         VOController vo = Boot();
         EngineLoop.Run(1f);
-        List<string> heard = new List<string>();
 
         foreach (string line in new[] { "LineA", "LineB", "LineC", "LineD" })
         {
             vo.PlayVO(Line(line));
         }
-        for (int frame = 0; frame < 480; frame++)
-        {
-            EngineLoop.Step();
-            string now = Heard();
-            if (now != null && (heard.Count == 0 || heard[heard.Count - 1] != now))
-            {
-                heard.Add(now);
-            }
-        }
-        Assert.Equal(new[] { "LineA", "LineB", "LineC", "LineD" }, heard);
+        Run(8f);
+        Assert.Equal(new[] { "LineA", "LineB", "LineC", "LineD" }, m_Played);
     }
 
     [Fact]
