@@ -107,19 +107,20 @@ public class CircularWheel : BaseTouchable, ISubject, ITouchable {
 		
 		if(TouchableComponent.TouchableComponentState.TouchEnded == m_TouchStatus) {
 			// After release the wheel coasts, losing MOMENTUM_DRAG_SPEED degrees per frame each
-			// second, and snaps once momentum drops below the activation threshold.
+			// second, and once momentum drops below the activation threshold it snaps, once, and
+			// rests until the next touch.
 			if(m_Momentum > 0) {
 				m_CanPlayColorChangeSFX = true;
 				m_Momentum = Mathf.Clamp(m_Momentum-Time.deltaTime*MOMENTUM_DRAG_SPEED, 0f, MAX_MOMENTUM_SPEED);
 				m_RotationAngle = m_Momentum * ((m_RotationDirection==eDirection.Clockwise)?-1f:1f);
 				if(m_Momentum < MOMENTUM_ACTIVATION_THRESHOLD) {
-					SnapToPosition();
+					m_Momentum = 0f;
 				}
 			}
 			else {
 				SnapToPosition();
 				NotifyObservers(eEvent.WHEEL_STOPPED);
-
+				m_TouchStatus = TouchableComponent.TouchableComponentState.None;
 			}
 		}
 		// Applied every frame, so a drag keeps turning the wheel by the last move's angle until

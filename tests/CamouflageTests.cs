@@ -106,6 +106,8 @@ public class CamouflageTests : GameTest
         }
         Press(wheel.position + new Vector3(0, -120, 0), false);
         EngineLoop.Run(6f);
+        // Once snapped, the wheel rests: no snap keeps starting.
+        Assert.Empty(background.GetComponents<InterpolationAnimation>());
 
         float z = background.localEulerAngles.z;
         Assert.Equal(45f, Mathf.Repeat(z, 90f), 1);
