@@ -33,7 +33,7 @@ public class CustomSearchCountItem : SearchCountItem, IObserver
 	
 	/// <summary>
 	/// Switching IsActive also switches the collider. When the item is deactivated, its find timer
-	/// is stopped and its callback is dropped.
+	/// is stopped and its callback is dropped until the item is activated again.
 	/// </summary>
 	public override bool IsActive
 	{
@@ -49,6 +49,10 @@ public class CustomSearchCountItem : SearchCountItem, IObserver
 			{
 				m_TouchTimer.m_OnDone = null;
 				m_TouchTimer.Stop();
+			}
+			else if (value && m_TouchTimer != null)
+			{
+				m_TouchTimer.m_OnDone = OnItemFoundWithMagnifyingGlass;
 			}
 		}
 	}
@@ -70,6 +74,12 @@ public class CustomSearchCountItem : SearchCountItem, IObserver
 	
 	protected override void OnDestroy()
 	{
+		base.OnDestroy();
+		if (m_MagnifyingGlass != null)
+		{
+			m_MagnifyingGlass.UnregisterObserver(this);
+		}
+
 		if (m_TouchTimer != null)
 		{
 			m_TouchTimer.m_OnDone -= OnItemFoundWithMagnifyingGlass;

@@ -206,6 +206,15 @@ public class CamouflageTests : GameTest
         return Assert.IsType<CamouflageMinigameView>(CurrentView);
     }
 
+    /// <summary>The glass is grabbed away from the foxes, dragged onto the point and held there.</summary>
+    private static void GrabGlassOnto(Vector3 target)
+    {
+        Press(Vector3.zero, true);
+        Press(target * 0.5f, true);
+        Press(target, true);
+        Press(target + new Vector3(5, 0, 0), true);
+    }
+
     [Fact]
     public void Search_GlassHeldOverAFoxAndTapsFindTheData5_TrayChecksAndCountLine_ThenComplete()
     {
@@ -217,12 +226,8 @@ public class CamouflageTests : GameTest
         SearchAndCountTrayConfiguration layout = view.GetComponentInChildren<SearchAndCountTrayConfiguration>();
         Assert.Equal("Layout5", layout.name);
 
-        // The glass is grabbed away from the foxes, dragged onto one and held there.
         Vector3 target = foxes[0].transform.position;
-        Press(Vector3.zero, true);
-        Press(target * 0.5f, true);
-        Press(target, true);
-        Press(target + new Vector3(5, 0, 0), true);
+        GrabGlassOnto(target);
         EngineLoop.Run(0.5f);
         Assert.False(foxes[0].IsFound);
         EngineLoop.Run(0.7f);
@@ -244,6 +249,22 @@ public class CamouflageTests : GameTest
         EngineLoop.Run(3f);
         Assert.True(AnimalDataManager.Instance.GetAnimalData(GameEnums.eAnimal.FOX).IsCompleted);
         Assert.IsType<MainMenuView>(CurrentView);
+    }
+
+    [Fact]
+    public void Search_GlassFindsAFoxDeactivatedAndActivatedAgain_AndPassesOverADestroyedOne()
+    {
+        BuildSearchScene(5);
+        CamouflageMinigameView view = OpenSearch();
+        EngineLoop.Run(1f);
+        CamouflageMinigameItem[] foxes = view.GetComponentsInChildren<CamouflageMinigameItem>();
+        Object.Destroy(foxes[1].gameObject);
+        foxes[0].IsActive = false;
+        foxes[0].IsActive = true;
+
+        GrabGlassOnto(foxes[0].transform.position);
+        EngineLoop.Run(1.2f);
+        Assert.True(foxes[0].IsFound);
     }
 
     [Fact]
