@@ -153,7 +153,9 @@ public class MagnifyingGlass : Subject, ITouchable
 		}
 		else if (m_IsActive)
 		{
-			// Add "sprite aura" effect when not being dragged around (handled by the texture container)
+			// Add "sprite aura" effect when not being dragged around (handled by the texture container):
+			// the last frame's sine offset is taken back before the new one is added.
+			float lastOffset = 0.2f * Mathf.Sin(m_HoveringTimer);
 			m_HoveringTimer += Time.deltaTime;
 			// The timer wraps at 2π, one full sine period, so the float never grows without limit.
 			if (m_HoveringTimer >= (2 * Mathf.PI))
@@ -162,7 +164,7 @@ public class MagnifyingGlass : Subject, ITouchable
 			}
 
 			m_TextureContainer.position = new Vector3(m_TextureContainer.position.x,
-			                                          m_TextureContainer.position.y + (0.2f * Mathf.Sin(m_HoveringTimer)),
+			                                          m_TextureContainer.position.y + (0.2f * Mathf.Sin(m_HoveringTimer)) - lastOffset,
 			                                          m_TextureContainer.position.z);
 		}
 	}

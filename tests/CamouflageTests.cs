@@ -268,6 +268,23 @@ public class CamouflageTests : GameTest
     }
 
     [Fact]
+    public void Search_IdleGlassHoversAroundWhereItRests()
+    {
+        BuildSearchScene(5);
+        CamouflageMinigameView view = OpenSearch();
+        EngineLoop.Run(1f);
+        Transform container = Get<Transform>(view.GetComponentInChildren<MagnifyingGlass>(), "m_TextureContainer");
+        float rest = container.position.y;
+        float farthest = 0;
+        for (int i = 0; i < 600; i++)
+        {
+            EngineLoop.Step();
+            farthest = Mathf.Max(farthest, Mathf.Abs(container.position.y - rest));
+        }
+        Assert.InRange(farthest, 0.1f, 0.4f);
+    }
+
+    [Fact]
     public void Search_ItemQuantityWithoutATrayLayout_LogsAndShowsNoTray()
     {
         BuildSearchScene(4);
