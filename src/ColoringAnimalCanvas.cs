@@ -503,10 +503,8 @@ public class ColoringAnimalCanvas
 			// Takes the previous point as well, so the hits are tested along a segment and a fast
 			// stroke still counts.
 			Evaluation.TestHits(worldTouchPosition, m_LastWorldPosition, m_PointID);
+			Evaluation.UpdateCompletionState();
 		}
-
-		// Called without the null check above, so it throws when no evaluation is set.
-		Evaluation.UpdateCompletionState();
 	}
 
 	/// <summary>

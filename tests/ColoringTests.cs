@@ -158,6 +158,18 @@ public class ColoringTests : GameTest
     }
 
     [Fact]
+    public void CanvasWithoutAnEvaluation_IsStillPainted()
+    {
+        ColoringMinigameView view = Open();
+        Tap(view.GetComponentsInChildren<CrayonTrayButton>().Single(b => b.Color.ColorId == CrayonColor.eColorId.BLUE));
+        ColoringAnimalCanvas body = Canvas(view, "Body");
+        body.Evaluation = null;
+
+        Drag(new Vector3(-125, 0, 0), new Vector3(-110, 5, 0), new Vector3(-90, 0, 0));
+        Assert.InRange(PixelsOf(body, Color.blue), 1000, 200000);
+    }
+
+    [Fact]
     public void DragBeforeAnyCrayonIsPicked_PaintsNothing()
     {
         ColoringMinigameView view = Open();
