@@ -17,7 +17,7 @@ public class CrocodileAnimationSettings : MatchingAnimalAnimationSettings
     private static readonly sMatchingPartSettings CROCO01BACKLEGLEFT = new sMatchingPartSettings(eAnimalPartType.BODY, 1, "CrocoBackLegLeft", true);
     private static readonly sMatchingPartSettings CROCO01BACKLEGLEFTFOOT = new sMatchingPartSettings(eAnimalPartType.BODY, 1, "CrocoBackLegLeftFoot", true);
     private static readonly sMatchingPartSettings CROCO01BACKLEGRIGHT = new sMatchingPartSettings(eAnimalPartType.BODY, 1, "CrocoBackLegRight", true);
-    private static readonly sMatchingPartSettings CROCO01BACKLEGRIGHTFOOT = new sMatchingPartSettings(eAnimalPartType.BODY, 1, "Croco01BackLegRightFoot", true);
+    private static readonly sMatchingPartSettings CROCO01BACKLEGRIGHTFOOT = new sMatchingPartSettings(eAnimalPartType.BODY, 1, "CrocoBackLegRightFoot", true);
     private static readonly sMatchingPartSettings CROCO01BODY = new sMatchingPartSettings(eAnimalPartType.BODY, 1, "Croco01Body", true);
     private static readonly sMatchingPartSettings CROCO01BODYLINES = new sMatchingPartSettings(eAnimalPartType.BODY, 1, "Croco01BodyLines", true);
     private static readonly sMatchingPartSettings CROCO01FRONTLEGLEFT = new sMatchingPartSettings(eAnimalPartType.BODY, 1, "CrocoFrontLegLeft", true);

@@ -29,7 +29,7 @@ public class DolphinAnimationSettings : MatchingAnimalAnimationSettings
 	/// </summary>
 	private static readonly sMatchingPartSettings HEAD02			= new sMatchingPartSettings( MatchingAnimal.eAnimalPartType.HEAD, 2, "Head02", true );
 	private static readonly sMatchingPartSettings HEAD02EYES1		= new sMatchingPartSettings( MatchingAnimal.eAnimalPartType.HEAD, 2, "Head02Eyes1", false );
-	private static readonly sMatchingPartSettings HEAD02EYES2		= new sMatchingPartSettings( MatchingAnimal.eAnimalPartType.HEAD, 2, "Head02Eyes2 ", false );
+	private static readonly sMatchingPartSettings HEAD02EYES2		= new sMatchingPartSettings( MatchingAnimal.eAnimalPartType.HEAD, 2, "Head02Eyes2", false );
 	private static readonly sMatchingPartSettings HEAD02MOUTH1		= new sMatchingPartSettings( MatchingAnimal.eAnimalPartType.HEAD, 2, "Head02Mouth1", true );
 	private static readonly sMatchingPartSettings HEAD02MOUTH2		= new sMatchingPartSettings( MatchingAnimal.eAnimalPartType.HEAD, 2, "Head02Mouth2", true );
 

@@ -214,6 +214,22 @@ public class MatchingTests : GameTest
         AssertCompletedOnTheMainMenu(GameEnums.eAnimal.CROCODILE);
     }
 
+    // The crocodile's feet are shared by its variants; the dolphin's eyes are each head's own.
+    [Theory]
+    [InlineData(typeof(CrocodileAnimationSettings), MatchingAnimal.eAnimalPartType.BODY, 1, "CrocoBackLegRightFoot", true)]
+    [InlineData(typeof(DolphinAnimationSettings), MatchingAnimal.eAnimalPartType.HEAD, 1, "Head02Eyes2", false)]
+    public void Payoff_ShowsTheSpritesOfThePlacedPartsVariantOnly(Type settings, MatchingAnimal.eAnimalPartType type, int partId, string sprite, bool shown)
+    {
+        MatchingAnimal prefab = Prefabs.GetComponentInChildren<MatchingAnimal>(true);
+        Set(prefab, "m_AnimationSettings", prefab.gameObject.AddComponent(settings));
+        Sprite(prefab.Animation.gameObject, sprite);
+        MatchingAnimal animal = Open();
+
+        animal.SetPartInZone(animal.GetZone(type), animal.Parts.First(part => part.Type == type && part.PartId == partId));
+        animal.PlayPayoffAnimation();
+        Assert.Equal(shown, Shown(animal, sprite).enabled);
+    }
+
     [Fact]
     public void PartDroppedOutsideAnyZoneOrOnAnotherTypesZone_GoesBackToItsPath()
     {
