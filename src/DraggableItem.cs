@@ -246,7 +246,7 @@ public class DraggableItem : Subject, ITouchable
     if (zone != null && zone.Anchor != null)
     {
       Hashtable ht_rot = new Hashtable();
-      ht_rot.Add("rotation", zone.Anchor.rotation);
+      ht_rot.Add("rotation", zone.Anchor.eulerAngles);
       ht_rot.Add("easetype", iTween.EaseType.linear);
       // Rotation and movement share one speed value but run as separate tweens, so they can finish
       // at different times.

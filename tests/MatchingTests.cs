@@ -167,6 +167,7 @@ public class MatchingTests : GameTest
         UIButton next = CurrentView.GetComponentsInChildren<UIButton>(true).Single();
 
         MatchingAnimalPartZone headZone = animal.GetZone(MatchingAnimal.eAnimalPartType.HEAD);
+        headZone.Anchor.rotation = Quaternion.Euler(0, 0, 30);
         MatchingAnimalPart firstHead = Drag(animal, MatchingAnimal.eAnimalPartType.HEAD, headZone.transform.position);
         Assert.True(Playing("EVMEVANCC_IG_PieceSnapPosition"));
         Frames(5);
@@ -178,6 +179,7 @@ public class MatchingTests : GameTest
         Frames(20);
         Assert.Same(head, animal.GetPartInZone(headZone));
         Assert.Equal(headZone.Anchor.position, head.transform.position);
+        Assert.Equal(30f, head.transform.eulerAngles.z, 3);
         Assert.True(OnPath(firstHead));
         Assert.Equal(Vector3.one, firstHead.transform.localScale);
 

@@ -107,14 +107,15 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>
-    /// To the euler angles (or Quaternion) "rotation", each angle the short way round.
+    /// To the euler angles "rotation", each angle the short way round. The library reads only a Vector3 or a
+    /// Transform there; this stand-in takes any other value, a Quaternion too, as no turn.
     /// </summary>
     public static void RotateTo(GameObject target, Hashtable args)
     {
         iTween tween = Launch(target, args, Kind.Rotate);
         tween.m_From = tween.m_IsLocal ? target.transform.localEulerAngles : target.transform.eulerAngles;
         object rotation = args["rotation"];
-        Vector3 to = rotation is Quaternion ? ((Quaternion)rotation).eulerAngles : (Vector3)rotation;
+        Vector3 to = rotation is Vector3 ? (Vector3)rotation : tween.m_From;
         tween.m_To = new Vector3(tween.m_From.x + DeltaAngle(tween.m_From.x, to.x),
                                  tween.m_From.y + DeltaAngle(tween.m_From.y, to.y),
                                  tween.m_From.z + DeltaAngle(tween.m_From.z, to.z));
