@@ -114,7 +114,11 @@ public class MatchingController : SubjectObserver
 		MatchingAnimalPart animalPart = subject as MatchingAnimalPart;
 		if (animalPart != null && args is DraggableItem.eState)
 		{
-			this.m_InactivityTimer.Start();
+			// A complete animal shows no hint; the timer restarts when a part leaves it.
+			if (!this.m_Completed)
+			{
+				this.m_InactivityTimer.Start();
+			}
 
 			DraggableItem.eState state = (DraggableItem.eState)args;
 			switch (state)
