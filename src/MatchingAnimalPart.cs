@@ -129,11 +129,14 @@ public class MatchingAnimalPart : DraggableItem
 		{
 			this.m_FadeTimer.m_OnDone += onFadeComplete;
 			// The caller's callback stays attached for one fade only. It is removed after the
-			// first completion so later fades do not fire it again.
-			this.m_FadeTimer.m_OnDone += delegate()
+			// first completion, with this remover itself, so later fades do not fire it again.
+			Timer.OnDone remover = null;
+			remover = delegate()
 			{
 				this.m_FadeTimer.m_OnDone -= onFadeComplete;
+				this.m_FadeTimer.m_OnDone -= remover;
 			};
+			this.m_FadeTimer.m_OnDone += remover;
 		}
 		this.m_FadeTimer.Start();
 	}
