@@ -64,6 +64,7 @@ public class MinigameAnimal : MonoBehaviour
     }
     else
     {
+      m_Animation[m_Animation.clip.name].speed = m_PayoffAnimationSpeed;
       m_Animation.Play();
       animationDuration = m_Animation.clip.length / m_PayoffAnimationSpeed;
     }
