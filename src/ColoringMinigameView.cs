@@ -114,9 +114,11 @@ public class ColoringMinigameView : CustomMinigameView
 			// a destroyed view.
 			m_CrayonTray.OnColorSelected -= new CrayonTray.TrayEventDelegate(SetToolColor);
 		}
-		// m_Canvases is only assigned in LoadAssets. If the view is destroyed before that,
-		// iterating the null list throws.
-		UnregisterObservers(m_Canvases);
+		// m_Canvases is only assigned in LoadAssets; a view destroyed before that has none.
+		if (m_Canvases != null)
+		{
+			UnregisterObservers(m_Canvases);
+		}
 		UnregisterButton(m_NextButton);
 	}
 
