@@ -40,6 +40,7 @@ public class GenericMicrophone : SubjectObserver
     private float m_PauseTime;
     private bool m_IsRecording;
     private bool m_IsPlaying;
+    private bool m_IsPaused;
     private float m_RecordingTime;
     private float m_CurrentVolume;
     private float m_LowPassFilteredVolume;
@@ -148,7 +149,7 @@ public class GenericMicrophone : SubjectObserver
             }
         }
 
-        if (m_HasStartedPlayback && !m_IsPlaying && !m_HasCalledOnPlaybackCompleteAction)
+        if (m_HasStartedPlayback && !m_IsPlaying && !m_IsPaused && !m_HasCalledOnPlaybackCompleteAction)
         {
             m_HasCalledOnPlaybackCompleteAction = true;
             if (m_OnPlaybackComplete != null)
@@ -183,6 +184,7 @@ public class GenericMicrophone : SubjectObserver
         m_AudioSource.volume = 1;
         m_IsPlaying = true;
         m_HasStartedPlayback = true;
+        m_HasCalledOnPlaybackCompleteAction = false;
     }
 
     public void Record()
@@ -214,6 +216,7 @@ public class GenericMicrophone : SubjectObserver
             m_VolumeMeter.UpdateMeter(0);
         }
         m_IsPlaying = false;
+        m_IsPaused = false;
     }
 
     public void Pause()
@@ -223,17 +226,18 @@ public class GenericMicrophone : SubjectObserver
             m_PauseTime = m_AudioSource.time;
             m_AudioSource.Pause();
             m_IsPlaying = false;
+            m_IsPaused = true;
         }
     }
 
     public void Resume()
     {
-        // Pause clears m_IsPlaying, so this branch is never entered after a Pause.
-        if (m_IsPlaying)
+        if (m_IsPaused)
         {
             m_AudioSource.Play();
             m_AudioSource.time = m_PauseTime;
             m_IsPlaying = true;
+            m_IsPaused = false;
         }
     }
 
@@ -377,6 +381,7 @@ public class GenericMicrophone : SubjectObserver
         // Set volume to 0, so that the recording doesn't off-loop on playback
         m_AudioSource.volume = 0;
         m_HasStartedRecording = true;
+        m_HasCalledOnCompleteAction = false;
         m_IsRecording = true;
     }
 

@@ -370,6 +370,42 @@ public class SoundsTests : GameTest
     }
 
     [Fact]
+    public void Microphone_EachRecordingAndPlaybackCallsBack_APausedPlaybackResumesWhereItStopped()
+    {
+        GenericMicrophone microphone = new GameObject("Microphone").AddComponent<GenericMicrophone>();
+        AudioSource source = microphone.GetComponent<AudioSource>();
+        microphone.m_DefaultClipLength = 1;
+        int recorded = 0;
+        int played = 0;
+        microphone.m_OnRecordingComplete = () => recorded++;
+        microphone.m_OnPlaybackComplete = () => played++;
+        for (int take = 1; take <= 2; take++)
+        {
+            microphone.Record();
+            EngineLoop.Run(0.3f);
+            microphone.Stop();
+            EngineLoop.Run(0.1f);
+            Assert.Equal(take, recorded);
+        }
+
+        microphone.Clip = Clip("Take");
+        microphone.Play();
+        EngineLoop.Run(0.1f);
+        microphone.Pause();
+        EngineLoop.Run(0.5f);
+        Assert.Equal(0, played);
+        microphone.Resume();
+        Assert.True(source.isPlaying);
+        Assert.InRange(source.time, 0.09f, 0.11f);
+        EngineLoop.Run(0.2f);
+        Assert.Equal(1, played);
+
+        microphone.Play();
+        EngineLoop.Run(0.3f);
+        Assert.Equal(2, played);
+    }
+
+    [Fact]
     public void Recording_WithoutPermission_IsSkipped_AndTheMinigameCompletes()
     {
         Environment.SetEnvironmentVariable("MICROPHONE_PERMISSION", "DENIED");
