@@ -360,8 +360,10 @@ public class GenericMicrophone : SubjectObserver
         m_IsRecording = false;
         // StopCoroutine is given a new enumerator here, not the one started in Record.
         StopCoroutine(RecordCoroutine(0));
+        // Read before End, which sets the position back to 0.
+        int position = Microphone.GetPosition(null);
         Microphone.End(null);
-        TrimEnding();
+        TrimEnding(position);
         m_RecordingTime = 0;
     }
 
@@ -386,12 +388,20 @@ public class GenericMicrophone : SubjectObserver
     }
 
     // Trim ending in case the user is pressing the button right before the end of the clip
-    private void TrimEnding()
+    private void TrimEnding(int position)
     {
         if (m_AudioSource.clip != null)
         {
             // Example: 2.5 s recorded gives ceil(2.5 × 44100) = 110250 samples kept.
             int trimLength = Mathf.CeilToInt(m_RecordingTime * FREQUENCY);
+            int offset = 0;
+            // A recording longer than the looping buffer has overwritten its start: the buffer holds
+            // the last part only, the oldest sample at the write position.
+            if (trimLength > m_AudioSource.clip.samples)
+            {
+                trimLength = m_AudioSource.clip.samples;
+                offset = position;
+            }
             // m_RecordingTime is 0 when no recording ran, so the clip is left as it is.
             if (trimLength > 0)
             {
@@ -399,7 +409,7 @@ public class GenericMicrophone : SubjectObserver
                 AudioClip indicatedPart = new AudioClip();
                 indicatedPart = AudioClip.Create("Trim", trimLength, m_AudioSource.clip.channels, FREQUENCY, false);
                 float[] trimSamples = new float[trimLength];
-                m_AudioSource.clip.GetData(trimSamples, 0);
+                m_AudioSource.clip.GetData(trimSamples, offset);
                 indicatedPart.SetData(trimSamples, 0);
                 m_AudioSource.clip = indicatedPart;
             }

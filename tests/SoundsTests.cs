@@ -406,6 +406,23 @@ public class SoundsTests : GameTest
     }
 
     [Fact]
+    public void Microphone_RecordingLongerThanItsLoopingBuffer_KeepsTheLastPartInOrder()
+    {
+        Environment.SetEnvironmentVariable("MICROPHONE_WAV", WriteTake());
+        GenericMicrophone microphone = new GameObject("Microphone").AddComponent<GenericMicrophone>();
+        microphone.GetComponent<AudioSource>().loop = true;
+        microphone.Record(1);
+        EngineLoop.Run(1.5f);
+        microphone.Stop();
+
+        // The last second of the take starts with its tone.
+        Assert.Equal(1f, microphone.Clip.length);
+        float[] start = new float[256];
+        microphone.Clip.GetData(start, 0);
+        Assert.Contains(start, sample => Math.Abs(sample) > 0.3f);
+    }
+
+    [Fact]
     public void Recording_WithoutPermission_IsSkipped_AndTheMinigameCompletes()
     {
         Environment.SetEnvironmentVariable("MICROPHONE_PERMISSION", "DENIED");
