@@ -42,6 +42,7 @@ public class GenericMicrophone : SubjectObserver
     private bool m_IsPlaying;
     private bool m_IsPaused;
     private float m_RecordingTime;
+    private IEnumerator m_RecordCoroutine;
     private float m_CurrentVolume;
     private float m_LowPassFilteredVolume;
 
@@ -201,7 +202,8 @@ public class GenericMicrophone : SubjectObserver
         // Stop runs StopRecord, which ends the microphone and trims the old clip before a new
         // recording begins.
         Stop();
-        StartCoroutine(RecordCoroutine(length));
+        m_RecordCoroutine = RecordCoroutine(length);
+        StartCoroutine(m_RecordCoroutine);
     }
 
     public void Stop()
@@ -358,8 +360,10 @@ public class GenericMicrophone : SubjectObserver
     private void StopRecord()
     {
         m_IsRecording = false;
-        // StopCoroutine is given a new enumerator here, not the one started in Record.
-        StopCoroutine(RecordCoroutine(0));
+        if (m_RecordCoroutine != null)
+        {
+            StopCoroutine(m_RecordCoroutine);
+        }
         // Read before End, which sets the position back to 0.
         int position = Microphone.GetPosition(null);
         Microphone.End(null);
