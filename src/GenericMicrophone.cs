@@ -19,8 +19,8 @@ public class GenericMicrophone : SubjectObserver
 
     private const float LOW_PASS_KERNEL_WIDTH_IN_SECONDS = 0.3f;
     /// <summary>
-    /// AnalyseVolume always reads this many samples, so any buffer passed to it must hold at least
-    /// 256 values.
+    /// AnalyseVolume reads every value of the buffer it is given; Update gives it this many output
+    /// samples each frame.
     /// </summary>
     private const int NUMBER_OF_SAMPLES = 256;
     private const float VOLUME_MULTIPLIER = 2.0f;
@@ -245,8 +245,7 @@ public class GenericMicrophone : SubjectObserver
 
     public void TrimSilence(float minVolume, float maxSilenceTime = 0f)
     {
-        // 441 samples is 10 ms at 44100 Hz, but AnalyseVolume reads 256 samples, so sampleCount
-        // must be at least 256.
+        // 441 samples is 10 ms at 44100 Hz.
         TrimSilence(minVolume, maxSilenceTime, 441);
     }
 
@@ -347,12 +346,11 @@ public class GenericMicrophone : SubjectObserver
     private float AnalyseVolume(float[] samples)
     {
         float sum = 0;
-        // Only the first NUMBER_OF_SAMPLES entries are used, whatever the array length.
-        for (int i = 0; i < NUMBER_OF_SAMPLES; i++)
+        for (int i = 0; i < samples.Length; i++)
         {
             sum += samples[i] * samples[i];
         }
-        float rms = Mathf.Sqrt(sum / NUMBER_OF_SAMPLES);
+        float rms = Mathf.Sqrt(sum / samples.Length);
         // Example: a steady 0.25 amplitude gives an RMS of 0.25, reported as 0.5.
         return rms * VOLUME_MULTIPLIER;
     }
