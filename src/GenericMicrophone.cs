@@ -330,7 +330,11 @@ public class GenericMicrophone : SubjectObserver
 
         // The data is written before the header, because the RIFF size field depends on the final
         // stream length.
-        Directory.CreateDirectory(Path.GetDirectoryName(filepath));
+        string directory = Path.GetDirectoryName(filepath);
+        if (!string.IsNullOrEmpty(directory))
+        {
+            Directory.CreateDirectory(directory);
+        }
         FileStream fileStream = new FileStream(filepath, FileMode.Create);
 
         byte b = new byte();
