@@ -424,7 +424,7 @@ public class GenericMicrophone : SubjectObserver
 
     private void ConvertAndWrite(FileStream fileStream, AudioClip clip)
     {
-        float[] samples = new float[clip.samples];
+        float[] samples = new float[clip.samples * clip.channels];
         clip.GetData(samples, 0);
         Int16[] intData = new Int16[samples.Length];
         Byte[] bytesData = new Byte[samples.Length * 2];
