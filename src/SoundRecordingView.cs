@@ -259,7 +259,7 @@ public class SoundRecordingView : CustomMinigameView
 	}
 
 	/// <summary>
-	/// Shows the mikes sparks and starts the microphone
+	/// Shows the mikes sparks, starts the animal's colors cycling and starts the microphone
 	/// </summary>
 	private void StartRecording()
 	{
@@ -267,6 +267,7 @@ public class SoundRecordingView : CustomMinigameView
 		{
 			m_MicrophoneSparks.Show();
 		}
+		m_SoundRecordingAnimal.StartChangingColors();
 		m_Microphone.Record();
 	}
 
@@ -302,13 +303,12 @@ public class SoundRecordingView : CustomMinigameView
 			// The clip is saved under the current item's name, so each item keeps its own file.
 			m_Microphone.m_OnRecordingComplete += () => { m_Microphone.Save(System.IO.Path.Combine(GameConstants.ANIMAL_SOUNDS_PATH, m_GameplayController.CurrentMinigameData.Item), null); };
 			m_Microphone.m_OnRecordingComplete += OnRecordingComplete;
+			// Assign a random animation speed for the animal change animation
+			m_SoundRecordingAnimal.ColorRampSpeed = UnityEngine.Random.Range(MIN_COLOR_CHANGE_SPEED, MAX_COLOR_CHANGE_SPEED);
 			StartRecording();
 		}
 		else
 		{
-			m_SoundRecordingAnimal.StartChangingColors();
-			// Assign a random animation speed for the animal change animation
-			m_SoundRecordingAnimal.ColorRampSpeed = UnityEngine.Random.Range(MIN_COLOR_CHANGE_SPEED, MAX_COLOR_CHANGE_SPEED);
 			OnMiniGameCompleteWrapper();
 		}
 	}

@@ -361,6 +361,17 @@ public class SoundsTests : GameTest
     {
         GrantMicrophone();
         PlaySounds();
+        // The animal cycles its colors while the first take and the retry record.
+        GenericMicrophone microphone = Get<GenericMicrophone>(CurrentView, "m_Microphone");
+        for (int take = 0; take < 2; take++)
+        {
+            Assert.True(RunUntil(() => microphone.IsRecording, 30));
+            SoundsMinigameAnimal animal = Get<SoundRecordingAnimal>(CurrentView, "m_SoundRecordingAnimal").Animal;
+            float hue = Get<float>(animal, "m_CurrentColorRampHue");
+            RunUntil(() => false, 0.5f);
+            Assert.NotEqual(hue, Get<float>(animal, "m_CurrentColorRampHue"));
+            Assert.True(RunUntil(() => !microphone.IsRecording, 5));
+        }
         Assert.True(RunUntil(Shows<MainMenuView>, 60));
 
         int again1 = m_Heard.IndexOf("EvmevanCC_AnimalSounds_MicAgain01");
