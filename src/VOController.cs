@@ -345,7 +345,9 @@ public class VOController : MonoBehaviour
         if (m_VOAnimation != null)
         {
             // The sound is deferred until the panel's transition ends. OnPlayVO unsubscribes
-            // itself afterwards, so each transition starts at most one line.
+            // itself afterwards, so each transition starts at most one line; a subscription left by
+            // a line still waiting for its transition is dropped first.
+            m_VOAnimation.m_OnTransitionEnded -= OnPlayVO;
             m_VOAnimation.m_OnTransitionEnded += OnPlayVO;
             m_VOAnimation.PlayAnimation(queuedVO.m_AnimationName);
         }
