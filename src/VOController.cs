@@ -359,12 +359,16 @@ public class VOController : MonoBehaviour
 
     private void OnPlayVO()
     {
+        // A waiting line counts as playing even when it makes no sound (an empty path or no audio
+        // manager), so Update still finishes it and runs its callbacks.
+        if (!m_CanPlayVO)
+        {
+            m_IsVOPlaying = true;
+        }
         if (!AudioManager.IsInstanceNull)
         {
             if (!string.IsNullOrEmpty(m_VOPathToPlay))
             {
-                m_IsVOPlaying = true;
-
                 // With VO disabled the line still counts as playing but makes no sound. Update
                 // then finishes it on the next frame, because no VO SFX is playing.
                 if (IsVOEnabled)
