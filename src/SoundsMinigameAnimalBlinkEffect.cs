@@ -60,6 +60,7 @@ public class SoundsMinigameAnimalBlinkEffect : MonoBehaviour
 	{
 		StopTimers();
 		// Leaves the eyes open even if the stop arrives in the middle of a blink.
+		isMidBlink = false;
 		SetEyesOpen(true);
 	}
 	#endregion
