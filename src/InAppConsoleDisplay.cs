@@ -60,6 +60,11 @@ public class InAppConsoleDisplay : MonoBehaviour
         m_ConsoleButtonRect = new Rect(0f, Screen.height - m_ButtonHeight, m_ButtonWidth, m_ButtonHeight); // set console button rect shape
     }
 
+    public void OnDestroy()
+    {
+        Destroy(consoleStyle.normal.background);            // the texture made in Start is not freed with the object
+    }
+
     public void OnEnable()
     {
         Application.logMessageReceived += HandleLog;        // Adds console to log messages
