@@ -48,6 +48,8 @@ public class ComponentTests : GameTest
         MinigameAnimal animal = cobra.AddComponent<MinigameAnimal>();
         Set(animal, "m_Type", GameEnums.eAnimal.COBRA);
         Set(animal, "m_ObjectsIgnoredByRenderCamera", new[] { shadow });
+        // The scene's audio, there before any voice-over plays.
+        new GameObject("AudioManager").AddComponent<AudioManager>();
 
         GameplayController.Instance.LoadMinigame("MainScene", "Cobra", true);
         Frames(3);
