@@ -275,7 +275,7 @@ public class AnimalMarker : MonoBehaviour
             GlobeCameraManager cameraManager = GlobeCameraManager.Instance;
             GameEnums.eAnimal animal = m_AnimalData.AnimalType;
             cameraManager.ChangeCameraZoomLevel(GlobeCameraManager.eZoomLevel.ZOOMED_IN, false, animal);
-            // Subscribed on every fire; OnDestroy is where this handler is removed.
+            // Subscribed on every fire; removed when the zoom finishes, or in OnDestroy.
             GlobeCameraManager.m_OnZoomFinished += OnZoomFinished;
             if (m_GlobeController != null)
             {
@@ -295,7 +295,6 @@ public class AnimalMarker : MonoBehaviour
     /// </summary>
     private void OnVOFinished()
     {
-        GlobeCameraManager.m_OnZoomFinished -= (OnVOFinished);
         m_IsVOFinished = true;
         AttemptToLoadMinigame();
     }
@@ -305,6 +304,7 @@ public class AnimalMarker : MonoBehaviour
     /// </summary>
     private void OnZoomFinished()
     {
+        GlobeCameraManager.m_OnZoomFinished -= OnZoomFinished;
         m_IsZoomFinished = true;
         AttemptToLoadMinigame();
     }
