@@ -384,8 +384,10 @@ public class AnimalMarker : MonoBehaviour
             m_Button.m_IsEnabled = true;
             if (data.IsCompleted)
             {
-                // Bounds are read before the sprite renderer may be disabled, and are then used to
-                // fit the drawing into the same area.
+                // Bounds are read with the sprite renderer enabled (a disabled one, as an earlier
+                // call may leave it, has empty bounds), and are then used to fit the drawing into
+                // the same area.
+                m_AnimalMarkerSpriteRenderer.enabled = true;
                 Bounds spriteBounds = m_AnimalMarkerSpriteRenderer.bounds;
                 m_AnimalMarkerSpriteRenderer.enabled = (data.UserTexture == null);
                 m_UserTextureRenderer.enabled = (data.UserTexture != null);
@@ -429,10 +431,14 @@ public class AnimalMarker : MonoBehaviour
         if (spriteRenderer != null)
         {
             Vector3 localScale = gameObject.transform.localScale;
+            bool isSpriteEnabled = spriteRenderer.enabled;
             // Scale is reset to one while the bounds are read so the collider size is in unscaled
-            // units, then restored.
+            // units, and the renderer is enabled as a disabled one has empty bounds; both are then
+            // restored.
             gameObject.transform.localScale = Vector3.one;
+            spriteRenderer.enabled = true;
             m_ButtonCollider.size = m_AnimalMarkerSpriteRenderer.bounds.size;
+            spriteRenderer.enabled = isSpriteEnabled;
             gameObject.transform.localScale = localScale;
         }
     }

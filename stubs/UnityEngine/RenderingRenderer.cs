@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Renderer (per-renderer material instance, bounds of a unit box scaled by the transform).
+// Stand-in for the Unity engine: Renderer (per-renderer material instance, bounds of a unit box scaled by the transform, empty while disabled).
 using System;
 
 namespace UnityEngine
@@ -42,10 +42,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>World AABB of a unit box (a quad or cube of size 1) placed by the transform.</summary>
+        /// <summary>World AABB of a unit box (a quad or cube of size 1) placed by the transform; empty while disabled, as in the engine.</summary>
         public Bounds bounds
         {
-            get { return TransformMath.WorldBounds(transform, Vector3.zero, new Vector3(1f, 1f, 1f)); }
+            get { return enabled ? TransformMath.WorldBounds(transform, Vector3.zero, new Vector3(1f, 1f, 1f)) : new Bounds(Vector3.zero, Vector3.zero); }
         }
     }
 
