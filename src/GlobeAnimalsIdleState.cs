@@ -47,7 +47,7 @@ public class GlobeAnimalsIdleState : GlobeAnimalsState
 			VOController.Instance.PlayVO(VOData.EVMEVANCC_REPLAY, OnReplayVOComplete, true);
 		}
 		
-        m_GlobeAnimalsContext.Globe.GetBillboard(m_GlobeAnimalsContext.NextAnimal).PlayHint(true);
+        m_GlobeAnimalsContext.Globe.GetBillboard(GetNextAnimal()).PlayHint(true);
 
         InitializeInactivityTimer();
     }
@@ -115,6 +115,10 @@ public class GlobeAnimalsIdleState : GlobeAnimalsState
             }
 
             VOController.Instance.PlayVO(vo, OnVoiceoverComplete, true);
+        }
+        else
+        {
+            m_InactivityTimer.Start();
         }
     }
 

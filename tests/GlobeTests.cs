@@ -120,6 +120,37 @@ public class GlobeTests : GameTest
     }
 
     [Fact]
+    public void FreePackCompleted_IdleHintsTheFirstAnimalNotTheLockedNext_AndKeepsTurningSoUnlockAllTurnsToIt()
+    {
+        foreach (GameEnums.eAnimal animal in new[] { GameEnums.eAnimal.ELEPHANT, GameEnums.eAnimal.CROCODILE, GameEnums.eAnimal.FROG, GameEnums.eAnimal.FOX, GameEnums.eAnimal.TIGER })
+        {
+            AnimalDataManager.Instance.GetAnimalData(animal).IsDiscovered = true;
+            AnimalDataManager.Instance.GetAnimalData(animal).IsCompleted = true;
+        }
+        ImageManager.SaveTextureToDisk(GameConstants.ANIMAL_IMAGES_PATH, "Elephant", new Texture2D(8, 8));
+        BuildMainMenu(GameEnums.eAnimal.ELEPHANT, GameEnums.eAnimal.CROCODILE, GameEnums.eAnimal.PANDA);
+        new GameObject("GameStart").AddComponent<GameStart>();
+        Run(6f);
+
+        Assert.Equal("IDLE_STATE", CurrentStateId);
+        Assert.Equal(GameEnums.eAnimal.PANDA, Context.NextAnimal);
+        Assert.True(Context.IsNextAnimalLocked);
+        Assert.True(Get<bool>(Context.Globe.GetBillboard(GameEnums.eAnimal.ELEPHANT).Hint, "m_IsPulsing"));
+        Assert.False(Get<bool>(Context.Globe.GetBillboard(GameEnums.eAnimal.PANDA).Hint, "m_IsPulsing"));
+        // The completed marker shows the drawing in place of its sprite, and stays tappable.
+        AnimalMarker elephant = CurrentView.GetComponentInChildren<AnimalMarkerManager>().GetAnimalMarker(GameEnums.eAnimal.ELEPHANT);
+        Assert.NotEqual(Vector3.zero, elephant.GetComponent<BoxCollider>().size);
+
+        // The hint turns go on after the next-animal line, so the one unlocked by a purchase is turned to.
+        Run(30f);
+        Assert.Contains("EvmevanCC_Next_Elephant", m_Played);
+        InAppStore.Instance.SimulatePurchase("UnlockAll");
+        Run(10f);
+        Assert.True(Angle(Quaternion.Euler(-10, 0, 0) * Quaternion.Euler(0, -80, 0), Context.Globe.Rotation) < 1f);
+        Assert.NotEqual(Vector3.zero, elephant.transform.Find("UserTexture").localScale);
+    }
+
+    [Fact]
     public void TappingADiscoveredMarker_SaysItsNameZoomsInAndLoadsItsSequence()
     {
         Launch(6f);
