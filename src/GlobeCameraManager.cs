@@ -205,8 +205,8 @@ public class GlobeCameraManager : MonoBehaviour
 	{
 		Vector3 rotation;
 
-		// The camera aims toward the focused marker's world position, otherwise toward the level's
-		// stored rotation vector used as a point.
+		// The camera aims toward the focused marker's world position, otherwise toward the point
+		// the level's rotation faces from the level's position, as far off as the globe's centre.
 		if ( m_FocusTarget != null )
 		{
 			Vector3 markerPosition	= m_FocusTarget.Sprite.transform.position;
@@ -215,7 +215,9 @@ public class GlobeCameraManager : MonoBehaviour
 		else
 		{
 			Vector3 targetRotation	= m_ZoomInfos[ m_CurrentZoomLevel ].m_Rotation;
-			rotation				= Vector3.Lerp( Vector3.zero, targetRotation, value*CAMERA_ROTATE_AHEAD_FACTOR );
+			Vector3 levelPosition	= m_ZoomInfos[ m_CurrentZoomLevel ].m_Position;
+			Vector3 lookAtPoint		= levelPosition + Quaternion.Euler( targetRotation ) * Vector3.forward * levelPosition.magnitude;
+			rotation				= Vector3.Lerp( Vector3.zero, lookAtPoint, value*CAMERA_ROTATE_AHEAD_FACTOR );
 		}
 
 		SmoothLookAt( m_GlobeCamera.transform, rotation, value );
@@ -228,8 +230,8 @@ public class GlobeCameraManager : MonoBehaviour
 		m_GlobeCamera.fieldOfView		= Mathf.Lerp( m_StartFOV, m_TargetFOV, value );
 
 		// Finish is detected by exact equality. The tween value reaches 1.0 only on its last
-		// update, which yields the target FOV exactly.
-		if ( m_GlobeCamera.fieldOfView == m_TargetFOV )
+		// update, whatever the start and target FOV.
+		if ( value == 1.0f )
 		{
 			ZoomFinish();
 		}

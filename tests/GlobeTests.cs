@@ -173,6 +173,29 @@ public class GlobeTests : GameTest
     }
 
     [Fact]
+    public void AnimatedZoom_ReportsFinishedOnceAtItsEnd_AndEndsAsTheImmediateZoom()
+    {
+        Launch(6f);
+        GlobeCameraManager cameras = GlobeCameraManager.Instance;
+        int finished = 0;
+        GlobeCameraManager.OnZoomFinished onFinished = () => finished++;
+        GlobeCameraManager.m_OnZoomFinished += onFinished;
+
+        // Zoomed out and the final payoff have the same field of view.
+        cameras.ChangeCameraZoomLevel(GlobeCameraManager.eZoomLevel.FINAL_PAYOFF);
+        Run(0.5f);
+        Assert.Equal(0, finished);
+        Run(1f);
+        Assert.Equal(1, finished);
+
+        cameras.ChangeCameraZoomLevel(GlobeCameraManager.eZoomLevel.ZOOMED_IN);
+        Run(1.5f);
+        GlobeCameraManager.m_OnZoomFinished -= onFinished;
+        Assert.Equal(2, finished);
+        Assert.True(Angle(Quaternion.Euler(284, 0, 0), cameras.GlobeCamera.transform.rotation) < 1f);
+    }
+
+    [Fact]
     public void TappingALockedMarker_OpensTheInfoMenuAndLoadsNothing()
     {
         Launch(6f);
