@@ -240,7 +240,7 @@ public class GlobeController : MonoBehaviour
         if (Mathf.Abs(deltaDegree) > m_RotationRangeX * 0.5f)
         {
             Quaternion undoRotation = Quaternion.AngleAxis(-deltaDegree, Vector3.right) * rotation;
-            undoRotation = Quaternion.AngleAxis(m_RotationRangeX * 0.5f * Mathf.Sign(deltaDegree), Vector3.right) * rotation;
+            undoRotation = Quaternion.AngleAxis(m_RotationRangeX * 0.5f * Mathf.Sign(deltaDegree), Vector3.right) * undoRotation;
             rotation = Quaternion.Slerp(rotation, undoRotation, Time.deltaTime);
         }
 
@@ -466,9 +466,11 @@ public class GlobeController : MonoBehaviour
     {
         if (m_OnFullRotationEnded != null)
         {
-            m_OnFullRotationEnded();
-            // Cleared after invoking so one rotation fires the callback once.
+            // Cleared before invoking so one rotation fires the callback once, and a rotation the
+            // callback starts keeps its own.
+            Action onFullRotationEnded = m_OnFullRotationEnded;
             m_OnFullRotationEnded = null;
+            onFullRotationEnded();
         }
     }
 
@@ -477,8 +479,9 @@ public class GlobeController : MonoBehaviour
         if (m_OnRotatedToBillboard != null)
         {
             var billboard = billboardObject.GetComponent<GlobeBillboard>();
-            m_OnRotatedToBillboard(billboard);
+            Action<GlobeBillboard> onRotatedToBillboard = m_OnRotatedToBillboard;
             m_OnRotatedToBillboard = null;
+            onRotatedToBillboard(billboard);
         }
         m_IsRotatingToBillboard = false;
     }

@@ -120,6 +120,21 @@ public class GlobeTests : GameTest
     }
 
     [Fact]
+    public void GlobeTurns_ATiltPastHalfTheRangeEasesBack_AndAFullTurnStartedAsOneEndsEndsToo()
+    {
+        Launch(6f);
+        GlobeController globe = Context.Globe;
+        // 70 degrees onto the -10 of the turn to the animal: 15 past the 45 of half the range.
+        globe.RotateBy(new Vector2(0, 70));
+        Assert.InRange(Angle(Quaternion.Euler(45, 0, 0), globe.Rotation), 10f, 15f);
+
+        int ended = 0;
+        globe.DoFullRotation(0.5f, () => globe.DoFullRotation(0.5f, () => ended++));
+        Run(1.5f);
+        Assert.Equal(1, ended);
+    }
+
+    [Fact]
     public void FreePackCompleted_IdleHintsTheFirstAnimalNotTheLockedNext_AndKeepsTurningSoUnlockAllTurnsToIt()
     {
         foreach (GameEnums.eAnimal animal in new[] { GameEnums.eAnimal.ELEPHANT, GameEnums.eAnimal.CROCODILE, GameEnums.eAnimal.FROG, GameEnums.eAnimal.FOX, GameEnums.eAnimal.TIGER })
