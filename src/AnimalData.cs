@@ -48,8 +48,12 @@ public class AnimalData
 			}
 			return m_UserTexture;
 		}
-		// The setter only writes to disk and leaves the cached texture as it was.
-		set { ImageManager.SaveTextureToDisk(GameConstants.ANIMAL_IMAGES_PATH, this.Name, value); }
+		// The setter writes to disk and caches the new texture, so the next read shows it.
+		set
+		{
+			ImageManager.SaveTextureToDisk(GameConstants.ANIMAL_IMAGES_PATH, this.Name, value);
+			m_UserTexture = value;
+		}
 	}
 
 	public static bool AllAnimalsCompleted

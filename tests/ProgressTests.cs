@@ -69,6 +69,17 @@ public class ProgressTests : GameTest
     }
 
     [Fact]
+    public void UserTexture_ReadsBackTheLatestSavedDrawing()
+    {
+        AnimalData fox = Animal(GameEnums.eAnimal.FOX);
+        fox.UserTexture = new Texture2D(4, 4);
+        Assert.Equal(4, fox.UserTexture.width);
+
+        fox.UserTexture = new Texture2D(8, 8);
+        Assert.Equal(8, fox.UserTexture.width);
+    }
+
+    [Fact]
     public void EncryptedKey_ReadsBackWhatWasSaved_NotAsPlainTextInTheFile()
     {
         const string key = "StorePopupGameCompletionFrequency";
