@@ -72,9 +72,8 @@ public class AnimalMarkerParticleSystem : MonoBehaviour
 
         if (m_ParticlesTimer != null)
         {
-            // Each Play adds onDone with += and it is never removed, so earlier callbacks fire
-            // again on later plays.
-            m_ParticlesTimer.m_OnDone += onDone;
+            // Each Play replaces the callbacks, so only this play's onDone fires on completion.
+            m_ParticlesTimer.m_OnDone = onDone;
             m_ParticlesTimer.m_OnDone += OnParticlesDone;
             m_ParticlesTimer.Start(PAYOFF_DURATION);
         }

@@ -285,6 +285,20 @@ public class GlobeTests : GameTest
         Assert.True(expected == "MAIN_MENU" || Painted(globe) > painted);
     }
 
+    [Fact]
+    public void MarkerParticles_PlayedAgain_CallBackOnlyThatPlay()
+    {
+        AnimalMarkerParticleSystem particles = new GameObject("Particles").AddComponent<AnimalMarkerParticleSystem>();
+        int first = 0;
+        int second = 0;
+        particles.Play(() => first++);
+        EngineLoop.Run(6f);
+        particles.Play(() => second++);
+        EngineLoop.Run(6f);
+        Assert.Equal(1, first);
+        Assert.Equal(1, second);
+    }
+
     [Theory]
     [InlineData("OK")]
     [InlineData("CANCEL")]
