@@ -84,8 +84,10 @@ public class RevealNextButton : MonoBehaviour
     }
     else
     {
-      //resets it.
+      //resets it, stopping a reveal move still on its way.
       m_IsAlreadyShown = false;
+      iTween.Stop(gameObject);
+      m_ParticleSystem.SetActive(false);
       m_NextButton.SetActive(false);
       DisableRings();
     }

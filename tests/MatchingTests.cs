@@ -233,6 +233,21 @@ public class MatchingTests : GameTest
     }
 
     [Fact]
+    public void NextReveal_HiddenWhileItMoves_StaysHidden()
+    {
+        UIButton next;
+        RevealNextButton reveal = NextButton(new GameObject("View"), 5, 3.5f, out next);
+        Frames(1);
+        bool revealed = false;
+        reveal.ShowNextButton(true, () => revealed = true);
+        EngineLoop.Run(0.5f);
+        reveal.ShowNextButton(false);
+        EngineLoop.Run(1f);
+        Assert.False(next.gameObject.activeSelf);
+        Assert.False(revealed);
+    }
+
+    [Fact]
     public void PartDroppedOutsideAnyZoneOrOnAnotherTypesZone_GoesBackToItsPath()
     {
         MatchingAnimal animal = Open();
