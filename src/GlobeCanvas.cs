@@ -347,6 +347,7 @@ public class GlobeCanvas : MonoBehaviour
 		}
 		else
 		{
+			Destroy( tex );
 			tex = null;
 		}
 

@@ -368,6 +368,7 @@ public class GlobeController : MonoBehaviour
             if (1f - Mathf.Abs(deltaRad) > Y_AXIS_ALIGNMENT_THRESHOLD)
             {
                 AlignLocalToWorldAxis(m_Globe.up, Vector3.up, Time.deltaTime * m_AxisAlignmentSpeed);
+                UpdateBillboards();
             }
             else
             {

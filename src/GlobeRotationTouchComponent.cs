@@ -38,15 +38,15 @@ public class GlobeRotationTouchComponent : BaseTouchable, ITouchable
     //--------------------------------------------------------------------------
     public bool OnTouchBegan(TouchEvent evt)
     {
-        // Cancels other touches so a drag on the globe is not also treated as a tap elsewhere.
-        TouchManager.Instance.CancelAllTouches();
-
         m_PreviousTime = Time.time;
         // Z of 0 keeps positions in the camera's plane so only X and Y change between events.
         m_LastWorldPosition = CameraManager.Instance.MainCamera.ScreenToWorldPoint(new Vector3(evt.position.x, evt.position.y, 0));
 
         if (IsActive())
         {
+            // Cancels other touches so a drag on the globe is not also treated as a tap elsewhere.
+            TouchManager.Instance.CancelAllTouches();
+
             // Inform observers that the object was pressed
             NotifyObservers(TouchableComponent.TouchableComponentState.TouchBegan);
             return true;
