@@ -336,6 +336,10 @@ public class FoodGenerator : Subject
   protected void LetFoodEscape(Food food)
   {
     food.m_IsEnabled = false;
+    // The escaping food leaves its path and stops counting as on screen at once, so a goal colour
+    // due now finds room.
+    food.StopPath();
+    m_FoodList.Remove(food);
     // Mirrors the food's spawn anchor across x = 0 as the exit point. Keeping the food's own z
     // preserves its draw depth.
     Vector3 offscreenPosition = m_SpawnTransforms[m_UsedSpawnTransformIndices[food]].position;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -127,6 +128,21 @@ public class FeedingTests : GameTest
         Assert.True(TouchManager.Instance.IsHandlingTouches);
     }
 
+    [Fact]
+    public void Frog_GoalColourDueOnAFullScreen_ComesAsAnInsectEscapes()
+    {
+        Configure("FeedingMinigameMaxFoodOnScreen", "3", "FeedingMinigameGoalColorInitialSpawnDelay", "1");
+        Open("Frog");
+        Food escaping = LiveFoods()[0];
+
+        Frames(70);
+        Assert.Single(LiveFoods(), m_Generator.IsGoalColor);
+        Assert.Equal(3, LiveFoods().Count);
+        Assert.DoesNotContain(escaping, LiveFoods());
+        // Past the end of the escaped insect's path: it left the path, so nothing recycles it twice.
+        Frames(240);
+    }
+
     private void Open(string animal)
     {
         GameplayController.Instance.LoadMinigame("MainScene", animal, true);
@@ -142,6 +158,17 @@ public class FeedingTests : GameTest
                 m_Pooled.Add(food);
             }
         }));
+    }
+
+    // The shipped configuration with the given keys set otherwise: key, value, key, value...
+    private static void Configure(params string[] keysAndValues)
+    {
+        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "Configuration.xml"));
+        for (int i = 0; i < keysAndValues.Length; i += 2)
+        {
+            text = text.Replace("</Configuration>", "<Value key=\"" + keysAndValues[i] + "\">" + keysAndValues[i + 1] + "</Value></Configuration>");
+        }
+        Resources.Add("Data/Configuration", new TextAsset(text));
     }
 
     private class Listener : IObserver
