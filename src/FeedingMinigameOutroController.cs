@@ -42,8 +42,6 @@ public class FeedingMinigameOutroController : OutroController
 		{
 			float num = 0f;
 			m_AnimationStarted = true;
-			// With an animation but no clips, the timer never starts, so the animation never
-			// counts as complete.
 			if (PayoffAnimationClips.Count > 0)
 			{
 				foreach (AnimationClip payoffAnimationClip in PayoffAnimationClips)
@@ -51,10 +49,10 @@ public class FeedingMinigameOutroController : OutroController
 					PayoffAnimation.PlayQueued(payoffAnimationClip.name);
 					num += payoffAnimationClip.length;
 				}
-				// The timer runs for the summed length of the queued clips, standing in for a
-				// completion event from Animation.
-				m_AnimationTimer.Start(num);
 			}
+			// The timer runs for the summed length of the queued clips (none: zero), standing in
+			// for a completion event from Animation.
+			m_AnimationTimer.Start(num);
 		}
 		else
 		{

@@ -143,6 +143,20 @@ public class FeedingTests : GameTest
         Frames(240);
     }
 
+    [Fact]
+    public void Outro_WithAPayoffAnimationButNoClips_EndsOnceTheCongratulationHasPlayed()
+    {
+        Open("Frog");
+        FeedingMinigameOutroController outro = m_View.GetComponent<FeedingMinigameOutroController>();
+        outro.PayoffAnimation = m_Animal.Animation;
+        outro.PayoffAnimationClips = new List<AnimationClip>();
+        bool ended = false;
+
+        outro.PlayOutro(() => ended = true);
+
+        Until(() => ended);
+    }
+
     private void Open(string animal)
     {
         GameplayController.Instance.LoadMinigame("MainScene", animal, true);
