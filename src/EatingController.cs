@@ -163,10 +163,13 @@ public class EatingController : SubjectObserver
 
   private void ShowInactivityHint()
   {
-    // Throws if no food is active when the timer fires.
-    Food target = m_ActiveFoodItems[Random.Range(0, m_ActiveFoodItems.Count)];
+    // With no food active there is nothing to hint at this time.
+    if (m_ActiveFoodItems.Count > 0)
+    {
+      Food target = m_ActiveFoodItems[Random.Range(0, m_ActiveFoodItems.Count)];
 
-    m_InactivityHint.ShowHint(m_Animal.transform, target.transform);
+      m_InactivityHint.ShowHint(m_Animal.transform, target.transform);
+    }
 
     // Restarting here repeats the hint every interval until a tap stops it.
     m_InactivityTimer.Start();

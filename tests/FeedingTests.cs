@@ -144,6 +144,21 @@ public class FeedingTests : GameTest
     }
 
     [Fact]
+    public void Frog_NoInsectLeftWhenTheInactivityHintIsDue_HintsOnceOneHasCome()
+    {
+        Configure("FeedingMinigameMaxFoodOnScreen", "1");
+        Set(Resources.Load<GameObject>("Prefabs/Views/FeedingMinigameView").GetComponent<EatingController>(), "m_InactivityInterval", 2f);
+        Open("Frog");
+        Frames(70);
+        TapAndEat(ScreenPoint(LiveFoods()[0].transform.position));
+        Assert.Empty(LiveFoods());
+        Transform hint = m_View.GetComponentInChildren<MoveToTargetHint>().transform;
+        Vector3 stopped = hint.position;
+
+        Until(() => hint.position != stopped);
+    }
+
+    [Fact]
     public void Outro_WithAPayoffAnimationButNoClips_EndsOnceTheCongratulationHasPlayed()
     {
         Open("Frog");
