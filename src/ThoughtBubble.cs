@@ -100,7 +100,8 @@ public class ThoughtBubble : MonoBehaviour
 	{
 		foreach (Transform child in m_ParentObjectInBubble)
 		{
-			DestroyImmediate(child.gameObject);
+			// Destroyed at the frame's end, so the loop over the children skips none.
+			Destroy(child.gameObject);
 		}
 	}
 }
