@@ -49,8 +49,11 @@ public class ThoughtBubble : MonoBehaviour
 	{
 		AudioManager.Instance.PlaySFX(m_WishBubbleOutSFX);
 
-		// Drops any pending Hide callback so that re-showing doesn't later hide the bubble.
+		// Drops any pending Hide callback so that re-showing doesn't later hide the bubble, and
+		// any pending explode: its item goes now, so the timer cannot later take the new one.
 		m_AnimationCallback = null;
+		m_ExplodeTimer.Stop();
+		DestroyFood();
 
 		gameObject.SetActive(true);
 

@@ -159,6 +159,28 @@ public class FeedingTests : GameTest
     }
 
     [Fact]
+    public void Frog_NextGoalComingAsTheBubbleBursts_StaysInTheBubble()
+    {
+        // The next goal is due by the time the first is eaten, and the bubble bursts before its item goes.
+        Configure("FeedingMinigameGoalColorSpawnDelay", "1");
+        ThoughtBubble prefabBubble = Get<ThoughtBubble>(Resources.Load<GameObject>("Minigames/Feeding/Animals/Frog").GetComponent<FeedingAnimal>(), "m_ThoughtBubble");
+        Get<Animation>(prefabBubble, "m_Animation").GetClip("Explode").length = 1f;
+        Open("Frog");
+        Until(() => LiveFoods().Exists(m_Generator.IsGoalColor));
+        Food food = LiveFoods().Find(m_Generator.IsGoalColor);
+        Frames(70);
+        Until(() => Mathf.Abs(food.transform.position.x) < 200);
+        TapAndEat(ScreenPoint(food.transform.position));
+
+        Until(() => LiveFoods().Exists(m_Generator.IsGoalColor));
+        Texture ramp = LiveFoods().Find(m_Generator.IsGoalColor).CurrentColorRamp;
+        Frames(60);
+        Transform bubbleContent = Get<Transform>(m_Animal.ThoughtBubble, "m_ParentObjectInBubble");
+        Assert.Equal(1, bubbleContent.childCount);
+        Assert.Same(ramp, RampOf(bubbleContent.GetChild(0)));
+    }
+
+    [Fact]
     public void Outro_WithAPayoffAnimationButNoClips_EndsOnceTheCongratulationHasPlayed()
     {
         Open("Frog");
