@@ -108,8 +108,8 @@ public class FoodGenerator : Subject
       m_SpawnTimer.Update();
       m_GoalColorTimer.Update();
 
-      // Food Escape logic doesn't count for goal color paths
-      if (m_Paths == null)
+      // Food Escape logic doesn't count for goal color paths: only food on anchors escapes
+      if (m_Paths == null || m_Paths.Length == 0)
       {
         m_FoodEscapeTimer.Update();
       }

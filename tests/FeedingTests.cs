@@ -144,6 +144,18 @@ public class FeedingTests : GameTest
     }
 
     [Fact]
+    public void Frog_InsectsOnAnchors_EscapeInTurn()
+    {
+        Set(Resources.Load<GameObject>("Minigames/SceneSetups/FeedingMinigameSceneSetup").GetComponent<FeedingMinigameSceneSetup>(), "m_Paths", new BezierPath[0]);
+        Open("Frog");
+        Food first = LiveFoods()[0];
+
+        Until(() => !LiveFoods().Contains(first));
+        Frames(50);
+        Assert.True(first.transform.position.x < -400);
+    }
+
+    [Fact]
     public void Frog_NoInsectLeftWhenTheInactivityHintIsDue_HintsOnceOneHasCome()
     {
         Configure("FeedingMinigameMaxFoodOnScreen", "1");
