@@ -182,6 +182,7 @@ public class Food : UIButton
     public void StopPath ()
     {
         m_PathTimer.Stop();
+        m_Path = null;
     }
 
     public void StopMovement ()
@@ -291,6 +292,8 @@ public class Food : UIButton
         OnPathUpdate();
 
         m_PreviousPathPosition = Vector3.zero;
+        // Off the path before the done callback, which may start another one.
+        m_Path = null;
 
         if (m_OnPathDone != null)
         {
