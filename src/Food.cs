@@ -48,10 +48,10 @@ public class Food : UIButton
     protected BezierPath m_Path;
     protected Action m_OnPathDone;
     /// <summary>
-    /// The first blink delay is drawn once, when the field is set up; later delays are drawn again
-    /// after every blink.
+    /// The first blink delay is drawn in Awake, as the engine allows no random call in a field
+    /// initializer; later delays are drawn again after every blink.
     /// </summary>
-    protected Timer m_BlinkDelayTimer = new Timer(UnityEngine.Random.Range(BLINK_DELAY_MIN, BLINK_DELAY_MAX));
+    protected Timer m_BlinkDelayTimer = new Timer(0f);
     protected Timer m_BlinkAnimationTimer = new Timer(BLINK_ANIMATION_TIME);
     protected List<int> m_AvailableColorRampIndices = new List<int>();
     protected Timer m_PathTimer = new Timer(0f);
@@ -93,7 +93,7 @@ public class Food : UIButton
             m_BlinkDelayTimer.m_OnDone += OnBlinkDelayTimerDone;
             m_BlinkAnimationTimer.IsHandlingPauseManager = true;
             m_BlinkAnimationTimer.m_OnDone += OnBlinkAnimationComplete;
-            m_BlinkDelayTimer.Start();
+            m_BlinkDelayTimer.Start(UnityEngine.Random.Range(BLINK_DELAY_MIN, BLINK_DELAY_MAX));
         }
 
         ShowTrayIconOutline = false;

@@ -133,7 +133,7 @@ namespace UnityEngine
                     AddComponent(require.m_Type0);
                 }
             }
-            Component component = (Component)Activator.CreateInstance(componentType, true);
+            Component component = Object.Construct(componentType);
             Object.InitSerializedFields(component);
             Attach(component);
             if (activeInHierarchy)

@@ -74,6 +74,24 @@ namespace UnityEngine
             return RuntimeHelpers.GetHashCode(this);
         }
 
+        // True while a script's constructor and instance field initializers run.
+        internal static bool s_Constructing;
+
+        /// <summary>Makes a script; calls the engine forbids in its constructor and field initializers throw meanwhile.</summary>
+        internal static Component Construct(Type type)
+        {
+            bool outer = s_Constructing;
+            s_Constructing = true;
+            try
+            {
+                return (Component)Activator.CreateInstance(type, true);
+            }
+            finally
+            {
+                s_Constructing = outer;
+            }
+        }
+
         internal static bool IsNull(Object obj)
         {
             return obj is null || obj.m_Destroyed;
@@ -180,7 +198,7 @@ namespace UnityEngine
             {
                 if (!(component is Transform))
                 {
-                    Component copy = (Component)Activator.CreateInstance(component.GetType(), true);
+                    Component copy = Construct(component.GetType());
                     clone.Attach(copy);
                     clones[component] = copy;
                 }
