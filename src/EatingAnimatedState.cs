@@ -14,7 +14,7 @@ public class EatingAnimatedState : EatingState
 
   protected virtual string AnimationName
   {
-    get { return m_EatingContext.Animal.Animation.clip.name; }
+    get { return m_EatingContext.Animal.Animation.clip != null ? m_EatingContext.Animal.Animation.clip.name : null; }
   }
 
   public override void OnBegin()
