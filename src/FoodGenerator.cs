@@ -137,11 +137,11 @@ public class FoodGenerator : Subject
 
   public void SpawnInitialFood()
   {
-    // With no pools, SpawnFood would pick from an empty collection, so spawning stays off. The
-    // initial loop below still runs.
+    // With no pools, SpawnFood would pick from an empty collection, so spawning stays off, the
+    // initial loop below included.
     CanSpawnFood = m_FoodPools.Count > 0;
 
-    for (int i = 0; i < m_InitialFoodOnScreen; ++i)
+    for (int i = 0; CanSpawnFood && i < m_InitialFoodOnScreen; ++i)
     {
       SpawnFood();
     }
