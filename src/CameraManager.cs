@@ -32,9 +32,9 @@ public class CameraManager : MonoBehaviour
 			Camera camera = Camera.main;
 			if (camera == null)
 			{
-				GameObject obj = new GameObject(MAIN_CAMERA_NAME);
-				obj.tag = MAIN_CAMERA_TAG;
-				camera = obj.AddComponent<Camera>();
+				GameObject cameraObject = new GameObject(MAIN_CAMERA_NAME);
+				cameraObject.tag = MAIN_CAMERA_TAG;
+				camera = cameraObject.AddComponent<Camera>();
 				camera.orthographic = true;
 			}
 			return camera;
@@ -48,8 +48,8 @@ public class CameraManager : MonoBehaviour
 	{
 		get
 		{
-			GameObject obj = GameObject.Find(key);
-			return obj != null ? obj.GetComponent<Camera>() : null;
+			GameObject cameraObject = GameObject.Find(key);
+			return cameraObject != null ? cameraObject.GetComponent<Camera>() : null;
 		}
 	}
 
