@@ -56,10 +56,10 @@ public class AnimalSoundsInitializationState : AnimalSoundsState
 			{
 				SoundsMinigameAnimal animal = m_AnimalSoundsContext.Animal.Animals[i];
 				animal.Button = m_AnimalSoundsContext.Buttons[i];
-				Transform button = m_AnimalSoundsContext.SceneSetup.SoundButtonAnchors[i];
+				Transform anchor = m_AnimalSoundsContext.SceneSetup.SoundButtonAnchors[i];
 				// Passing false keeps the animal's local transform, so it takes its place relative
 				// to the anchor.
-				animal.transform.SetParent(button, false);
+				animal.transform.SetParent(anchor, false);
 			}
 		}
 	}
