@@ -206,9 +206,9 @@ public class CrayonTool : MonoBehaviour, ITouchable
 		}
 		if (m_ToolVisualSprites != null)
 		{
-			foreach (BudgeSprite screen in m_ToolVisualSprites)
+			foreach (BudgeSprite sprite in m_ToolVisualSprites)
 			{
-				screen.Alpha = alpha;
+				sprite.Alpha = alpha;
 			}
 		}
 	}
