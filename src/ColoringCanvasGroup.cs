@@ -144,7 +144,7 @@ public class ColoringCanvasGroup
 	/// <summary>
 	/// Disables all canvases, stopping the ability to paint
 	/// </summary>
-	public void DisableAllCanvas(bool isEnabled = false)
+	public void SetCanvasesEnabled(bool isEnabled = false)
 	{
 		m_IsEnabled = isEnabled;
 	}

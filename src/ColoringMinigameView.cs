@@ -455,7 +455,7 @@ public class ColoringMinigameView : CustomMinigameView
 			group.SetMostUsedColorPerGroup();
 			// false disables the group's canvases before the auto-fill, so no touch can paint over
 			// it.
-			group.DisableAllCanvas(false);
+			group.SetCanvasesEnabled(false);
 			group.AutoFillGroupCanavs();
 		}
 	}
@@ -467,7 +467,7 @@ public class ColoringMinigameView : CustomMinigameView
 	{
 		foreach (ColoringCanvasGroup group in m_ColoringCanvasConstructor.GroupedCanvas)
 		{
-			group.DisableAllCanvas(isEnabled);
+			group.SetCanvasesEnabled(isEnabled);
 		}
 	}
 
