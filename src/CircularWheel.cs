@@ -257,7 +257,7 @@ public class CircularWheel : BaseTouchable, ISubject, ITouchable {
 
 	protected void InitRotationValues() {
 		// m_NumberOfParts must be non-zero; Awake and SetParts both recompute these values.
-		m_RotationValue = FULL_CIRCLE_DEGREES/((float)m_NumberOfParts);
+		m_RotationValue = FULL_CIRCLE_DEGREES/m_NumberOfParts;
 		m_HalfRotationValue = m_RotationValue*0.5f;
 	}
 

@@ -264,7 +264,7 @@ public class ColoringCanvasConstructor
 		canvas.OutlineSprite = GetOutlineSprite(animal, sprite);
 
 		// Auto fill object
-		GameObject autoFillCanvasObject = (GameObject)GameObject.Instantiate(canvas.m_Renderer.gameObject);
+		GameObject autoFillCanvasObject = GameObject.Instantiate(canvas.m_Renderer.gameObject);
 		autoFillCanvasObject.transform.parent = canvas.m_Renderer.transform.parent;
 		autoFillCanvasObject.transform.position = canvas.m_Renderer.transform.position + new Vector3(0, 0, 0.01f);
 		autoFillCanvasObject.transform.localScale = canvas.m_Renderer.transform.localScale;

@@ -142,7 +142,7 @@ public class ColoringMinigameView : CustomMinigameView
 		RegisterButton(m_NextButton);
 
 		// Create new instance so we dont modify the original asset
-		ColoringScrollData trayScrollData = Instantiate(ColoringAnimal.ScrollData) as ColoringScrollData;
+		ColoringScrollData trayScrollData = Instantiate(ColoringAnimal.ScrollData);
 		// worldPositionStays is false, so the copy takes the local transform values relative to
 		// this view.
 		trayScrollData.transform.SetParent(this.transform, false);
