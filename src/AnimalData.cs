@@ -181,7 +181,7 @@ public class AnimalData
     private void LoadSpriteOutlineName()
     {
         // Always loads 3 entries, empty when nothing is saved.
-        for (int index = 0; index < 3; index++)
+        for (int index = 0; index < OUTLINE_SPRITE_NUMBER; index++)
         {
 			// For example, index 1 for Cat uses key Outline_Sprite_1_Cat.
 			m_OutlineSpriteNames.Add(SaveManager.Instance.Load(string.Format(SPRITE_OUTLINE_NAME_FORMAT, index, this.Name), string.Empty));
