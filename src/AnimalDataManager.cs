@@ -20,8 +20,7 @@ public class AnimalDataManager : MonoBehaviour
 		{
 			if (m_Instance == null)
 			{
-				GameObject obj = new GameObject("AnimalDataManager");
-				obj.AddComponent<AnimalDataManager>();
+				new GameObject("AnimalDataManager").AddComponent<AnimalDataManager>();
 			}
 			return m_Instance;
 		}

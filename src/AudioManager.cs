@@ -34,8 +34,7 @@ public class AudioManager : MonoBehaviour
 		{
 			if (m_Instance == null)
 			{
-				GameObject obj = new GameObject("AudioManager");
-				obj.AddComponent<AudioManager>();
+				new GameObject("AudioManager").AddComponent<AudioManager>();
 			}
 			return m_Instance;
 		}

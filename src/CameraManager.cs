@@ -15,8 +15,7 @@ public class CameraManager : MonoBehaviour
 		{
 			if (m_Instance == null)
 			{
-				GameObject obj = new GameObject("CameraManager");
-				obj.AddComponent<CameraManager>();
+				new GameObject("CameraManager").AddComponent<CameraManager>();
 			}
 			return m_Instance;
 		}

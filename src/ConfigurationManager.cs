@@ -19,8 +19,7 @@ public class ConfigurationManager : MonoBehaviour
 		{
 			if (m_Instance == null)
 			{
-				GameObject obj = new GameObject("ConfigurationManager");
-				obj.AddComponent<ConfigurationManager>();
+				new GameObject("ConfigurationManager").AddComponent<ConfigurationManager>();
 			}
 			return m_Instance;
 		}
