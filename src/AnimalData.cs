@@ -111,8 +111,7 @@ public class AnimalData
 		GameEnums.eAnimal[] animals = (GameEnums.eAnimal[])System.Enum.GetValues(typeof(GameEnums.eAnimal));
 		foreach (GameEnums.eAnimal animal in animals)
 		{
-			AnimalData animalData = AnimalDataManager.Instance.GetAnimalData(animal);
-			animalData.IsCompleted = isCompleted;
+			AnimalDataManager.Instance.GetAnimalData(animal).IsCompleted = isCompleted;
 		}
 	}
 
@@ -121,8 +120,7 @@ public class AnimalData
 		GameEnums.eAnimal[] animals = (GameEnums.eAnimal[])System.Enum.GetValues(typeof(GameEnums.eAnimal));
 		foreach (GameEnums.eAnimal animal in animals)
 		{
-			AnimalData animalData = AnimalDataManager.Instance.GetAnimalData(animal);
-			animalData.IsDiscovered = discovered;
+			AnimalDataManager.Instance.GetAnimalData(animal).IsDiscovered = discovered;
 		}
 	}
 
@@ -131,8 +129,7 @@ public class AnimalData
         GameEnums.eAnimal[] animals = (GameEnums.eAnimal[])System.Enum.GetValues(typeof(GameEnums.eAnimal));
         foreach (GameEnums.eAnimal animal in animals)
         {
-            AnimalData animalData = AnimalDataManager.Instance.GetAnimalData(animal);
-            animalData.DrawPathCompleted = isCompleted;
+            AnimalDataManager.Instance.GetAnimalData(animal).DrawPathCompleted = isCompleted;
         }
     }
 
@@ -206,8 +203,7 @@ public class AnimalData
 		}
 
 		// Otherwise, return default animal sound
-		AudioClip defaultClip = Resources.Load(string.Format(SFX_RESOURCE_PATH, this.Name)) as AudioClip;
-		return defaultClip;
+		return Resources.Load(string.Format(SFX_RESOURCE_PATH, this.Name)) as AudioClip;
 	}
 
 	private void LoadUserSoundEffect()

@@ -44,8 +44,7 @@ public class AnimalDataManager : MonoBehaviour
 			GameEnums.eAnimal[] animals = (GameEnums.eAnimal[])Enum.GetValues(typeof(GameEnums.eAnimal));
 			foreach (GameEnums.eAnimal animal in animals)
 			{
-				AnimalData newAnimalData = new AnimalData(animal);
-				m_AnimalDatas.Add(animal, newAnimalData);
+				m_AnimalDatas.Add(animal, new AnimalData(animal));
 			}
 		}
 	}
