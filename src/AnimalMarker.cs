@@ -134,8 +134,7 @@ public class AnimalMarker : MonoBehaviour
     {
         // Enabled occlusion restores the default shader; disabled switches to the always-on-top
         // shader so the marker draws over the globe.
-        Shader shader = (isEnabled ? m_DefaultShader : m_AlwaysOnTopShader);
-        SetShader(shader);
+        SetShader(isEnabled ? m_DefaultShader : m_AlwaysOnTopShader);
     }
 
     /// <summary>
@@ -198,8 +197,7 @@ public class AnimalMarker : MonoBehaviour
             }
             else
             {
-                string spriteName = m_AnimalData.Name;
-                m_AnimalMarkerSprite.SwitchSprite(spriteName);
+                m_AnimalMarkerSprite.SwitchSprite(m_AnimalData.Name);
                 m_AnimalMarkerSpriteRenderer.enabled = true;
                 m_AnimalMarkerSprite.color = Color.white;
                 m_UserTextureRenderer.enabled = false;
@@ -272,9 +270,7 @@ public class AnimalMarker : MonoBehaviour
             TouchManager.Instance.IsHandlingTouches = false;
 
             // Rotate globe to animal.
-            GlobeCameraManager cameraManager = GlobeCameraManager.Instance;
-            GameEnums.eAnimal animal = m_AnimalData.AnimalType;
-            cameraManager.ChangeCameraZoomLevel(GlobeCameraManager.eZoomLevel.ZOOMED_IN, false, animal);
+            GlobeCameraManager.Instance.ChangeCameraZoomLevel(GlobeCameraManager.eZoomLevel.ZOOMED_IN, false, m_AnimalData.AnimalType);
             // Subscribed on every fire; removed when the zoom finishes, or in OnDestroy.
             GlobeCameraManager.m_OnZoomFinished += OnZoomFinished;
             if (m_GlobeController != null)
