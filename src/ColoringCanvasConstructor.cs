@@ -195,8 +195,7 @@ public class ColoringCanvasConstructor
 	private ColoringAnimalCanvas CreateCanvas(BudgeSprite sprite, ColoringAnimal animal)
 	{
 		// Step 1: Create the canvas and attach it to the child of a base renderer
-		string name = string.Format(CANVAS_NAME_FORMAT, sprite.name);
-		GameObject canvasObject = new GameObject(name); 
+		GameObject canvasObject = new GameObject(string.Format(CANVAS_NAME_FORMAT, sprite.name)); 
 
 		ColoringAnimalCanvas canvas = canvasObject.AddComponent<ColoringAnimalCanvas>();
 		canvas.transform.SetParent(sprite.transform, false);
@@ -218,8 +217,7 @@ public class ColoringCanvasConstructor
 		}
 		else
 		{
-			string warning = string.Format("Failed to load texture at {0}.", maskPath);
-			Debug.LogError(warning, gameObject);
+			Debug.LogError(string.Format("Failed to load texture at {0}.", maskPath), gameObject);
 		}
 
 		// Step 4: Align our canvas model on top of the original animal sprite by
@@ -292,8 +290,7 @@ public class ColoringCanvasConstructor
 	/// <param name="canvas">The canvas to evaluate</param>
 	private ColoringCanvasEvaluation CreateCanvasEvaluation(ColoringAnimalCanvas canvas)
 	{
-		string name = string.Format(EVALUATION_NAME_FORMAT, canvas.name);
-		GameObject evaluationObject = new GameObject(name);
+		GameObject evaluationObject = new GameObject(string.Format(EVALUATION_NAME_FORMAT, canvas.name));
 		ColoringCanvasEvaluation evaluation = evaluationObject.AddComponent<ColoringCanvasEvaluation>();
 		canvas.Evaluation = evaluation;
 		evaluation.transform.SetParent(canvas.transform, false);
