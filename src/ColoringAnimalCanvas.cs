@@ -534,9 +534,9 @@ public class ColoringAnimalCanvas
 	private Vector2 ScreenToTexturePosition(Vector3 screenPosition)
 	{
 		bool hit = true;
-		Vector2 worldPosition = ToTexturePosition(screenPosition, m_Camera, ref hit);
+		Vector2 texturePosition = ToTexturePosition(screenPosition, m_Camera, ref hit);
 
-		return worldPosition;
+		return texturePosition;
 	}
 
 	/// <summary>
