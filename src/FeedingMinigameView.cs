@@ -134,12 +134,12 @@ public class FeedingMinigameView : CustomMinigameView
 		{
 			return;
 		}
-		string text = args as string;
-		if (text == null || text.Length == 0)
+		string message = args as string;
+		if (message == null || message.Length == 0)
 		{
 			return;
 		}
-		switch (text)
+		switch (message)
 		{
 		case "FoodTapped":
 			OnFoodTapped();
@@ -164,42 +164,42 @@ public class FeedingMinigameView : CustomMinigameView
 		base.LoadAssets();
 		m_Data = m_GameplayController.CurrentMinigameData as FeedingMinigameData;
 		m_EatingContext.RegisterObserver(this);
-		List<string> list = null;
-		// If the data lists no food prefabs, list stays null and the loop below fails, so at least
-		// one FoodPrefab entry is required.
+		List<string> foodPrefabNames = null;
+		// If the data lists no food prefabs, foodPrefabNames stays null and the loop below fails, so
+		// at least one FoodPrefab entry is required.
 		if (m_Data.FoodPrefabs.Count > 0)
 		{
-			list = m_Data.FoodPrefabs;
+			foodPrefabNames = m_Data.FoodPrefabs;
 		}
-		List<GameObject> list2 = new List<GameObject>();
-		foreach (string item in list)
+		List<GameObject> foodPrefabs = new List<GameObject>();
+		foreach (string foodPrefabName in foodPrefabNames)
 		{
-			GameObject gameObject = GameAssetLoader.LoadAsset(item, null, Path.Combine("Minigames/Feeding", "Food")) as GameObject;
-			gameObject.transform.parent = m_FoodGenerator.transform;
-			list2.Add(gameObject);
+			GameObject foodPrefab = GameAssetLoader.LoadAsset(foodPrefabName, null, Path.Combine("Minigames/Feeding", "Food")) as GameObject;
+			foodPrefab.transform.parent = m_FoodGenerator.transform;
+			foodPrefabs.Add(foodPrefab);
 		}
 		m_FeedingTray = FeedingSceneSetup.Tray;
 		m_EatingController.Init(FeedingAnimal, FeedingSceneSetup.AnimalAnchor, m_FeedingTray);
 		m_EatingContext.Init(FeedingAnimal);
 		// The goal colours are drawn from the first prefab's ramps, so that prefab must have at
 		// least three ramps.
-		m_FoodGenerator.Init(list2, FeedingSceneSetup, GetGoalColorRamps(list2[0].GetComponent<Food>()));
+		m_FoodGenerator.Init(foodPrefabs, FeedingSceneSetup, GetGoalColorRamps(foodPrefabs[0].GetComponent<Food>()));
 		m_FeedingTray.gameObject.SetActive(true);
 		// The tray uses the generator's stored goal ramps so the tray icons match what the
 		// generator treats as goal colours.
-		m_FeedingTray.Init(list2[0], m_FoodGenerator.GoalColorRamps);
+		m_FeedingTray.Init(foodPrefabs[0], m_FoodGenerator.GoalColorRamps);
 		m_Background = FeedingSceneSetup.Background.GetComponent<FeedingMinigameBackground>();
 	}
 
 	protected override MinigameAnimal LoadMinigameAnimal(MinigameData minigameData)
 	{
 		MinigameAnimal minigameAnimal = base.LoadMinigameAnimal(minigameData);
-		FeedingAnimal obj = minigameAnimal as FeedingAnimal;
-		obj.ColorChangedParticleSystem = m_ColorChangedParticleSystem;
-		obj.InitColors();
-		if (!string.IsNullOrEmpty(obj.IdleAnimation))
+		FeedingAnimal feedingAnimal = minigameAnimal as FeedingAnimal;
+		feedingAnimal.ColorChangedParticleSystem = m_ColorChangedParticleSystem;
+		feedingAnimal.InitColors();
+		if (!string.IsNullOrEmpty(feedingAnimal.IdleAnimation))
 		{
-			obj.Animation.Play(obj.IdleAnimation);
+			feedingAnimal.Animation.Play(feedingAnimal.IdleAnimation);
 		}
 		return minigameAnimal;
 	}
@@ -270,17 +270,17 @@ public class FeedingMinigameView : CustomMinigameView
 
 	private List<Texture2D> GetGoalColorRamps(Food food)
 	{
-		List<Texture2D> list = new List<Texture2D>();
-		List<Texture2D> list2 = new List<Texture2D>();
-		list.AddRange(food.ColorRamps);
+		List<Texture2D> rampPool = new List<Texture2D>();
+		List<Texture2D> goalColorRamps = new List<Texture2D>();
+		rampPool.AddRange(food.ColorRamps);
 		// Picks three distinct ramps by removing each pick from the pool; fewer than three ramps
 		// would leave an empty pool and fail.
 		for (int i = 0; i < 3; i++)
 		{
-			int index = Random.Range(0, list.Count);
-			list2.Add(list[index]);
-			list.RemoveAt(index);
+			int index = Random.Range(0, rampPool.Count);
+			goalColorRamps.Add(rampPool[index]);
+			rampPool.RemoveAt(index);
 		}
-		return list2;
+		return goalColorRamps;
 	}
 }
