@@ -262,7 +262,7 @@ public class FeedingMinigameView : CustomMinigameView
 		m_FeedingTray.OnColorFound();
 		FeedingAnimal.ThoughtBubble.Hide(m_FoodGenerator.ResumeGoalColorTimer);
 		// The game ends after the third goal colour, matching GOAL_COLOR_QUANTITY.
-		if (m_FoodGenerator.NumberOfColorsFound >= 3)
+		if (m_FoodGenerator.NumberOfColorsFound >= GOAL_COLOR_QUANTITY)
 		{
 			OnMiniGameCompleteWrapper();
 		}
@@ -275,7 +275,7 @@ public class FeedingMinigameView : CustomMinigameView
 		rampPool.AddRange(food.ColorRamps);
 		// Picks three distinct ramps by removing each pick from the pool; fewer than three ramps
 		// would leave an empty pool and fail.
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < GOAL_COLOR_QUANTITY; i++)
 		{
 			int index = Random.Range(0, rampPool.Count);
 			goalColorRamps.Add(rampPool[index]);
