@@ -137,12 +137,12 @@ public class EatingController : SubjectObserver
   {
     Vector3 pos = m_Animal.TongueBaseAnchor.position;
     // Both tongue ends share one fixed z, keeping the line at the same depth as its anchors move.
-    pos.z = -7.1f;
+    pos.z = EatingContext.LINE_RENDERER_Z;
 
     m_Animal.TongueLineRenderer.SetPosition(0, pos);
 
     pos = m_Animal.LineRendererTipTransform.position;
-    pos.z = -7.1f;
+    pos.z = EatingContext.LINE_RENDERER_Z;
 
     m_Animal.TongueLineRenderer.SetPosition(1, pos);
   }
