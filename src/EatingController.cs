@@ -179,11 +179,11 @@ public class EatingController : SubjectObserver
   {
     // The bubble shows a copy so the live food keeps moving and stays tappable; the copy's tweens
     // are stopped and its colour copied over.
-    Food temp = Instantiate(food);
-    iTween.Stop(temp.gameObject);
-    temp.gameObject.SetActive(true);
-    temp.SetColorRamp(food.CurrentColorRamp);
-    m_EatingContext.Animal.ThoughtBubble.Show(temp.gameObject);
+    Food foodCopy = Instantiate(food);
+    iTween.Stop(foodCopy.gameObject);
+    foodCopy.gameObject.SetActive(true);
+    foodCopy.SetColorRamp(food.CurrentColorRamp);
+    m_EatingContext.Animal.ThoughtBubble.Show(foodCopy.gameObject);
   }
 
 }
