@@ -40,19 +40,19 @@ public class FeedingMinigameOutroController : OutroController
 		PlayOutroVOs(onQueuedVOEnded);
 		if (PayoffAnimation != null)
 		{
-			float num = 0f;
+			float animationLength = 0f;
 			m_AnimationStarted = true;
 			if (PayoffAnimationClips.Count > 0)
 			{
 				foreach (AnimationClip payoffAnimationClip in PayoffAnimationClips)
 				{
 					PayoffAnimation.PlayQueued(payoffAnimationClip.name);
-					num += payoffAnimationClip.length;
+					animationLength += payoffAnimationClip.length;
 				}
 			}
 			// The timer runs for the summed length of the queued clips (none: zero), standing in
 			// for a completion event from Animation.
-			m_AnimationTimer.Start(num);
+			m_AnimationTimer.Start(animationLength);
 		}
 		else
 		{
