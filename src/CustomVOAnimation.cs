@@ -80,10 +80,10 @@ public class CustomVOAnimation : VOAnimation {
 	public override void Display() 
 	{
 		// Falls back to the bottom left anchor when no mini-game is active.
-		GameEnums.VOAnchorPositions vOAnchorPosition = GameEnums.VOAnchorPositions.BOTTOM_LEFT;
+		GameEnums.VOAnchorPositions voAnchorPosition = GameEnums.VOAnchorPositions.BOTTOM_LEFT;
 		if (GameplayController.Instance.CurrentMinigameData != null)
 		{
-			vOAnchorPosition = GameplayController.Instance.CurrentMinigameData.VOAnchor;
+			voAnchorPosition = GameplayController.Instance.CurrentMinigameData.VOAnchor;
 		}
 
 		// Checked before the anchors change so a hidden narrator can be moved to the new hidden
@@ -98,7 +98,7 @@ public class CustomVOAnimation : VOAnimation {
 		// anchors stay.
 		foreach (TipMiniGameAnchor tipHintAnchor in tipHintAnchors)
 		{
-			if (tipHintAnchor.m_VOAnchorPosition == vOAnchorPosition)
+			if (tipHintAnchor.m_VOAnchorPosition == voAnchorPosition)
 			{
 				m_DisplayedAnchor = tipHintAnchor.m_OpenedMiniGameTipAnchor;
 				m_AssetAnimation.transform.localScale = m_DisplayedAnchor.transform.localScale;
