@@ -11,11 +11,11 @@ public class CustomGameplayController : GameplayController
 {
     private readonly Dictionary<string, GameObject> m_PersistentObjects = new Dictionary<string, GameObject>();
 
-    public void AddPersistentObject(string key, GameObject obj)
+    public void AddPersistentObject(string key, GameObject persistentObject)
     {
-        SceneSetup sceneSetup = obj.GetComponentInParent<SceneSetup>();
-        (sceneSetup != null ? sceneSetup.gameObject : obj).transform.parent = transform;
-        m_PersistentObjects[key] = obj;
+        SceneSetup sceneSetup = persistentObject.GetComponentInParent<SceneSetup>();
+        (sceneSetup != null ? sceneSetup.gameObject : persistentObject).transform.parent = transform;
+        m_PersistentObjects[key] = persistentObject;
     }
 
     /// <summary>
@@ -23,9 +23,9 @@ public class CustomGameplayController : GameplayController
     /// </summary>
     public T GetPersistentObject<T>(string key) where T : Object
     {
-        GameObject obj;
-        m_PersistentObjects.TryGetValue(key, out obj);
-        return obj as T;
+        GameObject persistentObject;
+        m_PersistentObjects.TryGetValue(key, out persistentObject);
+        return persistentObject as T;
     }
 
     protected override void EndSequence()
