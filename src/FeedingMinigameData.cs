@@ -24,14 +24,14 @@ public class FeedingMinigameData : MinigameData
 	{
 		// Only direct children tagged FoodPrefab that carry a name attribute are kept; others are
 		// skipped without error, so the list can end up empty.
-		ArrayList elementsByTagName = minigameElement.GetElementsByTagName("FoodPrefab");
-		if (elementsByTagName != null && elementsByTagName.Count > 0)
+		ArrayList foodPrefabElements = minigameElement.GetElementsByTagName("FoodPrefab");
+		if (foodPrefabElements != null && foodPrefabElements.Count > 0)
 		{
-			foreach (SecurityElement item in elementsByTagName)
+			foreach (SecurityElement foodPrefabElement in foodPrefabElements)
 			{
-				if (item.Attributes != null && item.Attributes.ContainsKey("name"))
+				if (foodPrefabElement.Attributes != null && foodPrefabElement.Attributes.ContainsKey("name"))
 				{
-					m_FoodPrefabs.Add(item.Attribute("name"));
+					m_FoodPrefabs.Add(foodPrefabElement.Attribute("name"));
 				}
 			}
 		}
