@@ -110,7 +110,7 @@ public class Food : UIButton
     /// Ramps in restrictedColorRamps are excluded. If every ramp is excluded, the random pick has
     /// nothing to choose from.
     /// </summary>
-    public void Init (List<Food> m_ExistingFood = null, int maxInstancesOfSameColor = 1, List<Texture2D> restrictedColorRamps = null)
+    public void Init (List<Food> existingFood = null, int maxInstancesOfSameColor = 1, List<Texture2D> restrictedColorRamps = null)
     {
         m_AvailableColorRampIndices.Clear();
 
@@ -120,9 +120,9 @@ public class Food : UIButton
 
             if (restrictedColorRamps != null)
             {
-                foreach (Texture2D item in restrictedColorRamps)
+                foreach (Texture2D restrictedColorRamp in restrictedColorRamps)
                 {
-                    if (m_ColorRamps[i].Equals(item))
+                    if (m_ColorRamps[i].Equals(restrictedColorRamp))
                     {
                         available = false;
                         break;
@@ -136,7 +136,7 @@ public class Food : UIButton
             }
         }
 
-        m_ColorRampIndex = GetRandomAvailableColorRampIndex(m_ExistingFood, maxInstancesOfSameColor);
+        m_ColorRampIndex = GetRandomAvailableColorRampIndex(existingFood, maxInstancesOfSameColor);
         Init(m_ColorRamps[m_ColorRampIndex]);
     }
 
@@ -233,19 +233,19 @@ public class Food : UIButton
         m_BlinkDelayTimer.Start(UnityEngine.Random.Range(BLINK_DELAY_MIN, BLINK_DELAY_MAX));
     }
 
-    protected int GetRandomAvailableColorRampIndex (List<Food> m_ExistingFood, int maxInstancesOfSameColor = 1)
+    protected int GetRandomAvailableColorRampIndex (List<Food> existingFood, int maxInstancesOfSameColor = 1)
     {
         List<int> notRepeatedIndices = new List<int>();
 
-        if (m_ExistingFood != null)
+        if (existingFood != null)
         {
             foreach (int i in m_AvailableColorRampIndices)
             {
                 int instancesFound = 0;
 
-                foreach (Food item in m_ExistingFood)
+                foreach (Food otherFood in existingFood)
                 {
-                    if (m_ColorRamps[i].Equals(item.CurrentColorRamp))
+                    if (m_ColorRamps[i].Equals(otherFood.CurrentColorRamp))
                     {
                         instancesFound++;
                     }
