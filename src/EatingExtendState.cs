@@ -18,9 +18,7 @@ public class EatingExtendState : EatingTongueState
           Vector3 futurePoint = m_EatingContext.Food.GetFuturePosition(distance / MoveSpeed);
 
           float secondPassDistance = Vector2.Distance(futurePoint, m_EatingContext.Animal.TongueBaseAnchor.position);
-          Vector3 againFuturePoint = m_EatingContext.Food.GetFuturePosition(secondPassDistance / MoveSpeed);
-
-          return againFuturePoint;
+          return m_EatingContext.Food.GetFuturePosition(secondPassDistance / MoveSpeed);
         }
         else
         {
