@@ -321,8 +321,7 @@ public class FoodGenerator : Subject
   {
     foreach (GameObject foodPrefab in foodPrefabs)
     {
-      string foodType = foodPrefab.name;
-      ResourcePool foodPool = new GameObject(foodType + "ResourcePool").AddComponent<ResourcePool>();
+      ResourcePool foodPool = new GameObject(foodPrefab.name + "ResourcePool").AddComponent<ResourcePool>();
       // Two prefabs of the same FoodType throw on Add here, because each type maps to one pool.
       m_FoodPools.Add(foodPrefab.GetComponent<Food>().FoodType, foodPool);
       foodPool.transform.parent = transform;
