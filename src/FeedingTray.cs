@@ -32,7 +32,7 @@ public class FeedingTray : Subject
     {
         for (int i = 0; i < goalColorRamps.Count; i++)
         {
-            GameObject foodGo = Instantiate(foodPrefab, m_FoodAnchors[i].position, m_FoodAnchors[i].rotation) as GameObject;
+            GameObject foodGo = Instantiate(foodPrefab, m_FoodAnchors[i].position, m_FoodAnchors[i].rotation);
             Food food = foodGo.GetComponent<Food>();
 
             foodGo.transform.parent = m_FoodAnchors[i];
