@@ -470,8 +470,8 @@ public class GenericMicrophone : SubjectObserver
         Byte[] subChunk1 = BitConverter.GetBytes(16);
         fileStream.Write(subChunk1, 0, 4);
 
-        UInt16 two = 1;
-        Byte[] audioFormat = BitConverter.GetBytes(two);
+        UInt16 pcmFormat = 1;
+        Byte[] audioFormat = BitConverter.GetBytes(pcmFormat);
         fileStream.Write(audioFormat, 0, 2);
 
         // GetBytes of an int gives 4 bytes; only the first 2 are written, which holds the value on
