@@ -21,35 +21,35 @@ public class GenericFunctions
     {
         // A caller-supplied dictionary is filled in place, so reusing one, or passing one that
         // already holds any of these four keys, makes Add throw.
-        var vps = parameters ?? new Dictionary<string, object>();
-        vps.Add("MESSAGE", message);
-        vps.Add("TITLE", title);
-        vps.Add("YES_BUTTON", LocalizationManager.Instance.GetLocalizedString("CONFIRM_BUTTON_MSG"));
-        vps.Add("NO_BUTTON", "X");
+        var viewParameters = parameters ?? new Dictionary<string, object>();
+        viewParameters.Add("MESSAGE", message);
+        viewParameters.Add("TITLE", title);
+        viewParameters.Add("YES_BUTTON", LocalizationManager.Instance.GetLocalizedString("CONFIRM_BUTTON_MSG"));
+        viewParameters.Add("NO_BUTTON", "X");
 
-        FlowManager.Instance.TriggerAction(actionKey, vps);
+        FlowManager.Instance.TriggerAction(actionKey, viewParameters);
     }
 
     public static void ShowYesNoMessageBox(string message, string actionKey = "GO_TO_YES_NO_POPUP", Dictionary<string, object> parameters = null)
     {
         // Same rule as ShowMessageBox: a passed dictionary is filled in place and must not already
         // hold these keys.
-        var vps = parameters ?? new Dictionary<string, object>();
-        vps.Add("MESSAGE", message);
-        vps.Add("TITLE", string.Empty);
-        vps.Add("YES_BUTTON", LocalizationManager.Instance.GetLocalizedString("RESET_YES"));
-        vps.Add("NO_BUTTON", LocalizationManager.Instance.GetLocalizedString("RESET_NO"));
+        var viewParameters = parameters ?? new Dictionary<string, object>();
+        viewParameters.Add("MESSAGE", message);
+        viewParameters.Add("TITLE", string.Empty);
+        viewParameters.Add("YES_BUTTON", LocalizationManager.Instance.GetLocalizedString("RESET_YES"));
+        viewParameters.Add("NO_BUTTON", LocalizationManager.Instance.GetLocalizedString("RESET_NO"));
 
-        FlowManager.Instance.TriggerAction(actionKey, vps);
+        FlowManager.Instance.TriggerAction(actionKey, viewParameters);
     }
 
     public static void ShowMicrophoneRestrictionPopUp(string microphoneTextKey = "MICROPHONE_RESTRICTION_TEXT", bool showPrivacySettingsButton = false)
     {
-        Dictionary<string, object> vps = new Dictionary<string, object>();
-        vps.Add("SHOW_PRIVACY_SETTINGS_BUTTON", showPrivacySettingsButton);
+        Dictionary<string, object> viewParameters = new Dictionary<string, object>();
+        viewParameters.Add("SHOW_PRIVACY_SETTINGS_BUTTON", showPrivacySettingsButton);
         // The message is passed as the key itself, untranslated; the popup behind this action
         // receives only the key string.
-        ShowMessageBox(string.Empty, microphoneTextKey, "GO_TO_MICROPHONE_RESTRICTION_POPUP", vps);
+        ShowMessageBox(string.Empty, microphoneTextKey, "GO_TO_MICROPHONE_RESTRICTION_POPUP", viewParameters);
     }
 
     public static void ShowNoWifiPopup()
