@@ -78,17 +78,17 @@ public class GenericFunctions
     /// Walks the whole hierarchy depth first; objects whose current layer is in layersToIgnore keep
     /// it, but their children are still visited.
     /// </summary>
-    public static void ChangeLayersRecursively(GameObject gameObject, string name, List<string> layersToIgnore)
+    public static void ChangeLayersRecursively(GameObject gameObject, string layerName, List<string> layersToIgnore)
     {
         string currLayerName = LayerMask.LayerToName(gameObject.layer);
         if (!layersToIgnore.Contains(currLayerName))
         {
-            gameObject.layer = LayerMask.NameToLayer(name);
+            gameObject.layer = LayerMask.NameToLayer(layerName);
         }
 
         foreach (Transform child in gameObject.transform)
         {
-            ChangeLayersRecursively(child.gameObject, name, layersToIgnore);
+            ChangeLayersRecursively(child.gameObject, layerName, layersToIgnore);
         }
     }
 
