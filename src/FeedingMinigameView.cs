@@ -100,11 +100,11 @@ public class FeedingMinigameView : CustomMinigameView
 		m_FoodGenerator.SpawnInitialFood();
 		if (FeedingAnimal.Type == GameEnums.eAnimal.ANTEATER)
 		{
-			AudioManager.Instance.PlayLoopingSFX("AmbientFood", m_AmbientAntsSFX);
+			AudioManager.Instance.PlayLoopingSFX(AMBIENT_FOOD_SFX_TAG, m_AmbientAntsSFX);
 		}
 		else
 		{
-			AudioManager.Instance.PlayLoopingSFX("AmbientFood", m_AmbientFliesSFX);
+			AudioManager.Instance.PlayLoopingSFX(AMBIENT_FOOD_SFX_TAG, m_AmbientFliesSFX);
 		}
 	}
 
@@ -141,10 +141,10 @@ public class FeedingMinigameView : CustomMinigameView
 		}
 		switch (message)
 		{
-		case "FoodTapped":
+		case EatingController.FOOD_TAPPED:
 			OnFoodTapped();
 			break;
-		case "GoalFoodAdded":
+		case EatingController.GOAL_FOOD_ADDED:
 			OnGoalFoodAdded();
 			break;
 		}
@@ -174,7 +174,7 @@ public class FeedingMinigameView : CustomMinigameView
 		List<GameObject> foodPrefabs = new List<GameObject>();
 		foreach (string foodPrefabName in foodPrefabNames)
 		{
-			GameObject foodPrefab = GameAssetLoader.LoadAsset(foodPrefabName, null, Path.Combine("Minigames/Feeding", "Food")) as GameObject;
+			GameObject foodPrefab = GameAssetLoader.LoadAsset(foodPrefabName, null, Path.Combine(FEEDING_MINIGAME_PATH, FOOD_PREFAB_PATH)) as GameObject;
 			foodPrefab.transform.parent = m_FoodGenerator.transform;
 			foodPrefabs.Add(foodPrefab);
 		}
