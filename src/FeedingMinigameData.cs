@@ -24,14 +24,14 @@ public class FeedingMinigameData : MinigameData
 	{
 		// Only direct children tagged FoodPrefab that carry a name attribute are kept; others are
 		// skipped without error, so the list can end up empty.
-		ArrayList foodPrefabElements = minigameElement.GetElementsByTagName("FoodPrefab");
+		ArrayList foodPrefabElements = minigameElement.GetElementsByTagName(XML_TAG_FOOD_PREFAB);
 		if (foodPrefabElements != null && foodPrefabElements.Count > 0)
 		{
 			foreach (SecurityElement foodPrefabElement in foodPrefabElements)
 			{
-				if (foodPrefabElement.Attributes != null && foodPrefabElement.Attributes.ContainsKey("name"))
+				if (foodPrefabElement.Attributes != null && foodPrefabElement.Attributes.ContainsKey(XML_ATTRIBUTE_NAME))
 				{
-					m_FoodPrefabs.Add(foodPrefabElement.Attribute("name"));
+					m_FoodPrefabs.Add(foodPrefabElement.Attribute(XML_ATTRIBUTE_NAME));
 				}
 			}
 		}
