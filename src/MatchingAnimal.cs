@@ -105,26 +105,26 @@ public class MatchingAnimal : MinigameAnimal
 	{
 		// A zone counts as occupied only once SetPartInZone has given it a non-null part. Keys set
 		// to null still count in the key total but fail the second check.
-		bool flag = this.m_ZoneOccupancyDict.Keys.Count == this.m_AnimalPartZones.Count;
-		bool flag2 = true;
+		bool hasEntryForEveryZone = this.m_ZoneOccupancyDict.Keys.Count == this.m_AnimalPartZones.Count;
+		bool allEntriesHaveParts = true;
 		foreach (KeyValuePair<MatchingAnimalPartZone, MatchingAnimalPart> keyValuePair in this.m_ZoneOccupancyDict)
 		{
-			flag2 &= (keyValuePair.Value != null);
+			allEntriesHaveParts &= (keyValuePair.Value != null);
 		}
-		return flag && flag2;
+		return hasEntryForEveryZone && allEntriesHaveParts;
 	}
 
 	public int GetNumZonesOccupied()
 	{
-		int num = 0;
+		int occupiedCount = 0;
 		foreach (KeyValuePair<MatchingAnimalPartZone, MatchingAnimalPart> keyValuePair in this.m_ZoneOccupancyDict)
 		{
 			if (keyValuePair.Value != null)
 			{
-				num++;
+				occupiedCount++;
 			}
 		}
-		return num;
+		return occupiedCount;
 	}
 
 	public override void PlayPayoffAnimation(Timer.OnDone onComplete = null)
