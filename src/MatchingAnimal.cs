@@ -57,9 +57,9 @@ public class MatchingAnimal : MinigameAnimal
 	{
 		if (this.m_Outlines != null && this.m_Outlines.Length > 0)
 		{
-			foreach (Transform transform in this.m_Outlines)
+			foreach (Transform outline in this.m_Outlines)
 			{
-				transform.gameObject.SetActive(false);
+				outline.gameObject.SetActive(false);
 			}
 		}
 	}
@@ -139,24 +139,24 @@ public class MatchingAnimal : MinigameAnimal
 	/// </summary>
 	private void FilterAnimationParts()
 	{
-		BudgeSprite[] componentsInChildren = this.m_Animation.GetComponentsInChildren<BudgeSprite>(true);
+		BudgeSprite[] animationSprites = this.m_Animation.GetComponentsInChildren<BudgeSprite>(true);
 		List<MatchingAnimalAnimationSettings.sMatchingPartSettings> partSettings = this.m_AnimationSettings.GetPartSettings();
-		foreach (MatchingAnimalAnimationSettings.sMatchingPartSettings sMatchingPartSettings in partSettings)
+		foreach (MatchingAnimalAnimationSettings.sMatchingPartSettings settings in partSettings)
 		{
-			this.SetAnimationSpriteActive(componentsInChildren, sMatchingPartSettings.m_SpriteName, false);
+			this.SetAnimationSpriteActive(animationSprites, settings.m_SpriteName, false);
 		}
 		foreach (MatchingAnimalPart matchingAnimalPart in this.m_ZoneOccupancyDict.Values)
 		{
-			foreach (MatchingAnimalAnimationSettings.sMatchingPartSettings sMatchingPartSettings2 in partSettings)
+			foreach (MatchingAnimalAnimationSettings.sMatchingPartSettings settings in partSettings)
 			{
-				if (matchingAnimalPart.PartId == sMatchingPartSettings2.m_PartId && matchingAnimalPart.Type == sMatchingPartSettings2.m_Type)
+				if (matchingAnimalPart.PartId == settings.m_PartId && matchingAnimalPart.Type == settings.m_Type)
 				{
-					this.SetAnimationSpriteActive(componentsInChildren, sMatchingPartSettings2.m_SpriteName, true);
+					this.SetAnimationSpriteActive(animationSprites, settings.m_SpriteName, true);
 					// Only greyscale sprites take the part's ramp, so details such as beaks and
 					// blinks keep their painted colours.
-					if (sMatchingPartSettings2.m_IsGreyscale && matchingAnimalPart.ColorRamp != null)
+					if (settings.m_IsGreyscale && matchingAnimalPart.ColorRamp != null)
 					{
-						this.SetAnimationSpriteColorRamp(componentsInChildren, sMatchingPartSettings2.m_SpriteName, matchingAnimalPart.ColorRamp);
+						this.SetAnimationSpriteColorRamp(animationSprites, settings.m_SpriteName, matchingAnimalPart.ColorRamp);
 					}
 				}
 			}
@@ -172,11 +172,11 @@ public class MatchingAnimal : MinigameAnimal
 			// are affected.
 			if (budgeSprite.SpriteId == spriteIdFromName)
 			{
-				Renderer component = budgeSprite.GetComponent<Renderer>();
+				Renderer spriteRenderer = budgeSprite.GetComponent<Renderer>();
 				// Both alpha and the renderer are set, so the sprite stays hidden even if
 				// something else changes one of them.
 				budgeSprite.Alpha = (float)((!isEnabled) ? 0 : 1);
-				component.enabled = ((!isEnabled) ? false : true);
+				spriteRenderer.enabled = ((!isEnabled) ? false : true);
 			}
 		}
 	}
@@ -188,9 +188,9 @@ public class MatchingAnimal : MinigameAnimal
 			int spriteIdFromName = budgeSprite.GetSpriteIdFromName(spriteName);
 			if (budgeSprite.SpriteId == spriteIdFromName)
 			{
-				Renderer component = budgeSprite.GetComponent<Renderer>();
-				component.material.shader = GameConstants.COLOR_RAMP_SHADER;
-				component.material.SetTexture("_RampTex", colorRampTexture);
+				Renderer spriteRenderer = budgeSprite.GetComponent<Renderer>();
+				spriteRenderer.material.shader = GameConstants.COLOR_RAMP_SHADER;
+				spriteRenderer.material.SetTexture("_RampTex", colorRampTexture);
 			}
 		}
 	}
@@ -219,10 +219,10 @@ public class MatchingAnimal : MinigameAnimal
 		MatchingAnimalPartZone zone = this.GetZone(partType);
 		if (zone.AnimationTarget != null)
 		{
-			Transform transform = zone.AnimationTarget.transform;
-			Vector3 localPosition = transform.localPosition;
+			Transform target = zone.AnimationTarget.transform;
+			Vector3 localPosition = target.localPosition;
 			localPosition.z = depth;
-			transform.localPosition = localPosition;
+			target.localPosition = localPosition;
 		}
 	}
 
