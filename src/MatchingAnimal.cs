@@ -228,72 +228,72 @@ public class MatchingAnimal : MinigameAnimal
 
 	private void InitPartsLists()
 	{
-		Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>> dictionary = new Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>>();
-		Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>> dictionary2 = new Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>>();
+		Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>> partsByType = new Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>>();
+		Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>> cloneSourcesByType = new Dictionary<MatchingAnimal.eAnimalPartType, List<MatchingAnimalPart>>();
 		// Both dictionaries get a list for every enum value up front, so the indexing below cannot
 		// fail on a type with no parts.
-		foreach (object obj in Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)))
+		foreach (object value in Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)))
 		{
-			MatchingAnimal.eAnimalPartType key = (MatchingAnimal.eAnimalPartType)((int)obj);
-			dictionary.Add(key, new List<MatchingAnimalPart>());
-			dictionary2.Add(key, new List<MatchingAnimalPart>());
+			MatchingAnimal.eAnimalPartType partType = (MatchingAnimal.eAnimalPartType)((int)value);
+			partsByType.Add(partType, new List<MatchingAnimalPart>());
+			cloneSourcesByType.Add(partType, new List<MatchingAnimalPart>());
 		}
 		foreach (MatchingAnimalPart matchingAnimalPart in this.m_AnimalParts)
 		{
-			dictionary[matchingAnimalPart.Type].Add(matchingAnimalPart);
+			partsByType[matchingAnimalPart.Type].Add(matchingAnimalPart);
 		}
 		// The BODY count is used as the base number of parts for every type. Each type must have
 		// at least that many authored parts, or GetRange throws.
-		int count = dictionary[MatchingAnimal.eAnimalPartType.BODY].Count;
-		foreach (object obj2 in Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)))
+		int baseCount = partsByType[MatchingAnimal.eAnimalPartType.BODY].Count;
+		foreach (object value in Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)))
 		{
-			MatchingAnimal.eAnimalPartType key2 = (MatchingAnimal.eAnimalPartType)((int)obj2);
+			MatchingAnimal.eAnimalPartType partType = (MatchingAnimal.eAnimalPartType)((int)value);
 			// This adds (ramps − base) clones per type, so each type ends up with one part per
 			// colour ramp. With 3 bodies and 6 ramps, each type gets 3 clones.
-			for (int i = 0; i < this.m_ColorRamps.Length - count; i++)
+			for (int i = 0; i < this.m_ColorRamps.Length - baseCount; i++)
 			{
 				// The pool of originals is refilled once it runs dry. The pool is not drained
 				// here, so it is filled only once, and clones are picked at random with repeats
 				// allowed.
-				if (dictionary2[key2].Count <= 0)
+				if (cloneSourcesByType[partType].Count <= 0)
 				{
-					dictionary2[key2].AddRange(dictionary[key2].GetRange(0, count));
+					cloneSourcesByType[partType].AddRange(partsByType[partType].GetRange(0, baseCount));
 				}
-				int index = UnityEngine.Random.Range(0, dictionary2[key2].Count);
-				MatchingAnimalPart component = UnityEngine.Object.Instantiate<GameObject>(dictionary2[key2][index].gameObject).GetComponent<MatchingAnimalPart>();
+				int index = UnityEngine.Random.Range(0, cloneSourcesByType[partType].Count);
+				MatchingAnimalPart clone = UnityEngine.Object.Instantiate<GameObject>(cloneSourcesByType[partType][index].gameObject).GetComponent<MatchingAnimalPart>();
 				// The "(Clone)" suffix is removed so the names match the originals, because
 				// SilhouetteSpriteName is built from the GameObject name.
-				component.gameObject.name = component.gameObject.name.Replace("(Clone)", string.Empty);
-				component.transform.parent = this.m_PartsRoot;
-				dictionary[key2].Add(component);
+				clone.gameObject.name = clone.gameObject.name.Replace("(Clone)", string.Empty);
+				clone.transform.parent = this.m_PartsRoot;
+				partsByType[partType].Add(clone);
 			}
 		}
-		List<int> list = new List<int>();
+		List<int> rampIndices = new List<int>();
 		for (int j = 0; j < this.m_ColorRamps.Length; j++)
 		{
-			list.Add(j);
+			rampIndices.Add(j);
 		}
-		List<int> list2 = new List<int>();
+		List<int> shuffledRampIndices = new List<int>();
 		// This builds a random ordering of all ramp indices (a shuffle without repeats). Each type
 		// then draws from its own copy of it.
 		for (int k = 0; k < this.m_ColorRamps.Length; k++)
 		{
-			int index2 = UnityEngine.Random.Range(0, list.Count);
-			list2.Add(list[index2]);
-			list.RemoveAt(index2);
+			int index = UnityEngine.Random.Range(0, rampIndices.Count);
+			shuffledRampIndices.Add(rampIndices[index]);
+			rampIndices.RemoveAt(index);
 		}
-		foreach (List<MatchingAnimalPart> list3 in dictionary.Values)
+		foreach (List<MatchingAnimalPart> typeParts in partsByType.Values)
 		{
-			List<int> list4 = new List<int>();
-			list4.AddRange(list2);
+			List<int> unusedRampIndices = new List<int>();
+			unusedRampIndices.AddRange(shuffledRampIndices);
 			for (int l = 0; l < this.m_ColorRamps.Length; l++)
 			{
-				int index3 = UnityEngine.Random.Range(0, list4.Count);
+				int index = UnityEngine.Random.Range(0, unusedRampIndices.Count);
 				// Within each type, every ramp is used exactly once, so no two parts of the same
 				// type share a colour. This needs every type to hold at least as many parts as
 				// there are ramps.
-				list3[l].ColorRamp = this.m_ColorRamps[list4[index3]];
-				list4.RemoveAt(index3);
+				typeParts[l].ColorRamp = this.m_ColorRamps[unusedRampIndices[index]];
+				unusedRampIndices.RemoveAt(index);
 			}
 		}
 		this.m_AnimalParts.Clear();
