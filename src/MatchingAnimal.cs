@@ -299,8 +299,7 @@ public class MatchingAnimal : MinigameAnimal
 		this.m_AnimalParts.Clear();
 		// The parts list is rebuilt from the children of m_PartsRoot so that it includes the
 		// clones. Authored parts that are not under m_PartsRoot drop out of the list.
-		MatchingAnimalPart[] componentsInChildren = this.m_PartsRoot.GetComponentsInChildren<MatchingAnimalPart>(true);
-		this.m_AnimalParts.AddRange(componentsInChildren);
+		this.m_AnimalParts.AddRange(this.m_PartsRoot.GetComponentsInChildren<MatchingAnimalPart>(true));
 	}
 
 	private const float HEAD_ANIMATION_DEPTH = -1f;

@@ -143,8 +143,7 @@ public class MatchingAnimalPart : DraggableItem
 
 	public void SetAlpha(float alpha)
 	{
-		Renderer[] componentsInChildren = base.GetComponentsInChildren<Renderer>(true);
-		foreach (Renderer renderer in componentsInChildren)
+		foreach (Renderer renderer in base.GetComponentsInChildren<Renderer>(true))
 		{
 			// Reading renderer.material creates a separate material per renderer, so the alpha
 			// changes here do not affect other objects.
