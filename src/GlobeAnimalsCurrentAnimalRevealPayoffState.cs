@@ -195,8 +195,7 @@ public class GlobeAnimalsCurrentAnimalRevealPayoffState : GlobeAnimalsState
     {
         GlobeCameraManager.eZoomLevel nextZoomLevel = GlobeCameraManager.eZoomLevel.ZOOMED_OUT;
         // The final payoff uses its own zoom level.
-        string nextState = GetNextStateId();
-        if (nextState == eGlobeAnimalsStateId.FINAL_PAYOFF_STATE)
+        if (GetNextStateId() == eGlobeAnimalsStateId.FINAL_PAYOFF_STATE)
         {
             nextZoomLevel = GlobeCameraManager.eZoomLevel.FINAL_PAYOFF;
         }

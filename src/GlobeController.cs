@@ -327,8 +327,7 @@ public class GlobeController : MonoBehaviour
     {
         if (billboard == null)
         {
-            String message = "Could not locate GlobeBillboard for \"{0}\".";
-            Debug.LogError(message, gameObject);
+            Debug.LogError("Could not locate GlobeBillboard for \"{0}\".", gameObject);
             return;
         }
 
@@ -422,9 +421,7 @@ public class GlobeController : MonoBehaviour
         // Uses only the X and Y extents; for a sphere of extent r this yields r·√2, not r.
         float x2 = Mathf.Pow(globeRenderer.bounds.extents.x, 2);
         float y2 = Mathf.Pow(globeRenderer.bounds.extents.y, 2);
-        float radius = Mathf.Sqrt(x2 + y2);
-
-        return radius;
+        return Mathf.Sqrt(x2 + y2);
     }
 
     Quaternion GetTargetRotation(Transform target)
