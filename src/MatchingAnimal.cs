@@ -175,7 +175,7 @@ public class MatchingAnimal : MinigameAnimal
 				Renderer spriteRenderer = budgeSprite.GetComponent<Renderer>();
 				// Both alpha and the renderer are set, so the sprite stays hidden even if
 				// something else changes one of them.
-				budgeSprite.Alpha = (float)((!isEnabled) ? 0 : 1);
+				budgeSprite.Alpha = ((!isEnabled) ? 0 : 1);
 				spriteRenderer.enabled = ((!isEnabled) ? false : true);
 			}
 		}
@@ -234,7 +234,7 @@ public class MatchingAnimal : MinigameAnimal
 		// fail on a type with no parts.
 		foreach (object value in Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)))
 		{
-			MatchingAnimal.eAnimalPartType partType = (MatchingAnimal.eAnimalPartType)((int)value);
+			MatchingAnimal.eAnimalPartType partType = (MatchingAnimal.eAnimalPartType)value;
 			partsByType.Add(partType, new List<MatchingAnimalPart>());
 			cloneSourcesByType.Add(partType, new List<MatchingAnimalPart>());
 		}
@@ -247,7 +247,7 @@ public class MatchingAnimal : MinigameAnimal
 		int baseCount = partsByType[MatchingAnimal.eAnimalPartType.BODY].Count;
 		foreach (object value in Enum.GetValues(typeof(MatchingAnimal.eAnimalPartType)))
 		{
-			MatchingAnimal.eAnimalPartType partType = (MatchingAnimal.eAnimalPartType)((int)value);
+			MatchingAnimal.eAnimalPartType partType = (MatchingAnimal.eAnimalPartType)value;
 			// This adds (ramps − base) clones per type, so each type ends up with one part per
 			// colour ramp. With 3 bodies and 6 ramps, each type gets 3 clones.
 			for (int i = 0; i < this.m_ColorRamps.Length - baseCount; i++)
