@@ -49,8 +49,8 @@ public class MatchingAnimal : MinigameAnimal
 		// Runs in LateUpdate so that it comes after animation updates that frame. It pins the head
 		// in front (z -1) and the tail behind (z 1). GetZone must find a zone for each of these
 		// types, or this line throws.
-		this.SetAnimatedPartDepth(MatchingAnimal.eAnimalPartType.HEAD, -1f);
-		this.SetAnimatedPartDepth(MatchingAnimal.eAnimalPartType.TAIL, 1f);
+		this.SetAnimatedPartDepth(MatchingAnimal.eAnimalPartType.HEAD, MatchingAnimal.HEAD_ANIMATION_DEPTH);
+		this.SetAnimatedPartDepth(MatchingAnimal.eAnimalPartType.TAIL, MatchingAnimal.TAIL_ANIMATION_DEPTH);
 	}
 
 	public void HideZoneOutlines()

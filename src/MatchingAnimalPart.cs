@@ -288,7 +288,7 @@ public class MatchingAnimalPart : DraggableItem
 
 	private BezierPath m_Path;
 
-	private Timer m_FadeTimer = new Timer(1f);
+	private Timer m_FadeTimer = new Timer(MatchingAnimalPart.FADE_TIME);
 
 	private PulseObject m_PulseObject;
 
