@@ -38,7 +38,7 @@ public class MatchingAnimal : MinigameAnimal
 		this.m_ZoneOccupancyDict = new Dictionary<MatchingAnimalPartZone, MatchingAnimalPart>();
 		// The configured value replaces the serialized default of 3 when the key exists. It is
 		// read but not used by the code here.
-		this.m_QuantityPerPartType = ConfigurationManager.Instance.GetIntValue("MatchingPartQuantityPerPartType", this.m_QuantityPerPartType);
+		this.m_QuantityPerPartType = ConfigurationManager.Instance.GetIntValue(MatchingAnimal.QUANTITY_PER_PART_TYPE_KEY, this.m_QuantityPerPartType);
 		// This has to run after base.Awake, because the cloning and tinting happen here, before
 		// any part is initialised or dragged.
 		this.InitPartsLists();
@@ -263,7 +263,7 @@ public class MatchingAnimal : MinigameAnimal
 				MatchingAnimalPart clone = UnityEngine.Object.Instantiate<GameObject>(cloneSourcesByType[partType][index].gameObject).GetComponent<MatchingAnimalPart>();
 				// The "(Clone)" suffix is removed so the names match the originals, because
 				// SilhouetteSpriteName is built from the GameObject name.
-				clone.gameObject.name = clone.gameObject.name.Replace("(Clone)", string.Empty);
+				clone.gameObject.name = clone.gameObject.name.Replace(MatchingAnimal.CLONE_SUFFIX, string.Empty);
 				clone.transform.parent = this.m_PartsRoot;
 				partsByType[partType].Add(clone);
 			}
