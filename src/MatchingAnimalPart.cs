@@ -158,14 +158,14 @@ public class MatchingAnimalPart : DraggableItem
 		bool result = base.OnTouchBegan(evt);
 		if (result)
 		{
-			Action action = delegate()
+			Action onScaled = delegate()
 			{
 				this.m_PulseObject.InitScale();
 			};
-			action += new Action(this.PulseAnimalPart);
+			onScaled += new Action(this.PulseAnimalPart);
 			// The part grows to the zone's anchor scale. Pulsing starts only once that tween
 			// finishes, so that PulseObject records the new scale as its base.
-			this.SetScale(this.TargetZone.Anchor.localScale, action);
+			this.SetScale(this.TargetZone.Anchor.localScale, onScaled);
 		}
 		return result;
 	}
@@ -226,14 +226,14 @@ public class MatchingAnimalPart : DraggableItem
 		// Only one completion callback is kept. A new SetScale before the tween ends replaces the
 		// pending callback.
 		this.m_OnScaleComplete = onComplete;
-		Hashtable hashtable = new Hashtable();
-		hashtable.Add("scale", scale);
-		hashtable.Add("easetype", iTween.EaseType.easeInOutQuad);
-		hashtable.Add("islocal", true);
-		hashtable.Add("time", this.m_ScaleDuration);
-		hashtable.Add("oncomplete", "OnScaleComplete");
-		hashtable.Add("oncompletetarget", base.gameObject);
-		iTween.ScaleTo(base.gameObject, hashtable);
+		Hashtable scaleParams = new Hashtable();
+		scaleParams.Add("scale", scale);
+		scaleParams.Add("easetype", iTween.EaseType.easeInOutQuad);
+		scaleParams.Add("islocal", true);
+		scaleParams.Add("time", this.m_ScaleDuration);
+		scaleParams.Add("oncomplete", "OnScaleComplete");
+		scaleParams.Add("oncompletetarget", base.gameObject);
+		iTween.ScaleTo(base.gameObject, scaleParams);
 	}
 
 	protected void OnScaleComplete()
