@@ -9,7 +9,7 @@ public class MatchingPathGenerator : MonoBehaviour
 {
 	#region Fields
 
-	private const float PATH_MOVE_SPEED = 2f;
+	private const float PATH_MOVE_TIME = 2f;
 
 	private const float MOVE_ON_SCREEN_TIME = 1f;
 
@@ -138,7 +138,7 @@ public class MatchingPathGenerator : MonoBehaviour
 
 	public void StartPathTimer()
 	{
-		this.m_PathTimer.Start(PATH_MOVE_SPEED);
+		this.m_PathTimer.Start(PATH_MOVE_TIME);
 	}
 
 	public void OnPartDragStarted(MatchingAnimalPart part)
