@@ -112,16 +112,16 @@ public class MatchingPathGenerator : MonoBehaviour
 		{
 			this.m_PartsOnPath[i].SetAlpha(1f);
 			Hashtable args = new Hashtable();
-			Vector3 moveTarget = this.m_PartsOnPath[i].transform.position;
-			float zPosition = moveTarget.z;
-			moveTarget.z = 0f;
+			Vector3 startPosition = this.m_PartsOnPath[i].transform.position;
+			float zPosition = startPosition.z;
+			startPosition.z = 0f;
 			// Pushes the start point out to 1000 units from the origin in x/y along the same
 			// direction, keeping z, so MoveFrom flies each part in from outside the view; a part
 			// exactly at the origin divides by zero.
-			moveTarget *= 1000f / moveTarget.magnitude;
-			moveTarget.z = zPosition;
+			startPosition *= 1000f / startPosition.magnitude;
+			startPosition.z = zPosition;
 
-			args.Add("position", moveTarget);
+			args.Add("position", startPosition);
 			args.Add("easetype", iTween.EaseType.easeInOutQuad);
 			args.Add("islocal", false);
 			args.Add("time", MOVE_ON_SCREEN_TIME);
