@@ -203,24 +203,24 @@ public class GlobeCameraManager : MonoBehaviour
 
 	private void UpdateCameraOrientation( float value )
 	{
-		Vector3 rotation;
+		Vector3 lookAtTarget;
 
 		// The camera aims toward the focused marker's world position, otherwise toward the point
 		// the level's rotation faces from the level's position, as far off as the globe's centre.
 		if ( m_FocusTarget != null )
 		{
 			Vector3 markerPosition	= m_FocusTarget.Sprite.transform.position;
-			rotation				= Vector3.Lerp( Vector3.zero, markerPosition, value*CAMERA_ROTATE_AHEAD_FACTOR ); 
+			lookAtTarget				= Vector3.Lerp( Vector3.zero, markerPosition, value*CAMERA_ROTATE_AHEAD_FACTOR ); 
 		}
 		else
 		{
 			Vector3 targetRotation	= m_ZoomInfos[ m_CurrentZoomLevel ].m_Rotation;
 			Vector3 levelPosition	= m_ZoomInfos[ m_CurrentZoomLevel ].m_Position;
 			Vector3 lookAtPoint		= levelPosition + Quaternion.Euler( targetRotation ) * Vector3.forward * levelPosition.magnitude;
-			rotation				= Vector3.Lerp( Vector3.zero, lookAtPoint, value*CAMERA_ROTATE_AHEAD_FACTOR );
+			lookAtTarget				= Vector3.Lerp( Vector3.zero, lookAtPoint, value*CAMERA_ROTATE_AHEAD_FACTOR );
 		}
 
-		SmoothLookAt( m_GlobeCamera.transform, rotation, value );
+		SmoothLookAt( m_GlobeCamera.transform, lookAtTarget, value );
 
 		Vector3 targetPosition			= m_ZoomInfos[ m_CurrentZoomLevel ].m_Position;
 		// The position is a plain lerp from the captured start. Only the rotation is eased through
