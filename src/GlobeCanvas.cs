@@ -79,12 +79,12 @@ public class GlobeCanvas : MonoBehaviour
 		m_OnDrawCircleDone += callback;
 
 		//	position in world space
-		Vector3 globeCenter = worldPosition - m_Globe.transform.position;
-		globeCenter.Normalize();
+		Vector3 outwardDirection = worldPosition - m_Globe.transform.position;
+		outwardDirection.Normalize();
 
 		// Pushes the point 100 units outward along the radius, so the ray cast back toward the
 		// centre starts outside the globe surface.
-		Vector3 pointPosition	= worldPosition + (globeCenter*100.0f);
+		Vector3 pointPosition	= worldPosition + (outwardDirection*100.0f);
 
 		//	position in texture
 		m_CircleCenterTexturePosition = GetTexturePosition( pointPosition );
