@@ -208,9 +208,9 @@ public class GlobeController : MonoBehaviour
 
         // Sign of this dot flips horizontal drag when the globe is upside down, so dragging right
         // still spins the visible face right.
-        float deltaRad = Vector3.Dot(Vector3.up, m_Globe.up);
+        float upDot = Vector3.Dot(Vector3.up, m_Globe.up);
         float deltaX = deltaPosition.y * (m_InvertY ? -1f : 1f);
-        float deltaY = deltaPosition.x * Mathf.Sign(deltaRad) * (m_InvertX ? -1f : 1f);
+        float deltaY = deltaPosition.x * Mathf.Sign(upDot) * (m_InvertX ? -1f : 1f);
 
         // Vertical drag tilts about world right; horizontal drag spins about the globe's own up
         // axis.
@@ -226,8 +226,8 @@ public class GlobeController : MonoBehaviour
         Quaternion rotation = Quaternion.Slerp(m_Globe.localRotation, globeRot, Time.deltaTime * BASE_SPEED);
 
         Vector3 rotatedVector = rotation * Vector3.up;
-        deltaRad = Vector3.Dot(Vector3.up, rotatedVector);
-        float deltaDegree = Mathf.Acos(deltaRad) * Mathf.Rad2Deg;
+        upDot = Vector3.Dot(Vector3.up, rotatedVector);
+        float deltaDegree = Mathf.Acos(upDot) * Mathf.Rad2Deg;
 
         // Tilt is measured as the rotation taking world up to the globe's up; euler x in 0..360 is
         // mapped to -180..180.
@@ -360,11 +360,11 @@ public class GlobeController : MonoBehaviour
     {
         if (m_IsAxisAlignmentRequired)
         {
-            float deltaRad = Vector3.Dot(m_Globe.up, Vector3.up);
+            float upDot = Vector3.Dot(m_Globe.up, Vector3.up);
 
             // Stops once up is within the threshold of world up or world down; the absolute value
             // treats an upside-down globe as aligned.
-            if (1f - Mathf.Abs(deltaRad) > Y_AXIS_ALIGNMENT_THRESHOLD)
+            if (1f - Mathf.Abs(upDot) > Y_AXIS_ALIGNMENT_THRESHOLD)
             {
                 AlignLocalToWorldAxis(m_Globe.up, Vector3.up, Time.deltaTime * m_AxisAlignmentSpeed);
                 UpdateBillboards();
