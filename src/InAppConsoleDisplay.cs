@@ -109,8 +109,8 @@ public class InAppConsoleDisplay : MonoBehaviour
             {
                 // Only consecutive repeats are hidden; the same message separated by another one
                 // still shows again.
-                var m_Samemessage = (i > 0 && log.m_Message == m_Logs[i - 1].m_Message);   // true if the last message is the same
-                if (m_Samemessage)
+                var isSameMessage = (i > 0 && log.m_Message == m_Logs[i - 1].m_Message);   // true if the last message is the same
+                if (isSameMessage)
                 {
                     continue;   // ignore duplicate messages
                 }
