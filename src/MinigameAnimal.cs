@@ -82,26 +82,26 @@ public class MinigameAnimal : MonoBehaviour
 
   public void SetIgnoreRenderCameraLayers(bool useIgnoreLayer = true)
   {
-    foreach (GameObject obj in m_ObjectsIgnoredByRenderCamera)
+    foreach (GameObject ignoredObject in m_ObjectsIgnoredByRenderCamera)
     {
       // Restoring needs the object to have been present when Awake recorded the layers, or the
       // dictionary lookup throws.
-      obj.layer = LayerMask.NameToLayer(useIgnoreLayer ? "IgnoreRenderCamera" : m_IgnoredObjectsInitialLayers[obj]);
+      ignoredObject.layer = LayerMask.NameToLayer(useIgnoreLayer ? "IgnoreRenderCamera" : m_IgnoredObjectsInitialLayers[ignoredObject]);
     }
   }
 
   protected void SetIgnoredObjectsInitialLayers()
   {
-    foreach (GameObject obj in m_ObjectsIgnoredByRenderCamera)
+    foreach (GameObject ignoredObject in m_ObjectsIgnoredByRenderCamera)
     {
       // Overwrites an existing entry instead of adding it twice, so a second call does not throw.
-      if (m_IgnoredObjectsInitialLayers.ContainsKey(obj))
+      if (m_IgnoredObjectsInitialLayers.ContainsKey(ignoredObject))
       {
-        m_IgnoredObjectsInitialLayers[obj] = LayerMask.LayerToName(obj.layer);
+        m_IgnoredObjectsInitialLayers[ignoredObject] = LayerMask.LayerToName(ignoredObject.layer);
       }
       else
       {
-        m_IgnoredObjectsInitialLayers.Add(obj, LayerMask.LayerToName(obj.layer));
+        m_IgnoredObjectsInitialLayers.Add(ignoredObject, LayerMask.LayerToName(ignoredObject.layer));
       }
     }
   }
