@@ -72,8 +72,8 @@ public class MagnifyingGlass : Subject, ITouchable
 	{
 		get
 		{
-			float cameraHeight = CameraManager.Instance.MainCamera.orthographicSize;
-			return new Vector2(cameraHeight * CameraManager.Instance.MainCamera.aspect, cameraHeight);
+			float halfHeight = CameraManager.Instance.MainCamera.orthographicSize;
+			return new Vector2(halfHeight * CameraManager.Instance.MainCamera.aspect, halfHeight);
 		}
 	}
 
