@@ -203,14 +203,14 @@ public class MatchingMinigameView : CustomMinigameView
 	private void OnMinigameCompleteTelemetry()
 	{
 		string miniGameType = this.m_MinigameData.MinigameType;
-		string animal = this.m_MinigameAnimal.Name;
+		string animalName = this.m_MinigameAnimal.Name;
 
 		string[] colorsUsed = this.GetUsedColorNames();
-		Telemetry.MiniGame_MiniGameType_AnimalName_ColorsUsed(miniGameType, animal, colorsUsed);
+		Telemetry.MiniGame_MiniGameType_AnimalName_ColorsUsed(miniGameType, animalName, colorsUsed);
 
 		string[] partsUsed = this.GetUsedPartNames();
 		// Part names are sent through the same telemetry call as colors.
-		Telemetry.MiniGame_MiniGameType_AnimalName_ColorsUsed(miniGameType, animal, partsUsed);
+		Telemetry.MiniGame_MiniGameType_AnimalName_ColorsUsed(miniGameType, animalName, partsUsed);
 	}
 	#endregion
 
