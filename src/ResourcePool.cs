@@ -26,7 +26,7 @@ public class ResourcePool : MonoBehaviour
         }
         else
         {
-            resourceGo = Instantiate(m_Prefab) as GameObject;
+            resourceGo = Instantiate(m_Prefab);
             resourceGo.transform.parent = transform;
         }
 

@@ -78,7 +78,7 @@ public class ScrollItemController : MonoBehaviour
         }
         for (int i = 0; i < m_ScrollData.m_Items.Count; i++)
         {
-            GameObject item = (GameObject)Instantiate(m_ScrollData.m_Items[i]);
+            GameObject item = Instantiate(m_ScrollData.m_Items[i]);
             item.transform.SetParent(m_Content, false);
             item.transform.localPosition = m_IsVertical ? new Vector3(0.0f, -i * m_ItemSpacing, 0.0f) : new Vector3(i * m_ItemSpacing, 0.0f, 0.0f);
             item.SetActive(true);

@@ -195,7 +195,7 @@ public class VOController : MonoBehaviour
 
                 if (goAnim != null)
                 {
-                    m_VOAnimation = (Instantiate(goAnim) as GameObject).GetComponent<VOAnimation>();
+                    m_VOAnimation = Instantiate(goAnim).GetComponent<VOAnimation>();
                     m_VOAnimation.transform.parent = transform; // Attach in case on Editor tests
                 }
             }
