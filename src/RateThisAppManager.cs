@@ -13,8 +13,7 @@ public class RateThisAppManager : MonoBehaviour
 		{
 			if (m_Instance == null)
 			{
-				GameObject obj = new GameObject("RateThisAppManager");
-				obj.AddComponent<RateThisAppManager>();
+				new GameObject("RateThisAppManager").AddComponent<RateThisAppManager>();
 			}
 			return m_Instance;
 		}

@@ -27,8 +27,7 @@ public class SaveManager : MonoBehaviour
 		{
 			if (m_Instance == null)
 			{
-				GameObject obj = new GameObject("SaveManager");
-				obj.AddComponent<SaveManager>();
+				new GameObject("SaveManager").AddComponent<SaveManager>();
 			}
 			return m_Instance;
 		}
