@@ -255,7 +255,6 @@ public class SoundsAnimalButton : UIButton
 	private string GetSpriteName(BudgeSprite sprite)
 	{
 		// SpriteId is used directly as an index into SpriteDataList, so it must be in range.
-		SpriteData data = sprite.AtlasData.SpriteDataList[sprite.SpriteId];
-		return data.name;
+		return sprite.AtlasData.SpriteDataList[sprite.SpriteId].name;
 	}
 }

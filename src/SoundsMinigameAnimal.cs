@@ -251,8 +251,7 @@ public class SoundsMinigameAnimal : Subject
 	
 	private string GetSpriteName(BudgeSprite sprite)
 	{
-		SpriteData data = sprite.AtlasData.SpriteDataList[sprite.SpriteId];
-		return data.name;
+		return sprite.AtlasData.SpriteDataList[sprite.SpriteId].name;
 	}
 	
 	private void SetButton(SoundsMinigameButton button)
