@@ -66,20 +66,20 @@ public class SoundRecordingMicrophoneSparks : MonoBehaviour
     }
 
     /// <summary>
-    /// Implicit-Euler damped spring: inputValue is the position and interpolationValue the
-    /// velocity, and it stays stable at large time steps.
+    /// Implicit-Euler damped spring: value is the position and velocity the velocity, and it
+    /// stays stable at large time steps.
     /// </summary>
-    private void NumericSpring(ref float inputValue, ref float interpolationValue, float targetValue, float dampingRatio, float oscillationFrequency, float timeStep)
+    private void NumericSpring(ref float value, ref float velocity, float targetValue, float dampingRatio, float oscillationFrequency, float timeStep)
     {
-        float oscillation = 1f + 2f * timeStep * dampingRatio * oscillationFrequency;
-        float intensity = timeStep * (oscillationFrequency * oscillationFrequency);
-        float dampingEnergy = timeStep * intensity;
-        float factor = 1f / (oscillation + dampingEnergy);
-        float velocity = oscillation * inputValue + timeStep * interpolationValue + dampingEnergy * targetValue;
-        float velVelocity = interpolationValue + intensity * (targetValue - inputValue);
+        float dampingTerm = 1f + 2f * timeStep * dampingRatio * oscillationFrequency;
+        float stepStiffness = timeStep * (oscillationFrequency * oscillationFrequency);
+        float stepSquaredStiffness = timeStep * stepStiffness;
+        float inverseDeterminant = 1f / (dampingTerm + stepSquaredStiffness);
+        float valueDeterminant = dampingTerm * value + timeStep * velocity + stepSquaredStiffness * targetValue;
+        float velocityDeterminant = velocity + stepStiffness * (targetValue - value);
 
-        inputValue = velocity * factor;
-        interpolationValue = velVelocity * factor;
+        value = valueDeterminant * inverseDeterminant;
+        velocity = velocityDeterminant * inverseDeterminant;
     }
 
     private void SetAlpha(float value)
