@@ -28,19 +28,19 @@ public class SequenceData
         if (sequenceElement.Attributes != null && sequenceElement.Attributes.ContainsKey(XML_ATTRIBUTE_ID))
         {
             m_ID = sequenceElement.Attribute(XML_ATTRIBUTE_ID);
-            ArrayList list = sequenceElement.GetElementsByTagName(XML_TAG_MINIGAME);
+            ArrayList minigameElements = sequenceElement.GetElementsByTagName(XML_TAG_MINIGAME);
 
-            if (list != null)
+            if (minigameElements != null)
             {
-                foreach (SecurityElement el in list)
+                foreach (SecurityElement minigameElement in minigameElements)
                 {
                     MinigameData minigameData;
                     Type classType = null;
                     // Each Minigame element must carry attributes; one with none throws
                     // NullReferenceException here.
-                    if (el.Attributes.ContainsKey(MinigameData.XML_ATTRIBUTE_MINIGAME_TYPE))
+                    if (minigameElement.Attributes.ContainsKey(MinigameData.XML_ATTRIBUTE_MINIGAME_TYPE))
                     {
-                        string className = el.Attribute(MinigameData.XML_ATTRIBUTE_MINIGAME_TYPE) + MinigameData.MINIGAME_DATA_CLASS_SUFFIX;
+                        string className = minigameElement.Attribute(MinigameData.XML_ATTRIBUTE_MINIGAME_TYPE) + MinigameData.MINIGAME_DATA_CLASS_SUFFIX;
                         // A bare name is looked up only in the calling assembly and mscorlib. No
                         // match gives null, which falls back to the generic record.
                         classType = Type.GetType(className);
@@ -51,11 +51,11 @@ public class SequenceData
                         // The type needs a public constructor taking one SecurityElement, else
                         // MissingMethodException. A type not derived from MinigameData gives null
                         // from "as".
-                        minigameData = Activator.CreateInstance(classType, el) as MinigameData;
+                        minigameData = Activator.CreateInstance(classType, minigameElement) as MinigameData;
                     }
                     else
                     {
-                        minigameData = new MinigameData(el);
+                        minigameData = new MinigameData(minigameElement);
                     }
 
                     m_Minigames.Add(minigameData);
