@@ -32,7 +32,7 @@ public class SoundsMinigameAnimal : Subject
 	private SoundsMinigameButton m_Button = null;
 	private Timer m_AnimationTimer = null;
 	private List<Renderer> m_ColorRampRenderers = new List<Renderer>();
-	private bool m_IsCorrectButton = false;
+	private bool m_IsCorrectAnimal = false;
 	private bool m_PlayedButtonDownSFX = false;
     private float m_InitialColorRampHue;
 	private float m_PreviousColorRampHue;
@@ -47,8 +47,8 @@ public class SoundsMinigameAnimal : Subject
 
     public bool IsCorrectAnimal
     {
-        get { return m_IsCorrectButton; }
-        set { m_IsCorrectButton = value; }
+        get { return m_IsCorrectAnimal; }
+        set { m_IsCorrectAnimal = value; }
     }
 
 	public float InitialColorRampHueValue
