@@ -62,17 +62,17 @@ public class RevealNextButton : MonoBehaviour
   }
   #endregion
 
-  public void ShowNextButton(bool showNextButton, OnRevealNextButtonDone m_delegate = null)
+  public void ShowNextButton(bool showNextButton, OnRevealNextButtonDone onDone = null)
   {
     if (showNextButton)
     {
       // Repeated show calls are ignored until a hide call resets the flag.
       if (!m_IsAlreadyShown)
       {
-        if (m_delegate != null)
+        if (onDone != null)
         {
           // A null delegate leaves any callback set earlier in place.
-          m_OnRevealNextButtonDone = m_delegate;
+          m_OnRevealNextButtonDone = onDone;
         }
 
         transform.position = INITIAL_POSITION;
