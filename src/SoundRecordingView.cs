@@ -232,9 +232,9 @@ public class SoundRecordingView : CustomMinigameView
 	{
 		// With MAX_RECORDING_RETRIES = 2, attempt counts 0 and 1 play the player's recording; at 2
 		// or more the animal's default voice is used.
-		bool isRetry = (m_RecordingAttemptCount < MAX_RECORDING_RETRIES);
+		bool playsPlayerRecording = (m_RecordingAttemptCount < MAX_RECORDING_RETRIES);
 		AudioClip defaultAnimalVoice = m_SoundRecordingAnimal.Animal.AnimalVoiceSFX;
-		AudioClip clip = (isRetry) ? m_Microphone.Clip : defaultAnimalVoice;
+		AudioClip clip = (playsPlayerRecording) ? m_Microphone.Clip : defaultAnimalVoice;
 		m_SoundRecordingAnimal.Animal.PlayOpenMouthAnimation(OnMinigameCompleteSuccess, clip);
 	}
 	
