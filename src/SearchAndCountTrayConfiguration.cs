@@ -118,12 +118,12 @@ public class SearchAndCountTrayConfiguration : MonoBehaviour
 			Vector3 position = Background.transform.position;
 			// The panel starts 300 units above its resting place and slides down into it.
 			Background.transform.position = new Vector3(Background.transform.position.x, Background.transform.position.y + 300, Background.transform.position.z);
-			Hashtable animationScale = new Hashtable();
-			animationScale["position"] = position;
-			animationScale["space"] = "world";
-			animationScale["time"] = m_ItemTransitionTime;
-			animationScale["easetype"] = iTween.EaseType.easeInQuad;
-			iTween.MoveTo(Background, animationScale);
+			Hashtable animationMove = new Hashtable();
+			animationMove["position"] = position;
+			animationMove["space"] = "world";
+			animationMove["time"] = m_ItemTransitionTime;
+			animationMove["easetype"] = iTween.EaseType.easeInQuad;
+			iTween.MoveTo(Background, animationMove);
 		}
 	}
 	
