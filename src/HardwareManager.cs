@@ -14,8 +14,7 @@ public class HardwareManager : MonoBehaviour
 		{
 			if (m_Instance == null)
 			{
-				GameObject obj = new GameObject("HardwareManager");
-				obj.AddComponent<HardwareManager>();
+				new GameObject("HardwareManager").AddComponent<HardwareManager>();
 			}
 			return m_Instance;
 		}

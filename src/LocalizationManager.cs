@@ -17,8 +17,7 @@ public class LocalizationManager : MonoBehaviour
 		{
 			if (m_Instance == null)
 			{
-				GameObject obj = new GameObject("LocalizationManager");
-				obj.AddComponent<LocalizationManager>();
+				new GameObject("LocalizationManager").AddComponent<LocalizationManager>();
 			}
 			return m_Instance;
 		}

@@ -17,8 +17,7 @@ public class PauseManager : MonoBehaviour
         {
             if (m_Instance == null)
             {
-                GameObject obj = new GameObject("PauseManager");
-                obj.AddComponent<PauseManager>();
+                new GameObject("PauseManager").AddComponent<PauseManager>();
             }
             return m_Instance;
         }
