@@ -234,24 +234,24 @@ public class VOController : MonoBehaviour
 
     virtual public void PlayVO(sVOInfo vo, OnQueuedVOEnded onQueuedVOsEndedCallback = null, bool clearCallbacks = true)
     {
-        bool queued = false;
+        bool accepted = false;
 
         // A forced line, or any line while idle, drops the pending queue and starts at once. A
         // non-forced, non-queued line arriving while busy is dropped, and its callback runs
-        // immediately at 246.
+        // immediately.
         if (vo.m_IsForced || (m_CanPlayVO))
         {
-            queued = true;
+            accepted = true;
             m_QueuedVOs.Clear();
             PlayQueuedVO(vo);
         }
         else if (vo.m_IsQueued)
         {
-            queued = true;
+            accepted = true;
             m_QueuedVOs.Add(vo);
         }
 
-        if (queued)
+        if (accepted)
         {
             if (clearCallbacks)
             {
