@@ -142,7 +142,7 @@ public class ColoringCanvasGroup
 	}
 
 	/// <summary>
-	/// Disables all canvases, stopping the ability to paint
+	/// Enables or disables all canvases; disabled stops the ability to paint
 	/// </summary>
 	public void SetCanvasesEnabled(bool isEnabled = false)
 	{
